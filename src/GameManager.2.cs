@@ -5,13 +5,6 @@ public partial class GameManager : MonoBehaviour
 {
 	#region public Define, Enum, Struct
 
-	public enum GameState
-	{
-		PLAY,
-		SHOP,
-		PAUSE,
-	}
-
 	public struct ResultData
 	{
 		public float playTime;
@@ -19,6 +12,7 @@ public partial class GameManager : MonoBehaviour
 		public int maxKill;
 		public int killTotal;
 		public long goldAmount;
+		public int saveKingdom;
 	}
 
 	public struct ArtifactAbility

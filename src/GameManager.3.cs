@@ -518,7 +518,7 @@ public partial class GameManager : MonoBehaviour {
         }
         StartCoroutine(PushGO(damagePool, objTempDamage, 0.6f));
     }
-    public IEnumerator PushGO(ObjectPool<GameObject> pool, GameObject obj, float waitSecond) {
+    public IEnumerator PushGO(ObjectPool<GameObject> pool, GameObject obj, float waitSecond = 0) {
         while (true) {
             // Real time is used, so the object still returns to the pool while Time.timeScale is
             // 0. The outer loop runs only once because of the break.

@@ -36,7 +36,7 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 	private void LoadDragonArtifactCount() {
-		countDragonArtifact = EncryptedPlayerPrefs.GetInt("countDragonArtifact", countDragonArtifact);
+		countDragonArtifact = EncryptedPlayerPrefs.GetInt(saveTempString + "countDragonArtifact", countDragonArtifact);
 	}
 
 	public int GetDragonArtifactCount() {

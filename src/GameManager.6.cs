@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Text;
 using System;
-using CodeStage.AntiCheat.Storage;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.Advertisements;
 
@@ -166,7 +165,7 @@ public partial class GameManager : MonoBehaviour {
 		// Endless runs keep score, keys and potions and reset only distance and "GameState". Other
 		// runs reset score and keys and refill both potions to 1, both in memory and in storage.
 		if (instance.isEndlessMode) {
-			EncryptedPlayerPrefs.SetString("GameState", "new");
+			EncryptedPlayerPrefs.SetString(saveTempString + "GameState", "new");
 			EncryptedPlayerPrefs.SetFloat(saveTempString + "distance" , 0);
 		} else {
 			EncryptedPlayerPrefs.SetInt(saveTempString + "curscore" , 0);
@@ -232,7 +231,7 @@ public partial class GameManager : MonoBehaviour {
 		EncryptedPlayerPrefs.SetInt(saveTempString + "monLv" , 1 );
 		
 
-		// "StagePos" and "GameState" have no saveTempString prefix, unlike the other keys here.
+		// "StagePos" has no saveTempString prefix, unlike the other keys here.
 		EncryptedPlayerPrefs.SetString(saveTempString + "StateStage","100000000000");	
 		EncryptedPlayerPrefs.SetInt("StagePos" , 0 );
 	}

@@ -17,7 +17,7 @@ public partial class GameManager : MonoBehaviour
             SetMonsterLevel(31);
             MonsterMaxLevel = 63;
             objDistance.SetActive(true);
-            varDistance = EncryptedPlayerPrefs.GetFloat("distance");
+            varDistance = EncryptedPlayerPrefs.GetFloat(saveTempString + "distance");
             DistanceProceed(0);
         }
     }

@@ -10,7 +10,7 @@ using GoogleMobileAds.Api;
 
 public partial class GameManager : MonoBehaviour {
 
-	public enum GameState {PLAY, SHOP, GAMEOVER, BREAKTIME, PAUSE, GETARTIFACT, CLEAR};
+	public enum GameState {PLAY, SHOP, GAMEOVER, BREAKTIME, PAUSE, GETARTIFACT, CLEAR, START = PLAY};
 
 	////////////////////////////////////
 

@@ -18,7 +18,7 @@ public partial class GameManager : MonoBehaviour
 
 	private bool bScroll;
 
-	public enum GameState
+	public enum PointerState
 	{
 		PointerNone,
 		PointerButton,

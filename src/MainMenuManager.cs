@@ -1153,6 +1153,16 @@ public class MainMenuManager : MonoBehaviour
 	
 	void ChangeCharacter( int pos )
 	{
+			switch( pos ){
+				case 0:
+					objKnight.GetComponent<UISprite>().color = activeColor;
+					objSorceress.GetComponent<UISprite>().color = disableColor;
+					break;
+				case 1:
+					objKnight.GetComponent<UISprite>().color = disableColor;
+					objSorceress.GetComponent<UISprite>().color = activeColor;
+					break;
+			}
 	}
 
 	void ResetTutorialState( int pos )

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CoinManager : MonoBehaviour {
+
+	int coinAmount;
+
+	public void SetCoinAmount(int amount) {
+		coinAmount = amount;
+	}
+
+	// the coin falls (Rigidbody) and is collected once it lands
+	void Update () {
+		if (transform.localPosition.y <= -200) {
+			GameManager.Instance.AddGold(coinAmount);
+			gameObject.SetActive(false);
+			GameManager.Instance.coinPool.push(gameObject);
+		}
+	}
+}

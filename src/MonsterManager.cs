@@ -1,0 +1,139 @@
+using UnityEngine;
+
+public class MonsterManager : MonoBehaviour {
+
+	public enum MonState { WALK, AIR, DEAD }
+
+	public int lv;
+	public int BossType;
+
+	private MonState state = MonState.DEAD;
+	private int hp;
+	private int hpMax;
+	private int atk;
+	private int dropMoney;
+	private float speed;
+	private float timeAttack;
+	private float groundY;
+
+	// type 1 elite, 2 boss
+	public void SetData(MonsterProperty data, int type = 0) {
+		lv = data.level;
+		BossType = type == 2 ? 1 : 0;
+		hpMax = type == 1 ? data.hp * 2 : data.hp;
+		hp = hpMax;
+		atk = data.atk;
+		dropMoney = data.drop_money;
+		state = MonState.WALK;
+		CancelInvoke();
+		GetComponent<Rigidbody>().useGravity = false;
+		GetComponent<Renderer>().material.mainTexture = data.texture1;
+	}
+
+	public void UpdateSpeed() {
+		speed = GameObject.Find("LandManager").GetComponent<LandManager>().GetSpeed();
+	}
+
+	public MonState GetState() {
+		return state;
+	}
+
+	UISprite HpBar() {
+		return transform.FindChild("HpBar").GetComponent<UISprite>();
+	}
+
+	public void UpdateHpBar() {
+		HpBar().gameObject.SetActive(true);
+		HpBar().fillAmount = (float)hp / hpMax;
+	}
+
+	public void DisableHpBar() {
+		HpBar().gameObject.SetActive(false);
+	}
+
+	// moves with the stage; at the character (x below 0) it stops and hits once a second
+	void FixedUpdate() {
+		if (state == MonState.DEAD || !GameManager.Instance.IsScroll()) {
+			return;
+		}
+		Vector3 pos = transform.localPosition;
+		if (state == MonState.AIR || pos.x >= 0) {
+			pos.x -= speed;
+			transform.localPosition = pos;
+			if (pos.x < -700) {
+				DeactiveMonster();
+			}
+		} else if (Time.time - timeAttack >= 1f) {
+			timeAttack = Time.time;
+			CharacterManager.Instance.Hitted(atk);
+		}
+	}
+
+	public void Damage(int dmg, bool critical) {
+		if (state == MonState.DEAD) {
+			return;
+		}
+		GameManager gm = GameManager.Instance;
+		hp -= dmg;
+		gm.PickupDamage(dmg, gameObject, critical);
+		HpBar().fillAmount = (float)hp / hpMax;
+		if (hp <= 0) {
+			Die();
+		} else if (BossType == 0 && (gm.IsChance(10 + gm.artifactAbility.kockbackRate) ||
+			(critical && gm.IsChance(gm.artifactAbility.chanceCriticalKnockback)))) {
+			KnockUp();
+		}
+	}
+
+	void KnockUp() {
+		if (state != MonState.AIR) {
+			state = MonState.AIR;
+			Vector3 pos = transform.localPosition;
+			groundY = pos.y;
+			pos.y += 80f;
+			transform.localPosition = pos;
+		}
+		CancelInvoke("Land");
+		Invoke("Land", 1f);
+	}
+
+	void Land() {
+		Vector3 pos = transform.localPosition;
+		pos.y = groundY;
+		transform.localPosition = pos;
+		state = MonState.WALK;
+	}
+
+	void Die() {
+		GameManager gm = GameManager.Instance;
+		Vector3 pos = transform.localPosition;
+		state = MonState.DEAD;
+		gm.DropCoin(dropMoney, pos);
+		gm.AddScore(lv * 10, pos);
+		gm.AddKillMonster();
+		int kill = gm.GetMonsterKillCount();
+		if (kill > gm.GetMaxKill()) {
+			gm.SetMaxKill(kill);
+		}
+		if (gm.IsChance(gm.artifactAbility.chanceDropGem)) {
+			gm.DropGem(1, pos);
+		}
+		if (gm.IsChance(5)) {
+			gm.PickupKey(pos);
+		}
+		gm.DropSpecialItem(3, pos);
+		if (BossType > 0) {
+			gm.AddSaveKingdom();
+			// on GameManager: this monster goes inactive now
+			gm.StartCoroutine(gm.EndGame(2f));
+		}
+		DeactiveMonster();
+	}
+
+	public void DeactiveMonster() {
+		state = MonState.DEAD;
+		CancelInvoke();
+		gameObject.SetActive(false);
+		GameManager.Instance.monsterPool.push(gameObject);
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class PotionManager : MonoBehaviour {
+
+	bool bGet = false;
+
+	public void Init() {
+		bGet = false;
+	}
+
+	// the potion falls (Rigidbody) and is collected once it lands
+	void Update () {
+		if (!bGet && transform.localPosition.y <= -200) {
+			bGet = true;
+			CharacterManager.Instance.SetHPPotion(CharacterManager.Instance.GetHPPotion() + 1);
+			ShopManager.Instance.PotionUpdate();
+			gameObject.SetActive(false);
+			GameManager.Instance.potionPool.push(gameObject);
+		}
+	}
+}

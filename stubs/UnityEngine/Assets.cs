@@ -1,0 +1,157 @@
+// Plain stand-in for the Unity engine: assets (Resources, textures, text, sound) and the built-in components.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine {
+	// Reads <app folder>/Resources: .txt/.csv/.json a TextAsset, .png a Texture2D, .prefab an empty inactive GameObject, .wav/.ogg an AudioClip.
+	public static class Resources {
+		static readonly string[] exts = { ".txt", ".csv", ".json", ".png", ".prefab", ".wav", ".ogg" };
+		static Dictionary<string, Object> cache = new Dictionary<string, Object>();
+		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+		public static Object Load(string path, Type type) {
+			string full = Path.Combine(Root, path);
+			foreach (var ext in exts)
+				if (File.Exists(full + ext)) {
+					var o = Asset(full + ext);
+					if (type.IsInstanceOfType(o)) return o;
+				}
+			return null;
+		}
+
+		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+		public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
+		public static Object[] LoadAll(string path, Type type) {
+			var found = new List<Object>();
+			string dir = Path.Combine(Root, path);
+			if (!Directory.Exists(dir)) return found.ToArray();
+			var files = Directory.GetFiles(dir);
+			Array.Sort(files, StringComparer.Ordinal);
+			foreach (var f in files)
+				if (Array.IndexOf(exts, Path.GetExtension(f)) >= 0) {
+					var o = Asset(f);
+					if (type.IsInstanceOfType(o)) found.Add(o);
+				}
+			return found.ToArray();
+		}
+
+		static Object Asset(string file) {
+			Object o;
+			if (cache.TryGetValue(file, out o) && o != null) return o;
+			string name = Path.GetFileNameWithoutExtension(file);
+			switch (Path.GetExtension(file)) {
+				case ".png": o = new Texture2D(2, 2); break;
+				case ".prefab": var go = new GameObject(name); go.SetActive(false); o = go; break;
+				case ".wav": case ".ogg": o = new AudioClip(); break;
+				default: o = new TextAsset(File.ReadAllText(file)) { bytes = File.ReadAllBytes(file) }; break;
+			}
+			o.name = name;
+			return cache[file] = o;
+		}
+	}
+
+	public class TextAsset : Object {
+		public string text { get; private set; }
+		public byte[] bytes { get; internal set; }
+		public TextAsset() : this("") { }
+		public TextAsset(string text) { this.text = text; bytes = Encoding.UTF8.GetBytes(text); }
+		public override string ToString() { return text; }
+	}
+
+	public class Texture : Object {
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+
+	public class Texture2D : Texture {
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
+		public void Apply() { }
+	}
+
+	public class RenderTexture : Texture {
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+	}
+
+	public class Font : Object {
+		public Font() { }
+		public Font(string name) { this.name = name; }
+	}
+
+	public class Material : Object {
+		internal Renderer owner;
+		public Texture mainTexture;
+		public Color color = Color.white;
+		public Material() { }
+		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; }
+	}
+
+	public class AudioClip : Object {
+		public float length { get { return 0f; } }
+	}
+
+	public class Renderer : Component {
+		internal Material mat;
+		public bool enabled = true;
+		// Like the engine, `material` gives this renderer its own copy (so clones don't share one).
+		public Material material {
+			get {
+				if (mat == null || (object)mat.owner != this) mat = new Material(mat ?? new Material()) { owner = this };
+				return mat;
+			}
+			set { mat = value; if (value != null) value.owner = this; }
+		}
+	}
+
+	public class TrailRenderer : Renderer {
+		public float time = 5f;
+		public void Clear() { }
+	}
+
+	public class Collider : Component {
+		public bool enabled = true;
+	}
+
+	public class Rigidbody : Component {
+		public Vector3 velocity;
+		public bool useGravity;
+		public void AddForce(Vector3 force) { velocity += force * 0.02f; }
+		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
+		internal void Step() {
+			if (useGravity) velocity += new Vector3(0, -9.81f, 0) * 0.02f;
+			transform.localPosition += velocity * 0.02f;
+		}
+	}
+
+	public class Camera : Behaviour {
+		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+	}
+
+	public class AudioSource : Behaviour {
+		public AudioClip clip;
+		public bool loop, mute;
+		public float volume = 1f;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+	}
+
+	// No clips: Play only records the name asked for; nothing is ever playing.
+	public class Animation : Behaviour {
+		internal string played;
+		public bool isPlaying { get { return false; } }
+		public bool Play() { played = ""; return true; }
+		public bool Play(string animation) { played = animation; return true; }
+		public void Stop() { }
+	}
+}

@@ -1,0 +1,63 @@
+// Plain stand-in for the Unity engine's platform services: Social (signed in, reports kept) and the Android Java bridge (calls logged).
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms {
+	public interface IUserProfile {
+		string userName { get; }
+		string id { get; }
+	}
+
+	public interface ILocalUser : IUserProfile {
+		bool authenticated { get; }
+		void Authenticate(Action<bool> callback);
+		void Authenticate(Action<bool, string> callback);
+	}
+
+	class LocalUser : ILocalUser {
+		public string userName { get { return "Player"; } }
+		public string id { get { return "player"; } }
+		public bool authenticated { get { return true; } }
+		public void Authenticate(Action<bool> callback) { if (callback != null) callback(true); }
+		public void Authenticate(Action<bool, string> callback) { if (callback != null) callback(true, null); }
+	}
+}
+
+namespace UnityEngine {
+	public static class Social {
+		static readonly ILocalUser user = new LocalUser();
+		public static ILocalUser localUser { get { return user; } }
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
+			Host.Progress[achievementID] = progress;
+			if (callback != null) callback(true);
+		}
+		public static void ReportScore(long score, string board, Action<bool> callback) {
+			Host.Scores[board] = score;
+			if (callback != null) callback(true);
+		}
+		public static void ShowLeaderboardUI() { Host.Log.Add("Social.ShowLeaderboardUI"); }
+		public static void ShowAchievementsUI() { Host.Log.Add("Social.ShowAchievementsUI"); }
+	}
+
+	public class AndroidJavaObject : IDisposable {
+		internal string cls;
+		internal AndroidJavaObject() { }
+		public AndroidJavaObject(string className, params object[] args) { cls = className; Note("new", args); }
+		internal void Note(string method, object[] args) {
+			Host.Log.Add("AndroidJava " + cls + "." + method + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => a == null ? "null" : a.ToString())) + ")");
+		}
+		static T Result<T>(string name) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject { cls = name } : default(T); }
+		public void Call(string method, params object[] args) { Note(method, args); }
+		public T Call<T>(string method, params object[] args) { Note(method, args); return Result<T>(method); }
+		public void CallStatic(string method, params object[] args) { Note(method, args); }
+		public T CallStatic<T>(string method, params object[] args) { Note(method, args); return Result<T>(method); }
+		public T Get<T>(string field) { Note(field, null); return Result<T>(field); }
+		public T GetStatic<T>(string field) { Note(field, null); return Result<T>(field); }
+		public void Dispose() { Note("Dispose", null); }
+		public override string ToString() { return cls; }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject {
+		public AndroidJavaClass(string className) { cls = className; Note("class", null); }
+	}
+}
