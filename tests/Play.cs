@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Drives the scenes that start/Scenes.cs builds, as the start program does.
+public static class Play
+{
+	static bool registered;
+
+	public static void Fresh(SystemLanguage language = SystemLanguage.English)
+	{
+		if (!registered) {
+			Scenes.Register();
+			registered = true;
+		}
+		Host.Reset();
+		Host.Language = language;
+		Host.DataPath = Path.Combine(AppContext.BaseDirectory, "testdata");
+		Host.CloudPath = Path.Combine(AppContext.BaseDirectory, "testcloud");
+		if (Directory.Exists(Host.CloudPath)) {
+			Directory.Delete(Host.CloudPath, true);
+		}
+		PlayerPrefs.DeleteAll();
+		Localization.language = "English";
+		Sdkbox.IAP.Paid = false;
+		Time.timeScale = 1f;
+	}
+
+	public static void Menu(SystemLanguage language = SystemLanguage.English)
+	{
+		Fresh(language);
+		Reload("MenuScene");
+	}
+
+	// The menu again, keeping the saved data.
+	public static void Reload(string scene)
+	{
+		Host.LoadScene(scene);
+		Host.Frame();
+	}
+
+	public static void Click(string obj, string method, object arg = null)
+	{
+		Host.Send(obj, method, arg);
+	}
+
+	public static void Menu(params string[] methods)
+	{
+		foreach (string m in methods) {
+			Click("MainMenuManager", m);
+		}
+	}
+
+	// A new story game on slot 1 with the knight (or the sorceress) on stage 1, in MainScene.
+	public static void NewGame(string character = "SelectKnight", string mode = "StoryNewGame")
+	{
+		Menu();
+		Menu("ClickStart", "ActiveSelectMode", mode, "SelectedSlot1", character, "SelectStage1", "NewGame");
+		Host.Frames(3);
+		Assert.Equal("MainScene", Host.CurrentScene);
+	}
+
+	// Presses GO and closes the first-run tutorial popups.
+	public static void Run()
+	{
+		Click("Character", "OnPressGo");
+		Click("GameManager", "DeactiveTutorialStart");
+		Click("GameManager", "DeactiveTutorialTipCharge");
+		Host.Frames(30);
+	}
+
+	public static GameManager Game { get { return GameManager.Instance; } }
+
+	public static string Text(GameObject obj)
+	{
+		return obj.GetComponent<UILabel>().text;
+	}
+
+	public static bool Shown(string name)
+	{
+		return Host.Show().Contains(name);
+	}
+
+	public static string Pref(string key)
+	{
+		return EncryptedPlayerPrefs.GetString(key);
+	}
+}
