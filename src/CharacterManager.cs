@@ -150,19 +150,20 @@ public class CharacterManager : MonoBehaviour {
 		GameManager gm = GameManager.Instance;
 		GameManager.ArtifactAbility a = gm.artifactAbility;
 		float rebirth = gm.GetRateRebirthAbility();
-		ITEM[] armour = { gm.FindItem(armor), gm.FindItem(helmet), gm.FindItem(pants), gm.FindItem(shoes) };
+		int[] armour = { armor, helmet, pants, shoes };
+		string[] kinds = { "armor", "helmet", "pants", "shoes" };
 		int armourHp = 0;
 		int armourDef = 0;
-		foreach (ITEM item in armour) {
-			armourHp += item.data1;
-			armourDef += item.data2;
+		for (int i = 0; i < armour.Length; i++) {
+			armourHp += Enchanted(kinds[i], gm.FindItem(armour[i]).data1);
+			armourDef += Enchanted(kinds[i], gm.FindItem(armour[i]).data2);
 		}
 
-		atk = (int)((gm.charArray[strLevel].p_atk + gm.FindItem(weapon).data1) * (100 + a.meleeAttackRate) / 100f * rebirth);
+		atk = (int)((gm.charArray[strLevel].p_atk + Enchanted("weapon", gm.FindItem(weapon).data1)) * (100 + a.meleeAttackRate) / 100f * rebirth);
 		magic = (int)(gm.charArray[intLevel].m_atk * (100 + a.skillAttackRate) / 100f * rebirth);
 		attackTerm = gm.charArray[dexLevel].speed / 100f;
 		hpMax = (int)((gm.charArray[endLevel].hp + armourHp) * (100 + a.hpMaxRate) / 100f * rebirth);
-		def = (int)((gm.FindItem(shield).data1 + armourDef) * (100 + a.defenceRate) / 100f);
+		def = (int)((Enchanted("shield", gm.FindItem(shield).data1) + armourDef) * (100 + a.defenceRate) / 100f);
 		manaMax = 100 * (100 + a.manaMaxRate) / 100;
 
 		if (type == 0) {
@@ -175,6 +176,11 @@ public class CharacterManager : MonoBehaviour {
 		hp = Mathf.Min(hp, hpMax);
 		mana = Mathf.Min(mana, manaMax);
 		UpdateLabel();
+	}
+
+	// each enchant level bought in the shop adds a tenth
+	int Enchanted(string kind, int value) {
+		return value * (10 + ShopManager.Instance.GetEnchant(kind)) / 10;
 	}
 
 	public int GetHPMax() {

@@ -105,7 +105,7 @@ public class CloudManager : MonoBehaviour {
 				foreach (KeyValuePair<string, string> pair in data) {
 					EncryptedPlayerPrefs.SetString(pair.Key, pair.Value);
 				}
-				MainMenuManager.Instance.OnCloudLoadState(data.Count > 0);
+				MainMenuManager.Instance.OnCloudLoadState(true);
 			});
 		});
 	}

@@ -120,6 +120,7 @@ public class MonsterManager : MonoBehaviour {
 		}
 		if (gm.IsChance(5)) {
 			gm.PickupKey(pos);
+			CharacterManager.Instance.AddKey(1);
 		}
 		gm.DropSpecialItem(3, pos);
 		if (BossType > 0) {

@@ -149,6 +149,7 @@ public static class Scenes
 		gm.objAngel = angel;
 		PrincessManager princess = Root<PrincessManager>("Princess");
 		princess.objHeart.AddComponent<HeartManager>();
+		princess.objHeart.SetActive(true);
 		Destroy(gm.objPrincess);
 		gm.objPrincess = princess.gameObject;
 

@@ -1,0 +1,293 @@
+using UnityEngine;
+using Xunit;
+
+// Fight, gold and gems, potions, game over and rebirth, special items, gem and horn shot, continue
+// (JOBS.md G2, G3, G4, G6, G8, G12, G16, G18, M5; issue 3).
+public class FightTests
+{
+	GameManager Gm { get { return GameManager.Instance; } }
+	CharacterManager Ch { get { return CharacterManager.Instance; } }
+
+	string Hp { get { return Ch.hpLabel.text; } }
+
+	// A stage 1 monster at x on the ground.
+	MonsterManager Spawn(float x, int row = 0)
+	{
+		GameObject go = Gm.monsterPool.pop();
+		go.transform.localPosition = new Vector3(x, -155f, -2f);
+		MonsterManager m = go.GetComponent<MonsterManager>();
+		m.SetData(Gm.monsterArray[row]);
+		m.UpdateSpeed();
+		go.SetActive(true);
+		return m;
+	}
+
+	static float Bar(MonsterManager m)
+	{
+		return m.transform.FindChild("HpBar").GetComponent<UISprite>().fillAmount;
+	}
+
+	[Fact]
+	public void AutoAttackKillsWhatComesAndCollectsTheCoins()
+	{
+		Play.NewGame();
+		Play.Run();
+		Play.Click("GameManager", "AutoCheck");
+		Host.Frames(1500);
+		Assert.NotEqual(CharacterManager.CharState.DEAD, Ch.GetState());
+		Assert.True(Gm.GetMonsterKillCount() > 0);
+		Assert.True(Gm.GetCurScore() > 0);
+		Assert.True(Gm.GetHaveGold() > 0);
+		Assert.Equal(string.Format("{0:#,###} G", Gm.GetHaveGold()), Gm.coinLabel.text);
+	}
+
+	[Fact]
+	public void MonsterAtTheCharacterStopsAndHitsIt()
+	{
+		Play.NewGame();
+		Play.Run();
+		MonsterManager m = Spawn(-1f);
+		Host.Frames(50);
+		string once = Hp;
+		Assert.NotEqual("100/100", once);
+		Host.Frames(50);
+		Assert.NotEqual(once, Hp);
+		Assert.Equal(-1f, m.transform.localPosition.x);
+	}
+
+	[Fact]
+	public void SkillSpendsManaAndChargeReleasesAPowerAttack()
+	{
+		Play.NewGame();
+		Play.Run();
+		MonsterManager m = Spawn(300f, 9);
+		Host.PressKey(KeyCode.V);
+		Host.Frame();
+		Assert.Equal("80/100", Ch.manaLabel.text);
+		Assert.True(Bar(m) < 1f);
+		Assert.Contains("Damage(Clone) \"", Host.Show("ObjectPool"));
+		Play.Click("GameManager", "LeftSkillButtonDown");
+		Host.Frames(60);
+		Assert.True(Ch.objChargeEffect.activeSelf);
+		float before = Bar(m);
+		Play.Click("GameManager", "LeftSkillButtonUp");
+		Assert.False(Ch.objChargeEffect.activeSelf);
+		Assert.True(Bar(m) < before);
+	}
+
+	[Fact]
+	public void GoldGemsAndKeysAreSpentOnlyWhenThereAreEnough()
+	{
+		Play.NewGame();
+		Gm.DropCoin(1234, new Vector3(0f, -155f, 0f));
+		Host.Frames(400);
+		Assert.Equal("1,234 G", Gm.coinLabel.text);
+		Assert.False(Gm.SpendMoney(2000));
+		Assert.Contains(Localization.Get("NoGold"), Host.Show());
+		Assert.True(Gm.SpendMoney(234));
+		Assert.Equal("1,000 G", Gm.coinLabel.text);
+		Assert.False(Gm.SpendGem(1));
+		Assert.Contains(Localization.Get("NoGem"), Host.Show());
+		Assert.False(Gm.SpendKey(1));
+		Ch.AddKey(1);
+		Assert.True(Gm.SpendKey(1));
+		Assert.Equal(0, Ch.GetKey());
+	}
+
+	[Fact]
+	public void TamperedGoldIsCaughtAsCheating()
+	{
+		Play.NewGame();
+		Gm.coinAmount = 99999;
+		Assert.Equal(0, Gm.GetHaveGold());
+		Assert.Contains("You are cheater!! gold", Host.Show());
+		Host.Frames(60);
+		Assert.True(Host.QuitRequested);
+	}
+
+	[Fact]
+	public void PotionHealsAndWhenEmptyTheBuyDialogSellsOneForTwoGems()
+	{
+		Play.NewGame();
+		Play.Run();
+		Ch.Hitted(30);
+		Play.Click("Character", "ClickHPPotion");
+		Assert.Equal("0", Ch.hpPotionLabel.text);
+		Assert.Equal(Ch.GetHPMax() + "/" + Ch.GetHPMax(), Hp);
+		Play.Click("Character", "ClickHPPotion");
+		Assert.True(Gm.objBuyPotion.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Play.Click("GameManager", "CancelBuyPotion");
+		Assert.False(Gm.objBuyPotion.activeSelf);
+		Ch.AddGem(2);
+		Play.Click("Character", "ClickHPPotion");
+		Play.Click("GameManager", "AcceptBuyPotion");
+		Assert.Equal(1f, Time.timeScale);
+		Host.Frames(400);
+		Assert.Equal(0, Ch.GetGem());
+		Assert.Equal(1, Ch.GetHPPotion());
+	}
+
+	[Fact]
+	public void BlockedHitLeavesHpAndShowsTheArtifact()
+	{
+		Play.NewGame();
+		EncryptedPlayerPrefs.SetInt("Slot0_charArtifact1", 13);
+		Play.Reload("MainScene");
+		Gm.artifactAbility.chanceProtect = 100;
+		Ch.Hitted(1000);
+		Assert.Equal(CharacterManager.CharState.IDLE, Ch.GetState());
+		Assert.Equal("100/100", Hp);
+		Assert.True(Gm.objEffectArtifact1.activeSelf);
+	}
+
+	[Fact]
+	public void DeathShowsGameOverAndRetryReloads()
+	{
+		Play.NewGame();
+		Play.Run();
+		Ch.Hitted(100000);
+		Assert.Equal(CharacterManager.CharState.DEAD, Ch.GetState());
+		Assert.Equal(GameManager.GameState.GAMEOVER, Gm.GetState());
+		Assert.True(Gm.objGameover.activeSelf);
+		Assert.True(Gm.objGameover.transform.FindChild("WatchButton").gameObject.activeSelf);
+		GameManager old = Gm;
+		Play.Click("GameManager", "Retry");
+		Host.Frames(2);
+		Assert.NotSame(old, Gm);
+		Assert.Equal("100/100", Hp);
+	}
+
+	[Fact]
+	public void RebirthCostsGemsFromItsTableAndRestarts()
+	{
+		Play.NewGame();
+		Play.Run();
+		Ch.Hitted(100000);
+		Play.Click("GameManager", "ClickRebirth");
+		Assert.Equal("20", Play.Text(Gm.objRebirth.transform.Find("Gem/Label").gameObject));
+		Play.Click("GameManager", "CancelRebirth");
+		Assert.False(Gm.objRebirth.activeSelf);
+		Ch.AddGem(25);
+		Play.Click("GameManager", "ClickRebirth");
+		Play.Click("GameManager", "Rebirth");
+		Assert.Equal(5, Ch.GetGem());
+		Assert.False(Gm.objGameover.activeSelf);
+		Assert.NotEqual(CharacterManager.CharState.DEAD, Ch.GetState());
+		GameManager old = Gm;
+		Host.Frames(410);
+		Assert.NotSame(old, Gm);
+		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_RebirthCount"));
+		Assert.Equal(5, Ch.GetGem());
+		Assert.Equal(1.2f, Gm.GetRateRebirthAbility());
+	}
+
+	[Fact]
+	public void KeeponEndsTheEndlessBreak()
+	{
+		Play.NewGame("SelectKnight", "EndlessNewGame");
+		Play.Run();
+		Gm.ActiveBreakTime();
+		Play.Click("GameManager", "Keepon");
+		Assert.False(Gm.objBreaktime.activeSelf);
+		Assert.Equal(GameManager.GameState.PLAY, Gm.GetState());
+		Assert.True(Gm.IsScroll());
+	}
+
+	[Fact]
+	public void SpecialItemsTakeEffectAndClearTheIcon()
+	{
+		Play.NewGame();
+		Play.Run();
+		MonsterManager m = Spawn(300f, 9);
+		Play.Click("GameManager", "SetSpecialItem", "item3");
+		Assert.NotNull(Gm.textureSpecailItem.mainTexture);
+		Host.PressKey(KeyCode.S);
+		Host.Frame();
+		Assert.Null(Gm.textureSpecailItem.mainTexture);
+		Assert.True(Bar(m) < 1f);
+		Ch.Hitted(30);
+		Play.Click("GameManager", "SetSpecialItem", "item5");
+		Host.PressKey(KeyCode.S);
+		Host.Frame();
+		Assert.Equal(Ch.GetHPMax() + "/" + Ch.GetHPMax(), Hp);
+	}
+
+	[Fact]
+	public void DroppedGemFliesToTheCounter()
+	{
+		Play.NewGame();
+		Gm.DropGem(1, new Vector3(0f, -155f, 0f));
+		Host.Frames(500);
+		Assert.Equal(1, Ch.GetGem());
+		Assert.Equal("1", Ch.gemLabel.text);
+		Assert.DoesNotContain("Gem(Clone)", Host.Show("ObjectPool"));
+	}
+
+	GameObject Horn()
+	{
+		Gm.PickupHornshot(new Vector3(1f, 0f, 0f));
+		return GameObject.Find("Hornshot(Clone)");
+	}
+
+	static void Hit(GameObject horn, string tag)
+	{
+		GameObject by = new GameObject(tag);
+		by.tag = tag;
+		horn.SendMessage("OnTriggerEnter", by.AddComponent<Collider>());
+	}
+
+	[Fact]
+	public void HornShotHurtsTheCharacterOrBreaks()
+	{
+		Play.NewGame();
+		Play.Run();
+		GameObject horn = Horn();
+		Hit(horn, "sword");
+		Assert.False(horn.activeSelf);
+		Assert.Contains("FX_Attack", Host.Show("FxManager"));
+		horn = Horn();
+		Hit(horn, "Fireball");
+		Hit(horn, "Fireball");
+		Assert.True(horn.activeSelf);
+		Hit(horn, "Fireball");
+		Assert.False(horn.activeSelf);
+		horn = Horn();
+		Hit(horn, "laser");
+		Assert.False(horn.activeSelf);
+		horn = Horn();
+		Hit(horn, "Character");
+		Assert.False(horn.activeSelf);
+		Assert.NotEqual("100/100", Hp);
+	}
+
+	[Fact]
+	public void AutoAttackKillsTheCalledBossAndTheStageIsCleared()
+	{
+		Play.NewGame();
+		Play.Run();
+		Play.Click("GameManager", "AutoCheck");
+		Play.Click("GameManager", "ClickCallBoss", 1);
+		Host.Frames(1200);
+		Assert.True(Gm.objClearPanel.activeSelf);
+		Assert.Equal(GameManager.GameState.CLEAR, Gm.GetState());
+	}
+
+	[Fact]
+	public void ContinueLoadsTheSlotsGoldGemsAndItems()
+	{
+		Play.NewGame();
+		Gm.AddGold(1234);
+		Ch.AddGem(7);
+		Ch.armor = 2100;
+		Ch.SaveItemAll();
+		Play.Click("GameManager", "GotoMainMenu");
+		Host.Frames(2);
+		Play.Menu("ClickStart", "SelectedSlot1", "ActiveSelectMap", "SelectStage1");
+		Host.Frames(3);
+		Assert.Equal("MainScene", Host.CurrentScene);
+		Assert.Equal("1,234 G", Gm.coinLabel.text);
+		Assert.Equal(7, Ch.GetGem());
+		Assert.Equal(2100, Ch.armor);
+	}
+}
