@@ -140,6 +140,10 @@ public static class Scenes
 			Under(panel, gm.objShop, panel == gm.objCharPanel);
 		}
 		gm.objGameover.AddComponent<GameOverManager>();
+		gm.objGameover.name = "GameOver";
+		Under(gm.objGameover, gm.objMainUI, false);
+		gm.objBreaktime.name = "BreakTime";
+		Under(gm.objBreaktime, gm.objMainUI, false);
 
 		GameObject angel = new GameObject("Angel");
 		angel.SetActive(false);
@@ -152,6 +156,10 @@ public static class Scenes
 		princess.objHeart.SetActive(true);
 		Destroy(gm.objPrincess);
 		gm.objPrincess = princess.gameObject;
+
+		Transform weather = new GameObject("WeatherPanel").transform;
+		weather.FindChild("Rainfall").gameObject.SetActive(false);
+		weather.FindChild("Snowfall").gameObject.SetActive(false);
 
 		CharacterManager character = Root<CharacterManager>("Character");
 		character.transform.localPosition = new Vector3(0f, -155f, -3f);

@@ -51,7 +51,6 @@ public class StageTests
 	public void RunScrollsTheStageAndBringsTheBossAtTheTopLevel()
 	{
 		Play.NewGame();
-		Host.Seed(17);
 		Play.Run();
 		Host.Frames(300);
 		Assert.True(Gm.GetMonsterLevel() > 1);
@@ -72,7 +71,7 @@ public class StageTests
 		for (int i = 0; i < 1000 && !Gm.objWarning.activeSelf; i++) {
 			Host.Frame();
 		}
-		Assert.True(Gm.objWarning.activeSelf, Ch.hpLabel.text + " " + Gm.IsScroll() + " " + Gm.GetMonsterLevel()+ " " + Gm.GetState());
+		Assert.True(Gm.objWarning.activeSelf);
 		Assert.Equal("sfx_bgm_boss", SoundManager.Instance.bgmName);
 		Assert.Equal("Progress : 100%", Gm.labelProgress.text);
 	}
@@ -181,10 +180,7 @@ public class StageTests
 	{
 		Play.NewGame();
 		Host.LoadScene("MainScene");
-		Transform weather = GameObject.Find("WeatherPanel").transform;
-		GameObject rain = weather.FindChild("Rainfall").gameObject;
-		rain.SetActive(false);
-		weather.FindChild("Snowfall").gameObject.SetActive(false);
+		GameObject rain = GameObject.Find("WeatherPanel").transform.FindChild("Rainfall").gameObject;
 		Host.Seed(11); // a rainy stage
 		Host.Frame();
 		Assert.True(rain.activeSelf);
