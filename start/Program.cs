@@ -8,6 +8,7 @@ static class Program {
 	static void Main() {
 		Scenes.Register();
 		Host.LoadScene("MenuScene");
+		Host.Frame(); // the first frame runs before the player can touch anything
 		string line;
 		while (!Host.QuitRequested && (line = Console.ReadLine()) != null) {
 			var m = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)");

@@ -43,7 +43,7 @@ namespace GoogleMobileAds.Api {
 			if (!loaded)
 				return;
 			loaded = false;
-			Host.Log.Add("InterstitialAd.Show");
+			Host.Note("InterstitialAd.Show");
 		}
 	}
 }

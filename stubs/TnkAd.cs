@@ -15,8 +15,7 @@ namespace TnkAd {
 		public void prepareInterstitialAd(string logicName, string handler) { Logged("prepareInterstitialAd " + logicName + " " + handler); }
 
 		private static void Logged(string call) {
-			Host.Log.Add("TnkAd." + call);
-			Debug.Log("TnkAd." + call);
+			Host.Note("TnkAd." + call);
 		}
 	}
 }

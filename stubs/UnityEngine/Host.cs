@@ -13,6 +13,7 @@ namespace UnityEngine {
 		public static string DataPath = Setting("GAME_DATA_PATH", "savedata");
 		public static string CloudPath = Setting("GAME_CLOUD_PATH", "cloud");
 		public static List<string> Log = new List<string>();
+		public static void Note(string line) { Log.Add(line); Console.Error.WriteLine(line); }
 		public static Dictionary<string, double> Progress = new Dictionary<string, double>();
 		public static Dictionary<string, long> Scores = new Dictionary<string, long>();
 		public static bool QuitRequested { get; internal set; }

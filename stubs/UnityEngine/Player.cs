@@ -61,8 +61,7 @@ namespace UnityEngine {
 		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); Host.LoadLevel(name, op); return op; }
 		public static void Quit() { Host.QuitRequested = true; }
 		public static void OpenURL(string url) {
-			Host.Log.Add("OpenURL " + url);
-			Console.Error.WriteLine("OpenURL " + url);
+			Host.Note("OpenURL " + url);
 		}
 	}
 

@@ -35,8 +35,8 @@ namespace UnityEngine {
 			Host.Scores[board] = score;
 			if (callback != null) callback(true);
 		}
-		public static void ShowLeaderboardUI() { Host.Log.Add("Social.ShowLeaderboardUI"); }
-		public static void ShowAchievementsUI() { Host.Log.Add("Social.ShowAchievementsUI"); }
+		public static void ShowLeaderboardUI() { Host.Note("Social.ShowLeaderboardUI"); }
+		public static void ShowAchievementsUI() { Host.Note("Social.ShowAchievementsUI"); }
 	}
 
 	public class AndroidJavaObject : IDisposable {
@@ -44,7 +44,7 @@ namespace UnityEngine {
 		internal AndroidJavaObject() { }
 		public AndroidJavaObject(string className, params object[] args) { cls = className; Note("new", args); }
 		internal void Note(string method, object[] args) {
-			Host.Log.Add("AndroidJava " + cls + "." + method + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => a == null ? "null" : a.ToString())) + ")");
+			Host.Note("AndroidJava " + cls + "." + method + "(" + string.Join(", ", Array.ConvertAll(args ?? new object[0], a => a == null ? "null" : a.ToString())) + ")");
 		}
 		static T Result<T>(string name) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject { cls = name } : default(T); }
 		public void Call(string method, params object[] args) { Note(method, args); }
