@@ -25,11 +25,10 @@ public class DecoManager : MonoBehaviour {
 		Vector3 pos = transform.localPosition;
 		pos.x -= speed;
 		transform.localPosition = pos;
-		// the character breaks the deco it runs into
-		if (!isEnter && pos.x <= 0) {
+		if (pos.x <= 0) {
 			isEnter = true;
-			DeactiveDeco();
-		} else if (pos.x < -700) {
+		}
+		if (pos.x < -700) {
 			gameObject.SetActive(false);
 			GameManager.Instance.decoPool.push(gameObject);
 		}
