@@ -151,6 +151,13 @@ public class FightTests
 		Assert.Equal(GameManager.GameState.GAMEOVER, Gm.GetState());
 		Assert.True(Gm.objGameover.activeSelf);
 		Assert.True(Gm.objGameover.transform.FindChild("WatchButton").gameObject.activeSelf);
+		Play.Click("GameOver", "ActiveTutorialTipShop");
+		Assert.True(Gm.objTipShop.activeSelf);
+		Play.Click("GameManager", "DeactiveTutorialShop");
+		Assert.True(Gm.objShop.activeSelf);
+		Play.Click("GameManager", "CloseShop");
+		Play.Click("GameOver", "ActiveTutorialTipShop");
+		Assert.False(Gm.objTipShop.activeSelf);
 		GameManager old = Gm;
 		Play.Click("GameManager", "Retry");
 		Host.Frames(2);
