@@ -6,6 +6,12 @@ public class MenuTests
 {
 	MainMenuManager Mm { get { return MainMenuManager.Instance; } }
 
+	static void Press(KeyCode key)
+	{
+		Host.PressKey(key);
+		Host.Frame();
+	}
+
 	[Fact]
 	public void MenuStarts()
 	{
@@ -116,8 +122,7 @@ public class MenuTests
 		Play.Menu("OnClick");
 		Assert.True(Mm.objMenu.activeSelf);
 		Play.Menu("ClickCredit");
-		Host.PressKey(KeyCode.Escape);
-		Host.Frame();
+		Press(KeyCode.Escape);
 		Assert.False(Mm.objCredit.activeSelf);
 		Assert.True(Mm.objMenu.activeSelf);
 	}
@@ -127,20 +132,15 @@ public class MenuTests
 	{
 		Play.Menu();
 		Play.Menu("ClickStart");
-		Host.PressKey(KeyCode.Return);
-		Host.Frame();
+		Press(KeyCode.Return);
 		Assert.True(Mm.objCharacterPanel.activeSelf);
-		Host.PressKey(KeyCode.Escape);
-		Host.Frame();
+		Press(KeyCode.Escape);
 		Assert.False(Mm.objCharacterPanel.activeSelf);
-		Host.PressKey(KeyCode.Escape);
-		Host.Frame();
+		Press(KeyCode.Escape);
 		Assert.False(Mm.objSlotPanel.activeSelf);
-		Host.PressKey(KeyCode.Escape);
-		Host.Frame();
+		Press(KeyCode.Escape);
 		Assert.True(Mm.objDialogExit.activeSelf);
-		Host.PressKey(KeyCode.Return);
-		Host.Frame();
+		Press(KeyCode.Return);
 		Assert.False(Mm.objDialogExit.activeSelf);
 	}
 
