@@ -24,7 +24,10 @@ static class Program {
 	static void Run(string[] w) {
 		switch (w[0]) {
 		case "frames": Host.Frames(int.Parse(w[1])); break;
-		case "click": Host.Send(w[1], w[2], w.Length > 3 ? Arg(string.Join(" ", w, 3, w.Length - 3)) : null); break;
+		case "click":
+			if (Scenes.IsButton(w[1], w[2])) Host.Send(w[1], w[2], w.Length > 3 ? Arg(string.Join(" ", w, 3, w.Length - 3)) : null);
+			else Console.Error.WriteLine("no such button: " + w[1] + " " + w[2]);
+			break;
 		case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
 		case "touch": Host.Touch(); break;
 		case "pause": Host.SetPaused(true); break;

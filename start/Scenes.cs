@@ -1,6 +1,7 @@
 // What each scene holds, standing in for the absent scene files: the objects, which start shown,
 // the prefabs, the data tables and the wiring a scene file would hold.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class Scenes
@@ -9,6 +10,40 @@ public static class Scenes
 	{
 		Host.RegisterScene("MenuScene", BuildMenu);
 		Host.RegisterScene("MainScene", BuildMain);
+	}
+
+	// The buttons each scene file wires: an object, then its methods (a trailing * stands for the rest of a name).
+	static readonly Dictionary<string, string[]> buttons = new Dictionary<string, string[]> {
+		{ "MenuScene", new[] {
+			"MainMenuManager ClickStart SelectedSlot1 SelectedSlot2 SelectedSlot3 SelectKnight SelectSorcerer SelectStage* NewGame " +
+			"ActiveSelectMap ActiveDeleteConfirm DeleteCharacter ActiveSelectMode StoryNewGame EndlessNewGame OpenOption CloseOption " +
+			"ClickCredit OnClick ClickExit CancelExit AcceptExit OpenGooglePlay ClickRanking ClickAchivement CloseGooglePlay OpenCloud " +
+			"ActiveSaveCloudDialog AcceptSaveCloud LoadFromCloud OpenNanoo MoreGames ClickShare SelectSimplified SelectTraditional",
+			"OptionManager ClickWeather ClickMusic ClickSound ClickVibrate ClickButton ChangeOption" } },
+		{ "MainScene", new[] {
+			"OptionManager ClickWeather ClickMusic ClickSound ClickVibrate ClickButton ChangeOption",
+			"Character OnPressGo ClickHPPotion ClickManaPotion",
+			"GameManager AutoCheck LeftSkillButtonDown LeftSkillButtonUp OpenShop CloseShop UpMonster ClickCallBoss NextStage OnClick " +
+			"ActivePause DisablePause OpenOption CloseOption OpenArtifactInven CloseArtifactInven DisableArtifact ClickSecretSpot Retry " +
+			"GotoMainMenu Keepon ClickRebirth Rebirth CancelRebirth AcceptBuyPotion CancelBuyPotion ClickVideoForGem ClickVideoForGold " +
+			"ClickOfferwall1 ClickOfferwall2 ShareFacebook ShareTwitter DeactiveShare AcceptTutorial* CancelTutorial* DeactiveTutorial*",
+			"ShopManager ClickCharTab ClickItemTab ClickPotionTab ClickGemTab ClickMonsterTab UpStr UpDex UpInt UpEnd SelectedItemUpdate " +
+			"SelectItem BuyItem EnchantItem BuyHPPotion BuyManaPotion",
+			"ArtifactEquipManager SelectArtifact",
+			"GemTabManager BuyInapp1 BuyInapp2 BuyInapp3 BuyInapp4 BuyInapp5" } },
+	};
+
+	public static bool IsButton(string obj, string method)
+	{
+		string[] lines;
+		if (Host.CurrentScene == null || !buttons.TryGetValue(Host.CurrentScene, out lines)) return false;
+		foreach (string line in lines) {
+			string[] w = line.Split(' ');
+			for (int i = 1; w[0] == obj && i < w.Length; i++) {
+				if (w[i] == method || (w[i].EndsWith("*") && method.StartsWith(w[i].TrimEnd('*')))) return true;
+			}
+		}
+		return false;
 	}
 
 	// An inactive root object holding T, so that fields can be set before Awake.
@@ -82,6 +117,14 @@ public static class Scenes
 		return go;
 	}
 
+	// A trigger collider of that size (see the stand-in's trigger rule), and the object's tag.
+	static GameObject Trigger(GameObject go, float size, string tag = "Untagged")
+	{
+		go.AddComponent<Collider>().size = size;
+		go.tag = tag;
+		return go;
+	}
+
 	static void BuildMain()
 	{
 		GameManager gm = Root<GameManager>("GameManager");
@@ -107,10 +150,10 @@ public static class Scenes
 		gm.objManaPotion = Prefab("ManaPotion", typeof(ManaPotionManager), rb);
 		gm.objTreasure = Prefab("Treasure", typeof(TreasureManager), rd);
 		gm.objBonfire = Prefab("Bonfire", typeof(BonfireManager));
-		gm.objFireball = Prefab("Fireball", typeof(FireballManager), rb);
+		gm.objFireball = Trigger(Prefab("Fireball", typeof(FireballManager), rb), 20f, "Fireball");
 		gm.objBomb = Prefab("Bomb", rb);
 		gm.objMeteo = Prefab("Meteo", rb);
-		gm.objHornshot = Prefab("Hornshot", typeof(HornshotManager), rb);
+		gm.objHornshot = Trigger(Prefab("Hornshot", typeof(HornshotManager), rb), 20f);
 		gm.objBossFire = Prefab("BossFire", rb);
 		gm.objUsedKey = Prefab("UsedKey", rb);
 		gm.objMessage = Prefab("Message", typeof(UIPanel), rb);
@@ -140,6 +183,7 @@ public static class Scenes
 			Under(panel, gm.objShop, panel == gm.objCharPanel);
 		}
 		gm.objGameover.AddComponent<GameOverManager>();
+		gm.objGameover.AddComponent<Animation>().clip = new AnimationClip { length = 1f, endEvent = "ActiveTutorialTipShop" };
 		gm.objGameover.name = "GameOver";
 		Under(gm.objGameover, gm.objMainUI, false);
 		gm.objBreaktime.name = "BreakTime";
@@ -153,6 +197,7 @@ public static class Scenes
 		gm.objAngel = angel;
 		PrincessManager princess = Root<PrincessManager>("Princess");
 		princess.objHeart.AddComponent<HeartManager>();
+		princess.objHeart.AddComponent<Animation>().clip = new AnimationClip { length = 2f, endEvent = "DisableHeart" };
 		princess.objHeart.SetActive(true);
 		Destroy(gm.objPrincess);
 		gm.objPrincess = princess.gameObject;
@@ -163,6 +208,11 @@ public static class Scenes
 
 		CharacterManager character = Root<CharacterManager>("Character");
 		character.transform.localPosition = new Vector3(0f, -155f, -3f);
+		Trigger(character.gameObject, 40f, "Character");
+		character.gemLabel.name = "Gem"; // the gem counter at the top of the main UI, where dropped gems fly
+		Under(character.gemLabel, gm.objMainUI);
+		character.gemLabel.transform.localPosition = new Vector3(0f, 330f, 0f);
+		Under(gm.objBadEnding, gm.objEnding);
 
 		OptionManager om = Root<OptionManager>("OptionManager");
 		om.objOptionPanel = gm.objOptionWindow;

@@ -151,12 +151,15 @@ public class FightTests
 		Assert.Equal(GameManager.GameState.GAMEOVER, Gm.GetState());
 		Assert.True(Gm.objGameover.activeSelf);
 		Assert.True(Gm.objGameover.transform.FindChild("WatchButton").gameObject.activeSelf);
-		Play.Click("GameOver", "ActiveTutorialTipShop");
-		Assert.True(Gm.objTipShop.activeSelf);
+		Play.Click("GameManager", "Retry"); // ignored while the game-over clip plays
+		Host.Frames(51);
+		Assert.True(Gm.objTipShop.activeSelf); // the clip's end shows the shop tip
 		Play.Click("GameManager", "DeactiveTutorialShop");
 		Assert.True(Gm.objShop.activeSelf);
 		Play.Click("GameManager", "CloseShop");
-		Play.Click("GameOver", "ActiveTutorialTipShop");
+		Gm.objGameover.SetActive(false);
+		Gm.objGameover.SetActive(true);
+		Host.Frames(51);
 		Assert.False(Gm.objTipShop.activeSelf);
 		GameManager old = Gm;
 		Play.Click("GameManager", "Retry");
@@ -225,7 +228,9 @@ public class FightTests
 	{
 		Play.NewGame();
 		Gm.DropGem(1, new Vector3(0f, -155f, 0f));
+		GameObject gem = GameObject.Find("Gem(Clone)");
 		Host.Frames(500);
+		Assert.True(Vector3.Distance(gem.transform.position, GameObject.Find("Gem").transform.position) < 5f);
 		Assert.Equal(1, Ch.GetGem());
 		Assert.Equal("1", Ch.gemLabel.text);
 		Assert.DoesNotContain("Gem(Clone)", Host.Show("ObjectPool"));
@@ -237,11 +242,15 @@ public class FightTests
 		return GameObject.Find("Hornshot(Clone)");
 	}
 
+	// A collider with that tag meets the horn shot for a frame.
 	static void Hit(GameObject horn, string tag)
 	{
 		GameObject by = new GameObject(tag);
 		by.tag = tag;
-		horn.SendMessage("OnTriggerEnter", by.AddComponent<Collider>());
+		by.AddComponent<Collider>().size = 1f;
+		by.transform.position = horn.transform.position;
+		Host.Frame();
+		UnityEngine.Object.Destroy(by);
 	}
 
 	[Fact]
@@ -262,8 +271,9 @@ public class FightTests
 		horn = Horn();
 		Hit(horn, "laser");
 		Assert.False(horn.activeSelf);
-		horn = Horn();
-		Hit(horn, "Character");
+		Gm.PickupHornshot(Ch.transform.position + new Vector3(50f, 0f, 0f));
+		horn = GameObject.Find("Hornshot(Clone)");
+		Host.Frame();
 		Assert.False(horn.activeSelf);
 		Assert.NotEqual("100/100", Hp);
 	}

@@ -50,6 +50,7 @@ public class GameTests
 		Gm.StartCoroutine(Gm.EndGame(0f));
 		Host.Frames(600);
 		Assert.True(Gm.objEnding.activeSelf);
+		Assert.True(Gm.objBadEnding.transform.Find("Label").gameObject.activeInHierarchy);
 		Assert.False(Gm.objMainUI.activeSelf);
 		Play.Click("GameManager", "DeactiveShare");
 		Host.Frames(60);

@@ -70,6 +70,22 @@ public static class Play
 		Host.Frames(30);
 	}
 
+	// Runs the start with these command lines on a fresh data folder; gives what it wrote to standard error.
+	public static string Start(params string[] commands)
+	{
+		Fresh();
+		TextWriter err = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetIn(new StringReader(string.Join("\n", commands)));
+		Console.SetError(log);
+		try {
+			typeof(Scenes).Assembly.GetType("Program").GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+		} finally {
+			Console.SetError(err);
+		}
+		return log.ToString();
+	}
+
 	public static GameManager Game { get { return GameManager.Instance; } }
 
 	public static string Text(GameObject obj)

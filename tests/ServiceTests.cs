@@ -97,6 +97,7 @@ public class ServiceTests
 		Gm.AddGold(600);
 		Ch.Hitted(100000);
 		Assert.True(Gm.objGameover.transform.FindChild("WatchButton2").gameObject.activeSelf);
+		Host.Frames(51);
 		int gems = Ch.GetGem();
 		Play.Click("GameManager", "ClickVideoForGem");
 		Assert.Equal(gems + 3, Ch.GetGem());
@@ -126,6 +127,20 @@ public class ServiceTests
 		Assert.Equal(before, Ch.GetGem());
 		Assert.Equal(0, EncryptedPlayerPrefs.GetInt("RemoveAds", 0));
 		Assert.True(Gm.isAdmob);
+	}
+
+	[Fact]
+	public void TheStartPressesOnlyTheScenesButtons()
+	{
+		string log = Play.Start("click MainMenuManager ClickStart", "click MainMenuManager SelectedSlot1", "click MainMenuManager SelectKnight",
+			"click MainMenuManager SelectStage1", "click MainMenuManager NewGame", "frames 3", "click GameManager InappConfirm sku_bka_inapp1",
+			"click Character AddGem 999", "click GameManager SuccessRemoveAds", "click GameManager OpenShop");
+		Assert.Contains("no such button: Character AddGem", log);
+		Assert.Contains("no such button: GameManager InappConfirm", log);
+		Assert.Equal(0, Ch.GetGem());
+		Assert.Equal(0, EncryptedPlayerPrefs.GetInt("RemoveAds", 0));
+		Assert.True(Gm.isAdmob);
+		Assert.True(Gm.objShop.activeSelf);
 	}
 
 	[Fact]

@@ -205,8 +205,9 @@ public class StageTests
 		Play.NewGame();
 		Gm.objPrincess.SetActive(true);
 		GameObject heart = Gm.objPrincess.GetComponent<PrincessManager>().objHeart;
+		Host.Frames(99);
 		Assert.True(heart.activeInHierarchy);
-		Play.Click(heart.name, "DisableHeart");
+		Host.Frames(2); // the heart's clip ends with its DisableHeart event
 		Assert.False(heart.activeSelf);
 	}
 }

@@ -116,8 +116,10 @@ namespace UnityEngine {
 		public void Clear() { }
 	}
 
+	// A trigger of `size`: see Host.Triggers.
 	public class Collider : Component {
 		public bool enabled = true;
+		public float size;
 	}
 
 	public class Rigidbody : Component {
@@ -146,12 +148,24 @@ namespace UnityEngine {
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
-	// No clips: Play only records the name asked for; nothing is ever playing.
+	// A clip: its length and the animation event sent to its object at its end, if any.
+	public class AnimationClip : Object {
+		public float length;
+		public string endEvent;
+	}
+
+	// Plays its clip (if it has one) for the clip's length, in scaled time; at the end the clip's event is sent to the object.
 	public class Animation : Behaviour {
-		internal string played;
-		public bool isPlaying { get { return false; } }
-		public bool Play() { played = ""; return true; }
-		public bool Play(string animation) { played = animation; return true; }
-		public void Stop() { }
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		internal float left;
+		public bool isPlaying { get { return left > 0; } }
+		public bool Play() { left = clip != null ? clip.length : 0; return clip != null; }
+		public bool Play(string animation) { return clip != null && clip.name == animation && Play(); }
+		public void Stop() { left = 0; }
+		internal void Step(float dt) {
+			if (left <= 0 || (left -= dt) > 0) return;
+			if (clip.endEvent != null) go.SendMessage(clip.endEvent);
+		}
 	}
 }

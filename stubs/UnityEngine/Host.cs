@@ -22,6 +22,9 @@ namespace UnityEngine {
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<MonoBehaviour> scripts = new List<MonoBehaviour>();
 		internal static List<Rigidbody> bodies = new List<Rigidbody>();
+		static List<Collider> colliders = new List<Collider>();
+		static List<Animation> animations = new List<Animation>();
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		internal static bool touch;
 		internal static int frame;
@@ -58,7 +61,7 @@ namespace UnityEngine {
 
 		public static void Reset() {
 			foreach (var go in objects.ToArray()) if (go.tr.par == null) Kill(go);
-			objects.Clear(); scripts.Clear(); bodies.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
+			objects.Clear(); scripts.Clear(); bodies.Clear(); colliders.Clear(); animations.Clear(); touching.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
 			keys.Clear(); nextKeys.Clear(); touch = nextTouch = false;
 			Time.now = Time.real = fixedTime = 0; Time.timeScale = 1f; Time.deltaTime = 0.02f; frame = 0;
 			QuitRequested = false; CurrentScene = null; nextScene = null; nextSceneOp = null;
@@ -95,7 +98,9 @@ namespace UnityEngine {
 				foreach (var rb in bodies.ToArray()) if (!rb.destroyed && rb.go.activeInHierarchy) rb.Step();
 				Time.deltaTime = (float)dt;
 			}
+			Triggers();
 			foreach (var mb in list) if (Live(mb) && mb.started) CallMethod(mb, "Update", null, false);
+			foreach (var a in animations.ToArray()) if (!a.destroyed && a.go.activeInHierarchy) a.Step((float)dt);
 			RunCoroutines(false);
 			RunInvokes();
 			inEndOfFrame = true;
@@ -112,6 +117,8 @@ namespace UnityEngine {
 			objects.RemoveAll(o => o.destroyed);
 			scripts.RemoveAll(o => o.destroyed);
 			bodies.RemoveAll(o => o.destroyed);
+			colliders.RemoveAll(o => o.destroyed);
+			animations.RemoveAll(o => o.destroyed);
 			coroutines.RemoveAll(c => c.done);
 			keys.Clear();
 			touch = false;
@@ -184,6 +191,8 @@ namespace UnityEngine {
 			var mb = c as MonoBehaviour;
 			if (mb != null) scripts.Add(mb);
 			if (c is Rigidbody) bodies.Add((Rigidbody)c);
+			if (c is Collider) colliders.Add((Collider)c);
+			if (c is Animation) animations.Add((Animation)c);
 			if (mb != null && fill) {
 				Fill(mb);
 				if (go.activeInHierarchy && !mb.destroyed) Wake(mb);
@@ -224,6 +233,27 @@ namespace UnityEngine {
 				if (!now) StopCoroutines(mb, c => true);
 				else if (!mb.awoken && mb.go.activeInHierarchy) Wake(mb);
 			}
+			if (now) foreach (var a in go.GetComponentsInChildren<Animation>()) if (a.playAutomatically) a.Play();
+		}
+
+		// The one trigger rule: two active objects with enabled colliders closer than the sum of their sizes
+		// get OnTriggerEnter(the other's collider) on the frame they first overlap.
+		static void Triggers() {
+			var live = colliders.FindAll(c => !c.destroyed && c.enabled && c.go.activeInHierarchy);
+			var now = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < live.Count; i++)
+				for (int j = i + 1; j < live.Count; j++) {
+					Collider a = live[i], b = live[j];
+					if (Vector3.Distance(a.transform.position, b.transform.position) >= a.size + b.size || !now.Add((a, b)) || touching.Contains((a, b))) continue;
+					Enter(a, b);
+					Enter(b, a);
+				}
+			touching = now;
+		}
+
+		static void Enter(Collider c, Collider other) {
+			if (c.go.activeInHierarchy)
+				foreach (var mb in c.go.comps.ToArray()) if (mb is MonoBehaviour && !mb.destroyed) CallMethod(mb, "OnTriggerEnter", other, true);
 		}
 
 		static void Gather(GameObject go, List<MonoBehaviour> list) {
