@@ -183,6 +183,10 @@ public class CharacterManager : MonoBehaviour {
 		return value * (10 + ShopManager.Instance.GetEnchant(kind)) / 10;
 	}
 
+	public int GetAtk() {
+		return atk;
+	}
+
 	public int GetHPMax() {
 		return hpMax;
 	}

@@ -648,6 +648,7 @@ public partial class GameManager : MonoBehaviour {
 
 			// 게임 자동 저장
 			Autosave();
+			EndingSetData();
 			objMainUI.SetActive(false);
 		} else { // Each Stg Clear
 			if (posStage == 0) {

@@ -28,6 +28,29 @@ public class MonsterManager : MonoBehaviour {
 		CancelInvoke();
 		GetComponent<Rigidbody>().useGravity = false;
 		GetComponent<Renderer>().material.mainTexture = data.texture1;
+		if (BossType > 0) {
+			InvokeRepeating("Fire", 10f, 10f);
+		}
+	}
+
+	// a boss shoots at the character from where it stands: a dragon its fire, the others a horn shot
+	void Fire() {
+		GameManager gm = GameManager.Instance;
+		if (state == MonState.DEAD || !gm.IsScroll()) {
+			return;
+		}
+		if (lv >= 60) {
+			gm.PickupBossFire(transform.position);
+		} else {
+			gm.PickupHornshot(transform.position);
+		}
+	}
+
+	// a meteor or a bomb of the special items
+	void OnTriggerEnter(Collider other) {
+		if (other.CompareTag("Meteo") || other.CompareTag("Bomb")) {
+			Damage(CharacterManager.Instance.GetAtk() * 3, false);
+		}
 	}
 
 	public void UpdateSpeed() {

@@ -142,7 +142,7 @@ public static class Scenes
 		Type rb = typeof(Rigidbody), rd = typeof(Renderer);
 		gm.objDamage = Prefab("Damage", typeof(UILabel), rb);
 		gm.objDeco = Prefab("Deco", typeof(DecoManager), rd);
-		gm.objMonster = Prefab("Monster", typeof(MonsterManager), rb, rd);
+		gm.objMonster = Trigger(Prefab("Monster", typeof(MonsterManager), rb, rd), 64f, "Monster");
 		gm.objCoin = Prefab("Coin", typeof(CoinManager), typeof(UISprite), rb);
 		gm.objGem = Prefab("Gem", typeof(GemManager), rb);
 		gm.objKey = Prefab("Key", rb);
@@ -151,8 +151,8 @@ public static class Scenes
 		gm.objTreasure = Prefab("Treasure", typeof(TreasureManager), rd);
 		gm.objBonfire = Prefab("Bonfire", typeof(BonfireManager));
 		gm.objFireball = Trigger(Prefab("Fireball", typeof(FireballManager), rb), 20f, "Fireball");
-		gm.objBomb = Prefab("Bomb", rb);
-		gm.objMeteo = Prefab("Meteo", rb);
+		gm.objBomb = Trigger(Prefab("Bomb", rb), 150f, "Bomb");
+		gm.objMeteo = Trigger(Prefab("Meteo", rb), 700f, "Meteo");
 		gm.objHornshot = Trigger(Prefab("Hornshot", typeof(HornshotManager), rb), 20f);
 		gm.objBossFire = Prefab("BossFire", rb);
 		gm.objUsedKey = Prefab("UsedKey", rb);
@@ -208,7 +208,7 @@ public static class Scenes
 
 		CharacterManager character = Root<CharacterManager>("Character");
 		character.transform.localPosition = new Vector3(0f, -155f, -3f);
-		Trigger(character.gameObject, 40f, "Character");
+		Trigger(character.gameObject, 64f, "Character");
 		character.gemLabel.name = "Gem"; // the gem counter at the top of the main UI, where dropped gems fly
 		Under(character.gemLabel, gm.objMainUI);
 		character.gemLabel.transform.localPosition = new Vector3(0f, 330f, 0f);

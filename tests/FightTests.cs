@@ -279,6 +279,30 @@ public class FightTests
 	}
 
 	[Fact]
+	public void CalledBossShootsHornShotsThatHitTheCharacter()
+	{
+		Play.NewGame();
+		Play.Run();
+		Play.Click("GameManager", "ClickCallBoss", 1);
+		Assert.Contains("OnTrigger Enter - char", ServiceTests.Logged(() => Host.Frames(600)));
+	}
+
+	[Fact]
+	public void MeteorsAndBombsHitTheMonstersTheyMeet()
+	{
+		Play.NewGame();
+		Play.Run();
+		foreach (string item in new[] { "item2", "item6" }) {
+			Spawn(-1f);
+			int kills = Gm.GetMonsterKillCount();
+			Gm.SetSpecialItem(item);
+			Host.PressKey(KeyCode.S);
+			Host.Frames(30);
+			Assert.True(Gm.GetMonsterKillCount() > kills, item);
+		}
+	}
+
+	[Fact]
 	public void AutoAttackKillsTheCalledBossAndTheStageIsCleared()
 	{
 		Play.NewGame();

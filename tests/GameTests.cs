@@ -46,9 +46,12 @@ public class GameTests
 	{
 		Play.NewGame();
 		EncryptedPlayerPrefs.SetInt("StagePos", 11);
+		EncryptedPlayerPrefs.SetLong("Slot0_gold", 1000);
 		Play.Reload("MainScene");
 		Gm.StartCoroutine(Gm.EndGame(0f));
 		Host.Frames(600);
+		string stages = Play.Pref("Slot0_StateStage");
+		int artifacts = Gm.GetArtifactCount();
 		Assert.True(Gm.objEnding.activeSelf);
 		Assert.True(Gm.objBadEnding.transform.Find("Label").gameObject.activeInHierarchy);
 		Assert.False(Gm.objMainUI.activeSelf);
@@ -57,8 +60,14 @@ public class GameTests
 		Play.Click("GameManager", "OnClick");
 		Assert.True(Gm.objCredit.activeSelf);
 		Play.Click("GameManager", "OnClick");
-		Host.Frame();
+		Host.Frames(2);
 		Assert.Equal("MenuScene", Host.CurrentScene);
+		Play.Menu("ClickStart", "SelectedSlot1", "ActiveSelectMap", "SelectStage1");
+		Host.Frames(3);
+		Assert.Equal("0 G", Gm.coinLabel.text);
+		Assert.Equal(1, Gm.GetMonsterLevel());
+		Assert.Equal(stages, Play.Pref("Slot0_StateStage"));
+		Assert.Equal(artifacts, Gm.GetArtifactCount());
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ public class ServiceTests
 	CharacterManager Ch { get { return CharacterManager.Instance; } }
 
 	// What the action writes with Debug.Log.
-	static string Logged(Action action)
+	internal static string Logged(Action action)
 	{
 		TextWriter old = Console.Error;
 		StringWriter log = new StringWriter();

@@ -200,14 +200,26 @@ public class StageTests
 	}
 
 	[Fact]
-	public void HeartHidesThroughThePrincess()
+	public void GoodEndingHeartLeadsToTheResultCreditAndMenu()
 	{
 		Play.NewGame();
-		Gm.objPrincess.SetActive(true);
+		EncryptedPlayerPrefs.SetInt("StagePos", 11);
+		EncryptedPlayerPrefs.SetString("Slot0_artifact", new string('1', 20));
+		Play.Reload("MainScene");
+		Gm.StartCoroutine(Gm.EndGame(0f));
+		Host.Frames(600);
+		Play.Click("GameManager", "DeactiveShare");
 		GameObject heart = Gm.objPrincess.GetComponent<PrincessManager>().objHeart;
-		Host.Frames(99);
 		Assert.True(heart.activeInHierarchy);
-		Host.Frames(2); // the heart's clip ends with its DisableHeart event
+		Assert.False(Gm.objResult.activeSelf);
+		Host.Frames(101); // the heart's clip ends with its DisableHeart event
 		Assert.False(heart.activeSelf);
+		Assert.True(Gm.objResult.activeSelf);
+		Assert.StartsWith("Kill", Play.Text(GameObject.Find("Kill Monster")));
+		Play.Click("GameManager", "OnClick");
+		Assert.True(Gm.objCredit.activeSelf);
+		Play.Click("GameManager", "OnClick");
+		Host.Frame();
+		Assert.Equal("MenuScene", Host.CurrentScene);
 	}
 }
