@@ -116,7 +116,7 @@ public static class Scenes
 		gm.objMessage = Prefab("Message", typeof(UIPanel), rb);
 		gm.objMessage.transform.FindChild("Label").gameObject.AddComponent<UILabel>();
 		gm.objFood = Prefab("Food", typeof(FoodManager));
-		gm.objSpecial = Prefab("Special", rd, rb);
+		gm.objSpecial = Prefab("Special", typeof(SpecialItemManager), rd, rb);
 
 		// The main UI: the HUD labels, the GO button and the shop button that holds labelShop.
 		gm.objMainUI.SetActive(true);

@@ -207,14 +207,14 @@ public class FightTests
 		Play.NewGame();
 		Play.Run();
 		MonsterManager m = Spawn(300f, 9);
-		Play.Click("GameManager", "SetSpecialItem", "item3");
+		Gm.SetSpecialItem("item3");
 		Assert.NotNull(Gm.textureSpecailItem.mainTexture);
 		Host.PressKey(KeyCode.S);
 		Host.Frame();
 		Assert.Null(Gm.textureSpecailItem.mainTexture);
 		Assert.True(Bar(m) < 1f);
 		Ch.Hitted(30);
-		Play.Click("GameManager", "SetSpecialItem", "item5");
+		Gm.SetSpecialItem("item5");
 		Host.PressKey(KeyCode.S);
 		Host.Frame();
 		Assert.Equal(Ch.GetHPMax() + "/" + Ch.GetHPMax(), Hp);

@@ -1,0 +1,31 @@
+using UnityEngine;
+using Xunit;
+
+// Drops picked up on landing, direction keys, the share screenshot, the exit ad and endless play
+// (JOBS.md G2, G3, G9, G12, G15, G16, M10, M13).
+public class PlayJoinTests
+{
+	GameManager Gm { get { return GameManager.Instance; } }
+	CharacterManager Ch { get { return CharacterManager.Instance; } }
+
+	static void Press(KeyCode key)
+	{
+		Host.PressKey(key);
+		Host.Frame();
+	}
+
+	[Fact]
+	public void DroppedSpecialItemIsPickedUpOnLandingAndUsedWithS()
+	{
+		Play.NewGame();
+		Play.Run();
+		Ch.Hitted(30);
+		Gm.PickupSpecailItem(4, new Vector3(100f, -155f, 0f));
+		Assert.Null(Gm.textureSpecailItem.mainTexture);
+		Host.Frames(300);
+		Assert.Equal("item5", Gm.textureSpecailItem.mainTexture.name);
+		Press(KeyCode.S);
+		Assert.Null(Gm.textureSpecailItem.mainTexture);
+		Assert.Equal(Ch.GetHPMax() + "/" + Ch.GetHPMax(), Ch.hpLabel.text);
+	}
+}
