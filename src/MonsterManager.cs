@@ -120,7 +120,6 @@ public class MonsterManager : MonoBehaviour {
 		}
 		if (gm.IsChance(5)) {
 			gm.PickupKey(pos);
-			CharacterManager.Instance.AddKey(1);
 		}
 		gm.DropSpecialItem(3, pos);
 		if (BossType > 0) {

@@ -102,7 +102,7 @@ public static class Scenes
 		gm.objMonster = Prefab("Monster", typeof(MonsterManager), rb, rd);
 		gm.objCoin = Prefab("Coin", typeof(CoinManager), typeof(UISprite), rb);
 		gm.objGem = Prefab("Gem", typeof(GemManager), rb);
-		gm.objKey = Prefab("Key", rb);
+		gm.objKey = Prefab("Key", typeof(KeyManager), rb);
 		gm.objPotion = Prefab("Potion", typeof(PotionManager), rb);
 		gm.objManaPotion = Prefab("ManaPotion", typeof(ManaPotionManager), rb);
 		gm.objTreasure = Prefab("Treasure", typeof(TreasureManager), rd);

@@ -28,4 +28,16 @@ public class PlayJoinTests
 		Assert.Null(Gm.textureSpecailItem.mainTexture);
 		Assert.Equal(Ch.GetHPMax() + "/" + Ch.GetHPMax(), Ch.hpLabel.text);
 	}
+
+	[Fact]
+	public void DroppedKeyIsCountedWhenItLands()
+	{
+		Play.NewGame();
+		Gm.PickupKey(new Vector3(100f, -155f, 0f));
+		Host.Frames(5);
+		Assert.Equal(0, Ch.GetKey());
+		Host.Frames(300);
+		Assert.Equal("1", Ch.keyLabel.text);
+		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_key"));
+	}
 }
