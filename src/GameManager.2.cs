@@ -214,6 +214,22 @@ public partial class GameManager : MonoBehaviour
 				UseSpecialItem();
 			}
 		}
+		if(Input.GetKeyDown(KeyCode.UpArrow))
+		{
+			ChangeUpMenu();
+		}
+		if(Input.GetKeyDown(KeyCode.DownArrow))
+		{
+			ChangeDownMenu();
+		}
+		if(Input.GetKeyDown(KeyCode.LeftArrow))
+		{
+			ChangeLeftMenu();
+		}
+		if(Input.GetKeyDown(KeyCode.RightArrow))
+		{
+			ChangeRightMenu();
+		}
 	}
 
 	private void FixedUpdate()

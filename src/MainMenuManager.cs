@@ -274,6 +274,19 @@ public class MainMenuManager : MonoBehaviour
 				}
 			}
 		}
+		
+		if( Input.GetKeyDown(KeyCode.UpArrow) == true ){
+			ChangeUpMenu();
+		}
+		if( Input.GetKeyDown(KeyCode.DownArrow) == true ){
+			ChangeDownMenu();
+		}
+		if( Input.GetKeyDown(KeyCode.LeftArrow) == true ){
+			ChangeLeftMenu();
+		}
+		if( Input.GetKeyDown(KeyCode.RightArrow) == true ){
+			ChangeRightMenu();
+		}
 	}
 	
 	void FixedUpdate()

@@ -40,4 +40,23 @@ public class PlayJoinTests
 		Assert.Equal("1", Ch.keyLabel.text);
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_key"));
 	}
+
+	[Fact]
+	public void ArrowKeyOnAMonsterInTheAirGivesAHitCombo()
+	{
+		Play.NewGame();
+		Play.Run();
+		Host.Frames(30);
+		GameObject go = Gm.monsterPool.pop();
+		go.transform.localPosition = new Vector3(300f, -155f, -2f);
+		MonsterManager m = go.GetComponent<MonsterManager>();
+		m.SetData(Gm.monsterArray[9]);
+		go.SetActive(true);
+		for (int i = 0; i < 100 && m.GetState() != MonsterManager.MonState.AIR; i++) {
+			m.Damage(1, false);
+		}
+		Press(KeyCode.UpArrow);
+		Assert.Equal("1HIT", Gm.hitLabel.text);
+		Assert.True(Gm.hitLabel.gameObject.activeSelf);
+	}
 }
