@@ -610,6 +610,7 @@ public partial class GameManager : MonoBehaviour {
 		
 		yield return new WaitForSeconds (tempTime);
 
+		yield return StartCoroutine (TakeSnapshot ());
 		ActiveShare ();
 
 		if (posStage >= 11) { // All Stage Clear, Ending

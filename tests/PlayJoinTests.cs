@@ -59,4 +59,16 @@ public class PlayJoinTests
 		Assert.Equal("1HIT", Gm.hitLabel.text);
 		Assert.True(Gm.hitLabel.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void ShareCarriesTheScreenshotTakenBeforeThePopup()
+	{
+		Play.NewGame();
+		Gm.StartCoroutine(Gm.EndGame(0f));
+		Host.Frames(500);
+		Assert.True(Gm.objShare.activeSelf);
+		Assert.True(Gm.playScrShot != null);
+		Play.Click("GameManager", "ShareFacebook");
+		Assert.False(Gm.objShare.activeSelf);
+	}
 }
