@@ -69,6 +69,7 @@ public static class Scenes
 		om.objOptionPanel = mm.objOptionPanel;
 		Activate(mm, om, Root<SoundManager>("SoundManager"), Root<SocialManager>("SocialManager"),
 			Root<CloudManager>("CloudManager"), Root<AdmobManager>("AdmobManager"));
+		Activate(Root<TnkAdHandler>("testhandler"));
 	}
 
 	// An inactive prefab named as the scripts match its clones ("Monster(Clone)"), holding T.

@@ -1,4 +1,4 @@
-// Stand-in for the Tnk offerwall plugin (TnkAd).
+// Stand-in for the Tnk offerwall and interstitial plugin (TnkAd).
 using UnityEngine;
 
 namespace TnkAd {
@@ -12,7 +12,19 @@ namespace TnkAd {
 
 		public void showAdList() { Logged("showAdList"); }
 
-		public void prepareInterstitialAd(string logicName, string handler) { Logged("prepareInterstitialAd " + logicName + " " + handler); }
+		private string handler;
+
+		// As the plugin does, the results are messages sent to the handler object named here.
+		public void prepareInterstitialAd(string logicName, string handler) {
+			Logged("prepareInterstitialAd " + logicName + " " + handler);
+			this.handler = handler;
+			GameObject.Find(handler).SendMessage("onLoadInterstitialAd");
+		}
+
+		public void showInterstitialAd() {
+			Logged("showInterstitialAd");
+			GameObject.Find(handler).SendMessage("onCloseInterstitialAd");
+		}
 
 		private static void Logged(string call) {
 			Host.Note("TnkAd." + call);

@@ -71,4 +71,15 @@ public class PlayJoinTests
 		Play.Click("GameManager", "ShareFacebook");
 		Assert.False(Gm.objShare.activeSelf);
 	}
+
+	[Fact]
+	public void AcceptingExitByKeysShowsTheExitAdAndQuits()
+	{
+		Play.Menu();
+		Press(KeyCode.Escape);
+		Press(KeyCode.LeftArrow);
+		Press(KeyCode.Return);
+		Assert.Contains("TnkAd.showInterstitialAd", Host.Log);
+		Assert.True(Host.QuitRequested);
+	}
 }

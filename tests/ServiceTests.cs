@@ -36,7 +36,7 @@ public class ServiceTests
 		Assert.False(Mm.objDialogExit.activeSelf);
 		Play.Menu("ClickExit", "AcceptExit");
 		Assert.Contains("TnkAd.prepareInterstitialAd exit_full_banner testhandler", Host.Log);
-		Assert.False(Host.QuitRequested);
+		Assert.True(Host.QuitRequested);
 	}
 
 	[Fact]
