@@ -82,4 +82,16 @@ public class PlayJoinTests
 		Assert.Contains("TnkAd.showInterstitialAd", Host.Log);
 		Assert.True(Host.QuitRequested);
 	}
+
+	[Fact]
+	public void NewEndlessGameWithAutoAttackReachesItsFirstBreakTime()
+	{
+		Play.NewGame("SelectKnight", "EndlessNewGame");
+		Play.Run();
+		Play.Click("GameManager", "AutoCheck");
+		Host.Frames(900);
+		Assert.Equal(GameManager.GameState.BREAKTIME, Gm.GetState());
+		Assert.True(Gm.objBreaktime.activeSelf);
+		Assert.NotEqual(CharacterManager.CharState.DEAD, Ch.GetState());
+	}
 }
