@@ -822,7 +822,9 @@ public partial class GameManager : MonoBehaviour
 		// The stage is shown to the player counting from 1.
 		labelStage.text = "STAGE " + (posStage + 1).ToString();
 
-		SetStageMonsterMaxLevel();
+		if (!isEndlessMode) {
+			SetStageMonsterMaxLevel();	// endless mode keeps the top level SetDataMode set
+		}
 		PickupMonster();	// kind of monsters
 		AddGold(0);
 		timeDrop = Time.time;

@@ -104,6 +104,7 @@ public static class Scenes
 		om.objOptionPanel = mm.objOptionPanel;
 		Activate(mm, om, Root<SoundManager>("SoundManager"), Root<SocialManager>("SocialManager"),
 			Root<CloudManager>("CloudManager"), Root<AdmobManager>("AdmobManager"));
+		Activate(Root<TnkAdHandler>("testhandler"));
 	}
 
 	// An inactive prefab named as the scripts match its clones ("Monster(Clone)"), holding T.
@@ -145,7 +146,7 @@ public static class Scenes
 		gm.objMonster = Trigger(Prefab("Monster", typeof(MonsterManager), rb, rd), 64f, "Monster");
 		gm.objCoin = Prefab("Coin", typeof(CoinManager), typeof(UISprite), rb);
 		gm.objGem = Prefab("Gem", typeof(GemManager), rb);
-		gm.objKey = Prefab("Key", rb);
+		gm.objKey = Prefab("Key", typeof(KeyManager), rb);
 		gm.objPotion = Prefab("Potion", typeof(PotionManager), rb);
 		gm.objManaPotion = Prefab("ManaPotion", typeof(ManaPotionManager), rb);
 		gm.objTreasure = Prefab("Treasure", typeof(TreasureManager), rd);
@@ -159,7 +160,7 @@ public static class Scenes
 		gm.objMessage = Prefab("Message", typeof(UIPanel), rb);
 		gm.objMessage.transform.FindChild("Label").gameObject.AddComponent<UILabel>();
 		gm.objFood = Prefab("Food", typeof(FoodManager));
-		gm.objSpecial = Prefab("Special", rd, rb);
+		gm.objSpecial = Prefab("Special", typeof(SpecialItemManager), rd, rb);
 
 		// The main UI: the HUD labels, the GO button and the shop button that holds labelShop.
 		gm.objMainUI.SetActive(true);
