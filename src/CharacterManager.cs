@@ -21,6 +21,10 @@ public class CharacterManager : MonoBehaviour {
 	public int pants;
 	public int shoes;
 
+	// enchant levels bought in the shop, one an item kind, kept with the items
+	public static readonly string[] itemKinds = { "weapon", "shield", "armor", "helmet", "pants", "shoes" };
+	public int[] enchant = new int[6];
+
 	public int gemCount;
 
 	public GameObject objCharacterDialogue;
@@ -90,6 +94,9 @@ public class CharacterManager : MonoBehaviour {
 		helmet = EncryptedPlayerPrefs.GetInt(k + "helmet", 0);
 		pants = EncryptedPlayerPrefs.GetInt(k + "pants", 0);
 		shoes = EncryptedPlayerPrefs.GetInt(k + "shoes", 0);
+		for (int i = 0; i < enchant.Length; i++) {
+			enchant[i] = EncryptedPlayerPrefs.GetInt(k + "enchant_" + itemKinds[i], 0);
+		}
 		ApplyData(0);
 	}
 
@@ -115,6 +122,9 @@ public class CharacterManager : MonoBehaviour {
 		SaveItem(k + "helmet", helmet);
 		SaveItem(k + "pants", pants);
 		SaveItem(k + "shoes", shoes);
+		for (int i = 0; i < enchant.Length; i++) {
+			SaveItem(k + "enchant_" + itemKinds[i], enchant[i]);
+		}
 	}
 
 	public void SaveCharacter(string key, int v) {
@@ -132,6 +142,7 @@ public class CharacterManager : MonoBehaviour {
 		helmet = 0;
 		pants = 0;
 		shoes = 0;
+		enchant = new int[6];
 		strLevel = 0;
 		dexLevel = 0;
 		intLevel = 0;

@@ -16,7 +16,7 @@ public class ShopManager : MonoBehaviour {
 	private const int MAX_ENCHANT = 10;
 
 	private static readonly string[] statLabels = { "strLabel", "dexLabel", "intLabel", "hpLabel" };
-	private static readonly string[] kinds = { "weapon", "shield", "armor", "helmet", "pants", "shoes" };
+	private static readonly string[] kinds = CharacterManager.itemKinds;
 	private static readonly string[] skus = { "sku_bka_inapp1", "sku_bkafree_inapp2", "sku_bka_inapp3", "sku_bkafree_inapp4", "sku_bka_inapp5" };
 
 	private List<ITEM> items = new List<ITEM>();
@@ -243,7 +243,8 @@ public class ShopManager : MonoBehaviour {
 		}
 		if (GameManager.Instance.SpendGem(EnchantPrice(enchant)))
 		{
-			EncryptedPlayerPrefs.SetInt(GameManager.Instance.saveTempString + "enchant_" + kind, enchant + 1);
+			CharacterManager.Instance.enchant[System.Array.IndexOf(kinds, kind)] = enchant + 1;
+			CharacterManager.Instance.SaveItemAll();
 			CharacterManager.Instance.ApplyData(1);
 			ItemUpdate();
 		}
@@ -252,7 +253,7 @@ public class ShopManager : MonoBehaviour {
 	// kind: weapon, shield, armor, helmet, pants, shoes
 	public int GetEnchant(string kind)
 	{
-		return EncryptedPlayerPrefs.GetInt(GameManager.Instance.saveTempString + "enchant_" + kind, 0);
+		return CharacterManager.Instance.enchant[System.Array.IndexOf(kinds, kind)];
 	}
 
 	private int EnchantPrice(int enchant)
