@@ -20,6 +20,7 @@ public class CloudManager : MonoBehaviour {
 		"weapon", "shield", "armor", "helmet", "pants", "shoes", "artifact", "GameState", "SelectCharacter",
 		"StateStage", "RebirthCount", "deathCount", "killTotal", "maxKill", "saveKingdom", "playTime",
 		"goldAmount", "monLv", "curscore", "highscore", "clearTime", "countDragonArtifact", "distance",
+		"enchant_weapon", "enchant_shield", "enchant_armor", "enchant_helmet", "enchant_pants", "enchant_shoes",
 		"charArtifact1", "charArtifact2", "charArtifact3",
 		"HaveChestArtifact", "HaveDeathArtifact", "HaveDecoArtifact", "HavePotionArtifact", "HaveSkyArtifact", "HaveTechnicArtifact",
 		"SkullRingLevel", "HeartStoneLevel", "RingStrengthLevel", "MagicBookLevel", "NecklaceDefenceLevel",
@@ -30,8 +31,8 @@ public class CloudManager : MonoBehaviour {
 	};
 	static readonly string[] stageKeys = { "highscore", "retryCount", "bCallBoss" };
 	static readonly string[] sharedKeys = {
-		"SlotPos", "StagePos", "GameMode", "GameState", "StateStage", "RemoveAds", "ChineseFont", "AutoAttack",
-		"OptionWeather", "OptionMusic", "OptionSound", "OptionVibrate", "OptionButton", "countDragonArtifact", "distance",
+		"SlotPos", "StagePos", "GameMode", "StateStage", "RemoveAds", "ChineseFont", "AutoAttack",
+		"OptionWeather", "OptionMusic", "OptionSound", "OptionVibrate", "OptionButton",
 		"tutorialStart", "tutorialCharacter", "tutorialItem", "tutorialTipAbility", "tutorialTipAir", "tutorialTipAngel",
 		"tutorialTipCharge", "tutorialTipChest", "tutorialTipDeco", "tutorialTipPotion", "tutorialTipShop",
 		"tutorialTipSpecial", "tutorialTipTooltip",
@@ -102,8 +103,13 @@ public class CloudManager : MonoBehaviour {
 					return;
 				}
 				Dictionary<string, string> data = JsonMapper.ToObject<Dictionary<string, string>>(Encoding.UTF8.GetString(bytes));
-				foreach (KeyValuePair<string, string> pair in data) {
-					EncryptedPlayerPrefs.SetString(pair.Key, pair.Value);
+				// the save replaces the saved data: a key it does not hold is deleted
+				foreach (string key in SavedKeys()) {
+					if (data.ContainsKey(key)) {
+						EncryptedPlayerPrefs.SetString(key, data[key]);
+					} else {
+						PlayerPrefs.DeleteKey(key);
+					}
 				}
 				MainMenuManager.Instance.OnCloudLoadState(true);
 			});
