@@ -53,24 +53,43 @@ public class ServiceTests
 		Assert.False(Mm.objGooglePanel.activeSelf);
 	}
 
+	// A new game on slot N, from the menu, and back to the menu.
+	static void PlaySlot(int n, Action play)
+	{
+		Play.Menu("ClickStart", "SelectedSlot" + n, "SelectKnight", "SelectStage1", "NewGame");
+		Host.Frames(3);
+		play();
+		Play.Click("GameManager", "GotoMainMenu");
+		Host.Frames(2);
+	}
+
+	// Enchant levels go with the slot: a deleted slot starts again at +0; a cloud load replaces the
+	// saved data, bringing them back and emptying a slot started after the save.
 	[Fact]
 	public void CloudSaveThenLoadBringsTheSlotsBackAndReloadsTheMenu()
 	{
-		Play.NewGame();
-		Gm.AddGold(1234);
-		Play.Click("GameManager", "GotoMainMenu");
-		Host.Frames(2);
+		Play.Menu();
+		PlaySlot(1, () => {
+			Ch.AddGem(12);
+			Play.Click("GameManager", "OpenShop");
+			Play.Click("ShopManager", "ClickItemTab");
+			Play.Click("ShopManager", "EnchantItem");
+			Play.Click("GameManager", "CloseShop");
+		});
 		Play.Menu("OpenCloud", "ActiveSaveCloudDialog", "AcceptSaveCloud");
 		Assert.Equal(Localization.Get("SaveCompleted"), Mm.labelMessage.text);
-		Play.Menu("ClickStart", "SelectedSlot1", "DeleteCharacter", "CancelSlot");
-		Assert.Equal("new", Mm.stateSlot[0]);
+		Play.Menu("ClickStart", "SelectedSlot1", "ActiveDeleteConfirm", "DeleteCharacter");
+		PlaySlot(1, () => Assert.Equal("Short Sword +0", Play.Text(Gm.objItemPanel.transform.Find("UpgradeItemLabel").gameObject)));
+		PlaySlot(2, () => { });
 		MainMenuManager before = Mm;
 		Play.Menu("OpenCloud", "LoadFromCloud");
 		Assert.Equal(Localization.Get("LoadCompleted"), Mm.labelMessage.text);
 		Host.Frames(2);
 		Assert.NotSame(before, Mm);
 		Play.Menu("ClickStart");
-		Assert.Equal("1234", Play.Text(Mm.objSlot1.transform.Find("Info/Gold/Data").gameObject));
+		Assert.Equal("7", Play.Text(Mm.objSlot1.transform.Find("Info/Gem/Data").gameObject));
+		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_enchant_weapon"));
+		Assert.Equal("new", Mm.stateSlot[1]);
 	}
 
 	[Fact]
