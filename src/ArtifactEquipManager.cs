@@ -85,13 +85,6 @@ public class ArtifactEquipManager : MonoBehaviour {
 		UpdatePanel();
 	}
 
-	// place 1..3
-	public void UnequipSlot(int place)
-	{
-		charArtifact[place - 1] = 0;
-		UpdatePanel();
-	}
-
 	public void UpMenu() { MoveTo(pos - ROW); }
 	public void DownMenu() { MoveTo(pos + ROW); }
 	public void LeftMenu() { MoveTo(pos - 1); }
