@@ -3,19 +3,15 @@ using UnityEngine;
 public class DecoManager : MonoBehaviour {
 
 	float speed;
-	bool isEnter = false;
-	int decoType;
 
 	public void UpdateSpeed() {
 		speed = GameObject.Find("LandManager").GetComponent<LandManager>().GetSpeed();
 	}
 
 	public void DisableEnter() {
-		isEnter = false;
 	}
 
 	public void SetDecoType(int type) {
-		decoType = type;
 	}
 
 	void FixedUpdate () {
@@ -25,9 +21,6 @@ public class DecoManager : MonoBehaviour {
 		Vector3 pos = transform.localPosition;
 		pos.x -= speed;
 		transform.localPosition = pos;
-		if (pos.x <= 0) {
-			isEnter = true;
-		}
 		if (pos.x < -700) {
 			gameObject.SetActive(false);
 			GameManager.Instance.decoPool.push(gameObject);
