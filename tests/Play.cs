@@ -77,11 +77,6 @@ public static class Play
 		return obj.GetComponent<UILabel>().text;
 	}
 
-	public static bool Shown(string name)
-	{
-		return Host.Show().Contains(name);
-	}
-
 	public static string Pref(string key)
 	{
 		return EncryptedPlayerPrefs.GetString(key);
