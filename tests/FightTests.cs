@@ -1,8 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Fight, gold and gems, potions, game over and rebirth, special items, gem and horn shot, continue
-// (JOBS.md G2, G3, G4, G6, G8, G12, G16, G18, M5; issue 3).
+// Fight, gold and gems, potions, game over and rebirth, special items, gem and horn shot, continue.
 public class FightTests
 {
 	GameManager Gm { get { return GameManager.Instance; } }

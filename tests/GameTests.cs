@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// The play scene's start, stage end, score, tutorials and language (JOBS.md G1, G8, G9, G10, G17),
+// The play scene's start, stage end, score, tutorials and language,
 // and the values that must be kept per slot.
 public class GameTests
 {

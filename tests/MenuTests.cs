@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The menu scene's jobs (JOBS.md M1-M4, M6, M7, M9, M13-M15).
+// The menu scene's jobs.
 public class MenuTests
 {
 	MainMenuManager Mm { get { return MainMenuManager.Instance; } }

@@ -4,7 +4,7 @@ using Soomla.Profile;
 using UnityEngine;
 using Xunit;
 
-// The services' jobs (JOBS.md M10-M12, G13-G15): exit ad, Google Play, cloud save, video ads and
+// The services' jobs: exit ad, Google Play, cloud save, video ads and
 // offerwalls, billing, sharing, and the rules they rest on.
 public class ServiceTests
 {

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The shop and the artifacts (JOBS.md G5, G7; issue 4). G14's prices are in ServiceTests.
+// The shop and the artifacts. The in-app prices are in ServiceTests.
 public class ShopTests
 {
 	GameManager Gm { get { return GameManager.Instance; } }

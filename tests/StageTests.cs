@@ -1,8 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Options, the stage and its objects, effects, pause, the heart and the knight highlight
-// (JOBS.md M3, M8, G2, G8, G11, G18; issue 5).
+// Options, the stage and its objects, effects, pause, the heart and the knight highlight.
 public class StageTests
 {
 	GameManager Gm { get { return GameManager.Instance; } }
