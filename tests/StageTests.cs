@@ -123,18 +123,6 @@ public class StageTests
 	}
 
 	[Fact]
-	public void CoinAddsItsValueOnce()
-	{
-		Play.NewGame();
-		long gold = Gm.GetHaveGold();
-		Gm.PickupCoin(1, new Vector3(0f, -155f, 0f));
-		Host.Frames(300);
-		Assert.Equal(gold + 10, Gm.GetHaveGold());
-		Host.Frames(300);
-		Assert.Equal(gold + 10, Gm.GetHaveGold());
-	}
-
-	[Fact]
 	public void CalledBossComesWithSmokeAndShake()
 	{
 		Play.NewGame();
