@@ -12,15 +12,19 @@ public class GameTests
 	public void GameStartsWithTablesLabelsAndStartingGear()
 	{
 		Play.NewGame();
-		Assert.Equal(120, Gm.monsterArray.Length);
-		Assert.NotNull(Gm.monsterPool.pop());
+		int monsters = 0;
+		foreach (Transform t in Gm.stagePool.transform) {
+			if (t.name == "Monster(Clone)" && !t.gameObject.activeSelf) monsters++;
+		}
+		Assert.Equal(20, monsters);
 		Assert.Equal("STAGE 1", Gm.labelStage.text);
 		Assert.Equal("0 G", Gm.coinLabel.text);
 		Assert.Equal("Progress : 0%", Gm.labelProgress.text);
 		Assert.Equal("sfx_bgm_stage1", SoundManager.Instance.bgmName);
-		Assert.Equal(2000, CharacterManager.Instance.weapon);
-		Assert.Equal(2558, CharacterManager.Instance.shield);
-		Assert.Equal(1, CharacterManager.Instance.GetHPPotion());
+		Assert.Equal("95 G", Play.Text(Gm.objCharPanel.transform.Find("strLabel/Button/Label").gameObject));
+		Assert.Equal("Short Sword +0", Play.Text(Gm.objItemPanel.transform.Find("UpgradeItemLabel").gameObject));
+		Assert.Equal(2558, EncryptedPlayerPrefs.GetInt("Slot0_shield"));
+		Assert.Equal("1", CharacterManager.Instance.hpPotionLabel.text);
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_0retryCount"));
 	}
 
