@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +7,8 @@ public class ShopTests
 	GameManager Gm { get { return GameManager.Instance; } }
 	CharacterManager Ch { get { return CharacterManager.Instance; } }
 
-	int Atk { get { return (int)typeof(CharacterManager).GetField("atk", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ch); } }
+	// the most HP that the HP label shows
+	string HpMax { get { return Ch.hpLabel.text.Split('/')[1]; } }
 
 	static void Shop(string method, object arg = null)
 	{
@@ -32,30 +32,28 @@ public class ShopTests
 		Play.Click("GameManager", "OpenShop");
 		Assert.Equal(GameManager.GameState.SHOP, Gm.GetState());
 		Gm.AddGold(10000);
-		int atk = Atk;
-		Shop("UpStr");
-		Assert.Equal(10000 - Gm.charArray[1].strMoney, Gm.GetHaveGold());
-		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_str"));
-		Assert.True(Atk > atk);
-		Assert.Equal("Lv.1", Label(Gm.objCharPanel, "strLabel/Level"));
-		Assert.Equal(Gm.charArray[2].strMoney + " G", Label(Gm.objCharPanel, "strLabel/Button/Label"));
+		Shop("UpEnd");
+		Assert.Equal(10000 - Gm.charArray[1].hpMoney, Gm.GetHaveGold());
+		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_end"));
+		Assert.Equal("121", HpMax);
+		Assert.Equal("Lv.1", Label(Gm.objCharPanel, "hpLabel/Level"));
+		Assert.Equal(Gm.charArray[2].hpMoney + " G", Label(Gm.objCharPanel, "hpLabel/Button/Label"));
 
 		Shop("ClickItemTab");
 		Assert.True(Gm.objItemPanel.activeSelf && !Gm.objCharPanel.activeSelf);
-		Shop("SelectedItemUpdate", "weapon");
-		Shop("SelectItem", 2);
+		Shop("SelectedItemUpdate", "armor");
+		Shop("SelectItem", 1);
 		long gold = Gm.GetHaveGold();
-		atk = Atk;
 		Shop("BuyItem");
-		Assert.Equal(gold - Gm.FindItem(2001).price, Gm.GetHaveGold());
-		Assert.Equal(2001, EncryptedPlayerPrefs.GetInt("Slot0_weapon"));
-		Assert.True(Atk > atk);
+		Assert.Equal(gold - Gm.FindItem(2100).price, Gm.GetHaveGold());
+		Assert.Equal(2100, EncryptedPlayerPrefs.GetInt("Slot0_armor"));
+		Assert.Equal("136", HpMax);
 		Ch.AddGem(100);
-		atk = Atk;
 		Shop("EnchantItem");
-		Assert.True(Ch.GetGem() < 100);
-		Assert.Equal(1, ShopManager.Instance.GetEnchant("weapon"));
-		Assert.True(Atk > atk);
+		Assert.Equal(95, Ch.GetGem());
+		Assert.Equal("Cloth Armor +1", Label(Gm.objItemPanel, "UpgradeItemLabel"));
+		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_enchant_armor"));
+		Assert.Equal("137", HpMax);
 
 		Shop("ClickPotionTab");
 		int potions = Ch.GetHPPotion();
@@ -74,10 +72,9 @@ public class ShopTests
 		Play.Click("GameManager", "CloseShop");
 		Assert.False(Gm.objShop.activeSelf);
 
-		// all of it is kept: the next load gives the same attack
-		atk = Atk;
+		// all of it is kept: the next load shows the same HP
 		Play.Reload("MainScene");
-		Assert.Equal(atk, Atk);
+		Assert.Equal("137", HpMax);
 	}
 
 	[Fact]
