@@ -150,8 +150,8 @@ public class MenuTests
 		Play.Menu();
 		Play.Menu("OpenNanoo", "MoreGames", "ClickShare");
 		string log = string.Join("\n", Host.Log);
-		Assert.Contains("https://", log);
-		Assert.Contains("market://search?q=pub:", log);
+		Assert.Contains("OpenURL https://game.nanoo.so/", log);
+		Assert.Contains("OpenURL market://search?q=pub:", log);
 		Assert.Contains("OpenShared", log);
 	}
 
