@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The menu scene's jobs (JOBS.md M1-M4, M6, M7, M9, M13-M15).
+// The menu scene's jobs.
 public class MenuTests
 {
 	MainMenuManager Mm { get { return MainMenuManager.Instance; } }
@@ -150,8 +150,8 @@ public class MenuTests
 		Play.Menu();
 		Play.Menu("OpenNanoo", "MoreGames", "ClickShare");
 		string log = string.Join("\n", Host.Log);
-		Assert.Contains("https://", log);
-		Assert.Contains("market://search?q=pub:", log);
+		Assert.Contains("OpenURL https://game.nanoo.so/", log);
+		Assert.Contains("OpenURL market://search?q=pub:", log);
 		Assert.Contains("OpenShared", log);
 	}
 

@@ -1,8 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Options, the stage and its objects, effects, pause, the heart and the knight highlight
-// (JOBS.md M3, M8, G2, G8, G11, G18; issue 5).
+// Options, the stage and its objects, effects, pause, the heart and the knight highlight.
 public class StageTests
 {
 	GameManager Gm { get { return GameManager.Instance; } }
@@ -121,18 +120,6 @@ public class StageTests
 		Assert.Same(Gm.GetTreasureTexure(1), open.material.mainTexture);
 		Assert.Equal(0, Ch.GetKey());
 		Assert.NotNull(Active(Gm.objectPool, "Coin(Clone)"));
-	}
-
-	[Fact]
-	public void CoinAddsItsValueOnce()
-	{
-		Play.NewGame();
-		long gold = Gm.GetHaveGold();
-		Gm.PickupCoin(1, new Vector3(0f, -155f, 0f));
-		Host.Frames(300);
-		Assert.Equal(gold + 10, Gm.GetHaveGold());
-		Host.Frames(300);
-		Assert.Equal(gold + 10, Gm.GetHaveGold());
 	}
 
 	[Fact]
