@@ -1,8 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Drops picked up on landing, direction keys, the share screenshot, the exit ad and endless play
-// (JOBS.md G2, G3, G9, G12, G15, G16, M10, M13).
+// Drops picked up on landing, direction keys, the share screenshot, the exit ad and endless play.
 public class PlayJoinTests
 {
 	GameManager Gm { get { return GameManager.Instance; } }
