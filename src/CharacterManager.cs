@@ -331,6 +331,8 @@ public class CharacterManager : MonoBehaviour {
 			OffAutoAttack();
 			GameManager.Instance.AddDeath();
 			GameManager.Instance.GameOverSetData();
+		} else if (hp <= hpMax / 2 && hpPotion > 0 && GameManager.Instance.tutorialTipPotion == 0) {
+			GameManager.Instance.ActiveTutorialTipPotion();
 		}
 	}
 

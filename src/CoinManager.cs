@@ -12,6 +12,7 @@ public class CoinManager : MonoBehaviour {
 	void Update () {
 		if (transform.localPosition.y <= -200) {
 			GameManager.Instance.AddGold(coinAmount);
+			ShopManager.Instance.CheckGoldTips();
 			gameObject.SetActive(false);
 			GameManager.Instance.coinPool.push(gameObject);
 		}

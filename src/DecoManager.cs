@@ -26,6 +26,9 @@ public class DecoManager : MonoBehaviour {
 		pos.x -= speed;
 		transform.localPosition = pos;
 		if (pos.x <= 0) {
+			if (!isEnter && GameManager.Instance.tutorialTipDeco == 0) {
+				GameManager.Instance.ActiveTutorialTipDeco();
+			}
 			isEnter = true;
 		}
 		if (pos.x < -700) {

@@ -357,6 +357,8 @@ public partial class GameManager : MonoBehaviour {
         objAngel.SetActive(true);
         // The integer maximum is exclusive, so patterns 1 to 4 are chosen.
         objAngel.GetComponent<Animation>().Play("angel_pattern_" + UnityEngine.Random.Range(1, 5));
+        if (tutorialTipAngel == 0)
+            ActiveTutorialTipAngel();
     }
     public void PickupFood(Vector3 pos, int type, int subType = 0) {
     }

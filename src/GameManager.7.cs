@@ -52,6 +52,8 @@ public partial class GameManager : MonoBehaviour
         {
             if (charArtifact[i] == num)
             {
+                if (tutorialTipAbility == 0)
+                    ActiveTutorialTipAbility();
                 if (i == 0)
                 {
                     objEffectArtifact1.SetActive(true);
@@ -918,6 +920,10 @@ public partial class GameManager : MonoBehaviour
         if (Instance.tutorialTipSpecial != 0)
         {
             DisplaySpecialItem(typeSpecial);
+        }
+        else
+        {
+            ActiveTutorialTipSpecial();
         }
 
         Debug.Log("Special Item : " + typeSpecial);

@@ -92,6 +92,9 @@ public class MonsterManager : MonoBehaviour {
 			groundY = pos.y;
 			pos.y += 80f;
 			transform.localPosition = pos;
+			if (GameManager.Instance.tutorialTipAir == 0) {
+				GameManager.Instance.ActiveTutorialTipAir();
+			}
 		}
 		CancelInvoke("Land");
 		Invoke("Land", 1f);

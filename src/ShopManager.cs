@@ -143,6 +143,33 @@ public class ShopManager : MonoBehaviour {
 		return level >= GameManager.Instance.charArray.Length - 1;
 	}
 
+	// The shop tips, once each: gold enough for a stat level, then for an item not worn.
+	public void CheckGoldTips()
+	{
+		GameManager gm = GameManager.Instance;
+		if (gm.tutorialCharacter == 0 && CanBuyStat())
+		{
+			gm.ActiveTutorialCharacter();
+		}
+		else if (gm.tutorialItem == 0 && CanBuyItem())
+		{
+			gm.ActiveTutorialItem();
+		}
+	}
+
+	private bool CanBuyStat()
+	{
+		for (int stat = 0; stat < 4; stat++)
+		{
+			int level = GetStatLevel(stat);
+			if (!IsMaxLevel(level) && GameManager.Instance.CheckMoney(StatPrice(stat, level + 1)))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
 	public void UpInCharacterTab()
 	{
 		posChar = Mathf.Max(posChar - 1, 0);
@@ -211,6 +238,18 @@ public class ShopManager : MonoBehaviour {
 		ITEM selected = itemList[posItem];
 		panel.FindChild("AddOptionLabel").GetComponent<UILabel>().text = ItemInfo(selected);
 		panel.FindChild("BuyButton").FindChild("Label").GetComponent<UILabel>().text = Gold(selected.price);
+	}
+
+	private bool CanBuyItem()
+	{
+		foreach (string k in kinds)
+		{
+			if (items.Exists(item => item.type == ItemType(k) && item.id != GetEquipped(k) && GameManager.Instance.CheckMoney(item.price)))
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	public void BuyItem()

@@ -20,6 +20,9 @@ public class TreasureManager : MonoBehaviour {
 		Vector3 pos = transform.localPosition;
 		pos.x -= speed;
 		transform.localPosition = pos;
+		if (pos.x <= 0 && pos.x + speed > 0 && GameManager.Instance.tutorialTipChest == 0) {
+			GameManager.Instance.ActiveTutorialTipChest();
+		}
 		// the chest reaches the character in this frame: open it when a key can be spent
 		if (!isOpend && pos.x <= 0 && pos.x + speed > 0 && GameManager.Instance.SpendKey(1)) {
 			isOpend = true;

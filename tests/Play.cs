@@ -52,13 +52,22 @@ public static class Play
 		}
 	}
 
-	// A new story game on slot 1 with the knight (or the sorceress) on stage 1, in MainScene.
-	public static void NewGame(string character = "SelectKnight", string mode = "StoryNewGame")
+	// The tips that play brings up at their events.
+	public static readonly string[] Tips = { "tutorialCharacter", "tutorialItem", "tutorialTipAbility", "tutorialTipPotion",
+		"tutorialTipAngel", "tutorialTipAir", "tutorialTipChest", "tutorialTipDeco", "tutorialTipSpecial" };
+
+	// A new story game on slot 1 with the knight (or the sorceress) on stage 1, in MainScene;
+	// the tips of play seen already, unless tips.
+	public static void NewGame(string character = "SelectKnight", string mode = "StoryNewGame", bool tips = false)
 	{
 		Menu();
 		Menu("ClickStart", "ActiveSelectMode", mode, "SelectedSlot1", character, "SelectStage1", "NewGame");
 		Host.Frames(3);
 		Assert.Equal("MainScene", Host.CurrentScene);
+		foreach (string t in tips ? new string[0] : Tips) {
+			EncryptedPlayerPrefs.SetInt(t, 1);
+			typeof(GameManager).GetField(t).SetValue(Game, 1);
+		}
 	}
 
 	// Presses GO and closes the first-run tutorial popups.
