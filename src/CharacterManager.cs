@@ -65,11 +65,25 @@ public class CharacterManager : MonoBehaviour {
 			timeMana = 0f;
 			mana = Mathf.Min(manaMax, mana + 2 * (100 + GameManager.Instance.artifactAbility.manaRecoverRate) / 100);
 			UpdateLabel();
+			RecoverByArtifact();
 		}
 		if (bAutoAttack && GameManager.Instance.GetState() == GameManager.GameState.PLAY &&
 			Time.time - timeAttack >= attackTerm / speedRate && IsInReach()) {
 			timeAttack = Time.time;
 			Attack(GameManager.Instance.selectedChar, 1);
+		}
+	}
+
+	// the artifacts' chance to recover a rate of mana (11) or HP (16)
+	void RecoverByArtifact() {
+		GameManager gm = GameManager.Instance;
+		if (gm.IsChance(gm.artifactAbility.chanceManaRecover)) {
+			HealMana(gm.artifactAbility.rateManaRecover, true);
+			gm.PlayEffectUseArtifact(11);
+		}
+		if (gm.IsChance(gm.artifactAbility.chanceHPRecover)) {
+			HealHP(gm.artifactAbility.rateHPRecover, true);
+			gm.PlayEffectUseArtifact(16);
 		}
 	}
 
@@ -374,6 +388,10 @@ public class CharacterManager : MonoBehaviour {
 			} else {
 				bool critical = GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.criticalRate);
 				go.GetComponent<MonsterManager>().Damage(power * powerRate * (critical ? 2 : 1), critical);
+				if (GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.chanceExplosion)) {
+					GameManager.Instance.PlayEffectUseArtifact(20);
+					HitTargets(GameManager.Instance.GetExplosionTargetMonster(go), power);
+				}
 			}
 		}
 	}
@@ -384,8 +402,15 @@ public class CharacterManager : MonoBehaviour {
 		}
 		mana -= 20;
 		UpdateLabel();
-		GameManager.Instance.PickupFireball();
-		HitTargets(GameManager.Instance.GetSkillTargetMonster(), magic * 2);
+		GameManager gm = GameManager.Instance;
+		int shots = gm.IsChance(gm.artifactAbility.chanceAddSkill) ? 1 + gm.artifactAbility.numAddSkill : 1;
+		if (shots > 1) {
+			gm.PlayEffectUseArtifact(15);
+		}
+		for (int i = 0; i < shots; i++) {
+			gm.PickupFireball();
+			HitTargets(gm.GetSkillTargetMonster(), magic * 2);
+		}
 	}
 
 	public void SkillAttack2() {

@@ -98,6 +98,10 @@ public class MonsterManager : MonoBehaviour {
 		}
 		CancelInvoke("Land");
 		Invoke("Land", 1f);
+		if (GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.chanceAirSkill)) {
+			GameManager.Instance.PlayEffectUseArtifact(14);
+			CharacterManager.Instance.AttackMonsterAir();
+		}
 	}
 
 	void Land() {
