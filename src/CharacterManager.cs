@@ -269,6 +269,7 @@ public class CharacterManager : MonoBehaviour {
 			SetHPPotion(hpPotion - 1);
 		}
 		HealHP(50, true);
+		GameManager.Instance.CheckPotionArtifact();
 	}
 
 	public void ClickManaPotion() {
@@ -344,6 +345,7 @@ public class CharacterManager : MonoBehaviour {
 			Stop();
 			OffAutoAttack();
 			GameManager.Instance.AddDeath();
+			GameManager.Instance.SetDeathArtifact();
 			GameManager.Instance.GameOverSetData();
 		} else if (hp <= hpMax / 2 && hpPotion > 0 && GameManager.Instance.tutorialTipPotion == 0) {
 			GameManager.Instance.ActiveTutorialTipPotion();
