@@ -134,6 +134,10 @@ public class MonsterManager : MonoBehaviour {
 			gm.AddSaveKingdom();
 			// on GameManager: this monster goes inactive now
 			gm.StartCoroutine(gm.EndGame(2f));
+		} else if (gm.isEndlessMode && lv >= 60) {
+			// a dragon in endless: counted, and it drops an artifact of any kind (type 1)
+			gm.IncreaseDragonArtifact();
+			gm.GetArtifactForEndless(1);
 		}
 		DeactiveMonster();
 	}
