@@ -1,0 +1,148 @@
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// Tips at their events, artifact abilities, hidden artifacts, the endless dragon (JOBS.md G7, G10).
+public class TipArtifactTests
+{
+	GameManager Gm { get { return GameManager.Instance; } }
+	CharacterManager Ch { get { return CharacterManager.Instance; } }
+
+	MonsterManager Spawn(float x, int row = 9)
+	{
+		GameObject go = Gm.monsterPool.pop();
+		go.transform.localPosition = new Vector3(x, -155f, -2f);
+		MonsterManager m = go.GetComponent<MonsterManager>();
+		m.SetData(Gm.monsterArray[row]);
+		m.UpdateSpeed();
+		go.SetActive(true);
+		return m;
+	}
+
+	// A scenery object (or a chest) just right of the character, as PickupDeco sets one.
+	void Near(ObjectPool<GameObject> pool)
+	{
+		GameObject go = pool.pop();
+		go.transform.localPosition = new Vector3(1f, -155f, 0f);
+		go.SetActive(true);
+		go.SendMessage("UpdateSpeed");
+		Host.Frame();
+	}
+
+	static float Bar(MonsterManager m)
+	{
+		return m.transform.FindChild("HpBar").GetComponent<UISprite>().fillAmount;
+	}
+
+	// The event shows the tip and pauses; closed, the same event shows it no more.
+	void Once(Action happen, GameObject tip, string close)
+	{
+		happen();
+		Assert.True(tip.activeSelf, tip.name);
+		Assert.Equal(0f, Time.timeScale);
+		Play.Click("GameManager", close);
+		Assert.Equal(1f, Time.timeScale);
+		happen();
+		Assert.False(tip.activeSelf, tip.name);
+	}
+
+	[Fact]
+	public void EachTipShowsOnceAtItsEvent()
+	{
+		Play.NewGame(tips: true);
+		Play.Run();
+		Vector3 ground = new Vector3(0f, -210f, 0f);
+		Once(() => { Gm.DropCoin(100, ground); Host.Frame(); }, Gm.objCharacterUp, "CancelTutorialCharacter");
+		Assert.True(Gm.objItemUp.activeSelf);
+		Play.Click("GameManager", "CancelTutorialItem");
+		Once(() => Near(Gm.decoPool), Gm.objTipDeco, "DeactiveTutorialDeco");
+		Once(() => Near(Gm.treasurePool), Gm.objTipChest, "DeactiveTutorialTipChest");
+		Once(() => Gm.ActiveAngel(), Gm.objTipAngel, "DeactiveTutorialTipAngel");
+		Once(() => Play.Click("GameManager", "SetSpecialItem", "item1"), Gm.objTipSpecial, "DeactiveTutorialTipSpecial");
+		Gm.artifactAbility.kockbackRate = 90;
+		Once(() => Spawn(300f).Damage(1, false), Gm.objTipAir, "DeactiveTutorialTipAir");
+		Ch.Hitted(60);
+		Assert.True(Gm.objTipPotion.activeSelf);
+		Play.Click("GameManager", "AcceptTutorialPotion");
+		Assert.Equal(0, Ch.GetHPPotion());
+		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("tutorialTipPotion"));
+	}
+
+	// Puts on (or takes off) artifacts from the inventory.
+	void Equip(params int[] ns)
+	{
+		Play.Click("GameManager", "OpenArtifactInven");
+		foreach (int n in ns) {
+			Play.Click("ArtifactEquipManager", "SelectArtifact", n);
+		}
+		Play.Click("GameManager", "CloseArtifactInven");
+	}
+
+	[Fact]
+	public void EquippedAbilitiesTakeEffectAndFlashTheirSlot()
+	{
+		Play.NewGame();
+		EncryptedPlayerPrefs.SetString("Slot0_artifact", "00000000001111110001");
+		Play.Reload("MainScene");
+		Play.Run();
+		Gm.tutorialTipAbility = 0;
+		Equip(11, 16, 15);
+		Gm.artifactAbility.chanceManaRecover = Gm.artifactAbility.chanceHPRecover = Gm.artifactAbility.chanceAddSkill = 100;
+		Ch.Hitted(40);
+		Host.PressKey(KeyCode.V);
+		Host.Frame();
+		Assert.Equal(2, Regex.Matches(Host.Show(), @"Fireball\(Clone\)").Count);
+		Assert.True(Gm.objEffectArtifact3.activeSelf);
+		Assert.True(Gm.objTipAbility.activeSelf);
+		Play.Click("GameManager", "DeactiveTutorialTipAbility");
+		string hp = Ch.hpLabel.text, mana = Ch.manaLabel.text;
+		Host.Frames(51);
+		Assert.NotEqual(hp, Ch.hpLabel.text);
+		Assert.NotEqual(mana, Ch.manaLabel.text);
+		Assert.True(Gm.objEffectArtifact1.activeSelf && Gm.objEffectArtifact2.activeSelf);
+
+		Equip(11, 16, 15, 20, 14);
+		Host.Frames(60);
+		Gm.artifactAbility.chanceExplosion = 100;
+		Spawn(300f);
+		Spawn(390f);
+		MonsterManager far = Spawn(480f);
+		Play.Click("GameManager", "LeftSkillButtonDown");
+		Assert.True(Bar(far) < 1f);
+		Assert.True(Gm.objEffectArtifact1.activeSelf);
+		Play.Click("GameManager", "LeftSkillButtonUp");
+		Gm.artifactAbility.chanceAirSkill = 100;
+		Gm.artifactAbility.kockbackRate = 90;
+		Spawn(300f).Damage(1, false);
+		Assert.True(Gm.hitLabel.gameObject.activeSelf);
+		Assert.True(Gm.objEffectArtifact2.activeSelf);
+	}
+
+	[Fact]
+	public void HiddenArtifactsAreSetAtTheirEvents()
+	{
+		Play.NewGame();
+		Play.Run();
+		Gm.GetArtifact();
+		Play.Click("Character", "ClickHPPotion");
+		Assert.True(Gm.HavePotionArtifact());
+		Ch.Hitted(100000);
+		Assert.True(Gm.HaveDeathArtifact());
+		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("Slot0_HaveDeathArtifact"));
+	}
+
+	[Fact]
+	public void DragonKilledInEndlessDropsAnArtifact()
+	{
+		Play.NewGame("SelectKnight", "EndlessNewGame");
+		Play.Run();
+		Spawn(300f, 58).Damage(100000, false);
+		Assert.Equal(0, Gm.GetArtifactCount());
+		Spawn(300f, 59).Damage(100000, false);
+		Assert.Equal(1, Gm.GetDragonArtifactCount());
+		Assert.Contains(Localization.Get("GetArtifact"), Host.Show());
+		Host.Frames(170);
+		Assert.True(Gm.objArtifact.activeSelf);
+	}
+}
