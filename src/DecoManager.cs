@@ -21,6 +21,10 @@ public class DecoManager : MonoBehaviour {
 		Vector3 pos = transform.localPosition;
 		pos.x -= speed;
 		transform.localPosition = pos;
+		// the scenery reaches the character in this frame
+		if (pos.x <= 0 && pos.x + speed > 0 && GameManager.Instance.tutorialTipDeco == 0) {
+			GameManager.Instance.ActiveTutorialTipDeco();
+		}
 		if (pos.x < -700) {
 			gameObject.SetActive(false);
 			GameManager.Instance.decoPool.push(gameObject);

@@ -115,9 +115,16 @@ public class MonsterManager : MonoBehaviour {
 			groundY = pos.y;
 			pos.y += 80f;
 			transform.localPosition = pos;
+			if (GameManager.Instance.tutorialTipAir == 0) {
+				GameManager.Instance.ActiveTutorialTipAir();
+			}
 		}
 		CancelInvoke("Land");
 		Invoke("Land", 1f);
+		if (GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.chanceAirSkill)) {
+			GameManager.Instance.PlayEffectUseArtifact(14);
+			CharacterManager.Instance.AttackMonsterAir();
+		}
 	}
 
 	void Land() {
@@ -149,6 +156,10 @@ public class MonsterManager : MonoBehaviour {
 			gm.AddSaveKingdom();
 			// on GameManager: this monster goes inactive now
 			gm.StartCoroutine(gm.EndGame(2f));
+		} else if (gm.isEndlessMode && lv >= 60) {
+			// a dragon in endless: counted, and it drops an artifact of any kind (type 1)
+			gm.IncreaseDragonArtifact();
+			gm.GetArtifactForEndless(1);
 		}
 		DeactiveMonster();
 	}
