@@ -280,7 +280,9 @@ public class CharacterManager : MonoBehaviour {
 			return;
 		}
 		// the heart stone artifact may keep the potion
-		if (!GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.chanceHPPotionRecover)) {
+		if (GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.chanceHPPotionRecover)) {
+			GameManager.Instance.PlayEffectUseArtifact(2);
+		} else {
 			SetHPPotion(hpPotion - 1);
 		}
 		HealHP(50, true);
@@ -295,7 +297,9 @@ public class CharacterManager : MonoBehaviour {
 			GameManager.Instance.ActiveBuyPotion();
 			return;
 		}
-		if (!GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.chanceManaPotionRecover)) {
+		if (GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.chanceManaPotionRecover)) {
+			GameManager.Instance.PlayEffectUseArtifact(17);
+		} else {
 			SetManaPotion(manaPotion - 1);
 		}
 		HealMana(50, true);
@@ -404,6 +408,9 @@ public class CharacterManager : MonoBehaviour {
 				GameManager.Instance.IncreaseDestroyDeco();
 			} else {
 				bool critical = GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.criticalRate);
+				if (critical) {
+					GameManager.Instance.PlayEffectUseArtifact(1);
+				}
 				go.GetComponent<MonsterManager>().Damage(power * powerRate * (critical ? 2 : 1), critical);
 				if (GameManager.Instance.IsChance(GameManager.Instance.artifactAbility.chanceExplosion)) {
 					GameManager.Instance.PlayEffectUseArtifact(20);

@@ -102,8 +102,10 @@ public class MonsterManager : MonoBehaviour {
 		HpBar().fillAmount = (float)hp / hpMax;
 		if (hp <= 0) {
 			Die();
-		} else if (BossType == 0 && (gm.IsChance(10 + gm.artifactAbility.kockbackRate) ||
-			(critical && gm.IsChance(gm.artifactAbility.chanceCriticalKnockback)))) {
+		} else if (BossType == 0 && gm.IsChance(10 + gm.artifactAbility.kockbackRate)) {
+			KnockUp();
+		} else if (BossType == 0 && critical && gm.IsChance(gm.artifactAbility.chanceCriticalKnockback)) {
+			gm.PlayEffectUseArtifact(18);
 			KnockUp();
 		}
 	}
@@ -147,6 +149,7 @@ public class MonsterManager : MonoBehaviour {
 		}
 		if (gm.IsChance(gm.artifactAbility.chanceDropGem)) {
 			gm.DropGem(1, pos);
+			gm.PlayEffectUseArtifact(12);
 		}
 		if (gm.IsChance(5)) {
 			gm.PickupKey(pos);
