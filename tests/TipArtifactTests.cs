@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Tips at their events, artifact abilities, hidden artifacts, the endless dragon (JOBS.md G7, G10).
+// Tips at their events, artifact abilities, hidden artifacts, the endless dragon.
 public class TipArtifactTests
 {
 	GameManager Gm { get { return GameManager.Instance; } }
