@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api {
 	public class AdSize {
-		public static readonly AdSize Banner = new AdSize();
 		public static readonly AdSize SmartBanner = new AdSize();
 	}
 
@@ -26,8 +25,6 @@ namespace GoogleMobileAds.Api {
 		public void Show() { IsShown = true; }
 
 		public void Hide() { IsShown = false; }
-
-		public void Destroy() { IsShown = false; }
 	}
 
 	public class InterstitialAd {
@@ -36,8 +33,6 @@ namespace GoogleMobileAds.Api {
 		public InterstitialAd(string adUnitId) { }
 
 		public void LoadAd(AdRequest request) { loaded = true; }
-
-		public bool IsLoaded() { return loaded; }
 
 		public void Show() {
 			if (!loaded)

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Sdkbox {
 	public class Product {
-		public string name, id, title, description, price;
+		public string name, id, price;
 	}
 
 	public class IAP : MonoBehaviour {
@@ -25,7 +25,7 @@ namespace Sdkbox {
 			foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "sdkbox_catalog.txt"))) {
 				string[] cells = line.Split(',');
 				if (cells.Length == 3 && !line.StartsWith("#"))
-					list.Add(new Product { id = cells[0], name = cells[1], title = cells[1], description = cells[1], price = cells[2] });
+					list.Add(new Product { id = cells[0], name = cells[1], price = cells[2] });
 			}
 			catalog = list.ToArray();
 		}

@@ -6,11 +6,9 @@ using UnityEngine;
 namespace Soomla.Profile {
 	public enum Provider { FACEBOOK, TWITTER }
 
-	public enum SocialActionType { UPDATE_STATUS, UPDATE_STORY, UPLOAD_IMAGE }
+	public enum SocialActionType { UPLOAD_IMAGE }
 
-	public class UserProfile {
-		public Provider Provider;
-	}
+	public class UserProfile { }
 
 	public static class ProfileEvents {
 		public static Action<Provider, SocialActionType, string> OnSocialActionFinished;
@@ -27,7 +25,7 @@ namespace Soomla.Profile {
 			if (!signedIn.Contains(provider))
 				signedIn.Add(provider);
 			if (ProfileEvents.OnLoginFinished != null)
-				ProfileEvents.OnLoginFinished(new UserProfile { Provider = provider }, false, "");
+				ProfileEvents.OnLoginFinished(new UserProfile(), false, "");
 		}
 
 		public static void UploadImage(Provider provider, string message, string fileName, Texture2D tex, string payload, object reward) {

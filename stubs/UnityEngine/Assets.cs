@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine {
 	// Reads <app folder>/Resources: .txt/.csv/.json a TextAsset, .png a Texture2D, .prefab an empty inactive GameObject, .wav/.ogg an AudioClip.
@@ -23,8 +22,6 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
 		public static Object[] LoadAll(string path, Type type) {
 			var found = new List<Object>();
 			string dir = Path.Combine(Root, path);
@@ -47,7 +44,7 @@ namespace UnityEngine {
 				case ".png": o = new Texture2D(2, 2); break;
 				case ".prefab": var go = new GameObject(name); go.SetActive(false); o = go; break;
 				case ".wav": case ".ogg": o = new AudioClip(); break;
-				default: o = new TextAsset(File.ReadAllText(file)) { bytes = File.ReadAllBytes(file) }; break;
+				default: o = new TextAsset(File.ReadAllText(file)); break;
 			}
 			o.name = name;
 			return cache[file] = o;
@@ -56,47 +53,36 @@ namespace UnityEngine {
 
 	public class TextAsset : Object {
 		public string text { get; private set; }
-		public byte[] bytes { get; internal set; }
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { this.text = text; bytes = Encoding.UTF8.GetBytes(text); }
+		public TextAsset(string text) { this.text = text; }
 		public override string ToString() { return text; }
 	}
 
-	public class Texture : Object {
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
-	}
+	public class Texture : Object { }
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+	public enum TextureFormat { RGB24 = 3 }
 
+	// No pixels: a screenshot reads nothing.
 	public class Texture2D : Texture {
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public Texture2D(int width, int height) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
 		public void Apply() { }
 	}
 
-	public class RenderTexture : Texture {
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-	}
+	public class RenderTexture : Texture { }
 
 	public class Font : Object {
-		public Font() { }
 		public Font(string name) { this.name = name; }
 	}
 
 	public class Material : Object {
 		internal Renderer owner;
 		public Texture mainTexture;
-		public Color color = Color.white;
 		public Material() { }
-		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; }
+		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; }
 	}
 
-	public class AudioClip : Object {
-		public float length { get { return 0f; } }
-	}
+	public class AudioClip : Object { }
 
 	public class Renderer : Component {
 		internal Material mat;
@@ -113,7 +99,6 @@ namespace UnityEngine {
 
 	public class TrailRenderer : Renderer {
 		public float time = 5f;
-		public void Clear() { }
 	}
 
 	// A trigger of `size`: see Host.Triggers.
@@ -133,18 +118,14 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Camera : Behaviour {
-		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-	}
+	public class Camera : Behaviour { }
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public bool loop, mute;
 		public float volume = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
@@ -162,7 +143,6 @@ namespace UnityEngine {
 		public bool isPlaying { get { return left > 0; } }
 		public bool Play() { left = clip != null ? clip.length : 0; return clip != null; }
 		public bool Play(string animation) { return clip != null && clip.name == animation && Play(); }
-		public void Stop() { left = 0; }
 		internal void Step(float dt) {
 			if (left <= 0 || (left -= dt) > 0) return;
 			if (clip.endEvent != null) go.SendMessage(clip.endEvent);

@@ -14,7 +14,6 @@ namespace UnityEngine {
 		public static string CloudPath = Setting("GAME_CLOUD_PATH", "cloud");
 		public static List<string> Log = new List<string>();
 		public static void Note(string line) { Log.Add(line); Console.Error.WriteLine(line); }
-		public static Dictionary<string, double> Progress = new Dictionary<string, double>();
 		public static Dictionary<string, long> Scores = new Dictionary<string, long>();
 		public static bool QuitRequested { get; internal set; }
 		public static string CurrentScene { get; private set; }
@@ -34,7 +33,6 @@ namespace UnityEngine {
 		static Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static List<Inv> invokes = new List<Inv>();
-		static List<KeyValuePair<double, Object>> doomed = new List<KeyValuePair<double, Object>>();
 		static string nextScene;
 		static AsyncOperation nextSceneOp;
 		static Stack<Type> filling = new Stack<Type>();
@@ -61,11 +59,11 @@ namespace UnityEngine {
 
 		public static void Reset() {
 			foreach (var go in objects.ToArray()) if (go.tr.par == null) Kill(go);
-			objects.Clear(); scripts.Clear(); bodies.Clear(); colliders.Clear(); animations.Clear(); touching.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
+			objects.Clear(); scripts.Clear(); bodies.Clear(); colliders.Clear(); animations.Clear(); touching.Clear(); coroutines.Clear(); invokes.Clear();
 			keys.Clear(); nextKeys.Clear(); touch = nextTouch = false;
 			Time.now = Time.real = fixedTime = 0; Time.timeScale = 1f; Time.deltaTime = 0.02f; frame = 0;
 			QuitRequested = false; CurrentScene = null; nextScene = null; nextSceneOp = null;
-			Log.Clear(); Progress.Clear(); Scores.Clear();
+			Log.Clear(); Scores.Clear();
 			Application.bundleIdentifier = Application.FreeId;
 			PlayerPrefs.loadedFrom = null;
 		}
@@ -89,7 +87,7 @@ namespace UnityEngine {
 				if (Live(mb) && !mb.started) {
 					mb.started = true;
 					var r = CallMethod(mb, "Start", null, false) as IEnumerator;
-					if (r != null) StartCoroutine(mb, r, null);
+					if (r != null) StartCoroutine(mb, r);
 				}
 			// FixedUpdate and physics run once per 0.02 s of scaled time: once a frame at scale 1, never while paused.
 			for (fixedTime += dt; fixedTime > 0.02 - 1e-9; fixedTime -= 0.02) {
@@ -106,7 +104,6 @@ namespace UnityEngine {
 			inEndOfFrame = true;
 			RunCoroutines(true);
 			inEndOfFrame = false;
-			foreach (var d in doomed.ToArray()) if (d.Key <= Time.now + 1e-6) { doomed.Remove(d); Kill(d.Value); }
 			if (nextScene != null) {
 				string s = nextScene;
 				var op = nextSceneOp;
@@ -230,7 +227,7 @@ namespace UnityEngine {
 			Gather(go, list);
 			foreach (var mb in list) {
 				if (mb.destroyed) continue;
-				if (!now) StopCoroutines(mb, c => true);
+				if (!now) StopCoroutines(mb);
 				else if (!mb.awoken && mb.go.activeInHierarchy) Wake(mb);
 			}
 			if (now) foreach (var a in go.GetComponentsInChildren<Animation>()) if (a.playAutomatically) a.Play();
@@ -279,36 +276,25 @@ namespace UnityEngine {
 		static void Drop(Component c) {
 			var mb = c as MonoBehaviour;
 			if (mb != null) {
-				StopCoroutines(mb, x => true);
+				StopCoroutines(mb);
 				CancelInvoke(mb, null);
 			}
 			c.destroyed = true;
 		}
 
-		internal static void DestroyLater(Object obj, float t) {
-			if (obj != null) doomed.Add(new KeyValuePair<double, Object>(Time.now + t, obj));
-		}
-
 		// ---- Instantiate: a deep copy, references inside the copied tree point to the copies
-		internal static Object Copy(Object original, Transform parent) {
-			var go = original as GameObject ?? (original is Component ? ((Component)original).go : null);
-			if (go == null) {
-				var o = (Object)original.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-				o.name = original.name + "(Clone)";
-				return o;
-			}
+		internal static GameObject Copy(GameObject go) {
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var copy = CopyTree(go, map);
 			copy.objName = go.name + "(Clone)";
 			foreach (var pair in new List<KeyValuePair<object, object>>(map))
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
-			if (parent != null) copy.tr.SetParent(parent, false);
 			ActiveChanged(copy, false);
-			return original is GameObject ? copy : (Object)map[original];
+			return copy;
 		}
 
 		static GameObject CopyTree(GameObject go, Dictionary<object, object> map) {
-			var c = new GameObject(go.name) { active = go.active, tag = go.tag, layer = go.layer };
+			var c = new GameObject(go.name) { active = go.active, tag = go.tag };
 			map[go] = c;
 			map[go.tr] = c.tr;
 			c.tr.localPosition = go.tr.localPosition;
@@ -413,9 +399,6 @@ namespace UnityEngine {
 		internal static void CancelInvoke(MonoBehaviour mb, string method) {
 			invokes.RemoveAll(i => i.mb == (object)mb && (method == null || i.method == method));
 		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method) {
-			return invokes.Exists(i => i.mb == (object)mb && (method == null || i.method == method));
-		}
 		// Like the engine, invokes also run while the object is inactive; they end when it is destroyed.
 		static void RunInvokes() {
 			foreach (var i in invokes.ToArray()) {
@@ -426,43 +409,38 @@ namespace UnityEngine {
 		}
 
 		// ---- coroutines
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string method) {
+		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine) {
 			if (!mb.go.activeInHierarchy) {
 				Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = mb, root = routine, method = method };
-			co.stack.Push(routine);
+			var co = new Coroutine { owner = mb, routine = routine };
 			coroutines.Add(co);
 			Step(co);
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, Predicate<Coroutine> which) {
-			foreach (var c in coroutines) if (c.owner == (object)mb && which(c)) c.done = true;
+		internal static void StopCoroutines(MonoBehaviour mb) {
+			foreach (var c in coroutines) if (c.owner == (object)mb) c.done = true;
 		}
 
 		static void Step(Coroutine co) {
-			while (!co.done) {
+			if (!co.done) {
 				if (co.owner.destroyed || !co.owner.go.activeInHierarchy) { co.done = true; return; }
-				var e = co.stack.Peek();
+				var e = co.routine;
 				bool more;
 				try { more = e.MoveNext(); }
 				catch (Exception x) { LogException(x); co.done = true; return; }
 				if (!more) {
-					co.stack.Pop();
-					if (co.stack.Count > 0) continue;
 					co.done = true;
 					foreach (var w in coroutines.ToArray()) if (w.child == co && !w.done) Step(w);
 					return;
 				}
 				object y = e.Current;
-				co.frame = frame; co.endOfFrame = -1; co.until = double.NaN; co.child = null; co.op = null;
-				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
+				co.frame = frame; co.endOfFrame = -1; co.until = double.NaN; co.child = null;
 				if (y is Coroutine) co.child = (Coroutine)y;
 				else if (y is WaitForSeconds) co.until = Time.now + ((WaitForSeconds)y).seconds;
 				else if (y is WaitForEndOfFrame) co.endOfFrame = inFrame && !inEndOfFrame ? frame : frame + 1;
-				else if (y is AsyncOperation) co.op = (AsyncOperation)y;
 				return;
 			}
 		}
@@ -475,7 +453,6 @@ namespace UnityEngine {
 				if (endOfFrame) ready = co.endOfFrame >= 0 && co.endOfFrame <= frame;
 				else if (co.endOfFrame >= 0) ready = false;
 				else if (co.child != null) ready = co.child.done;
-				else if (co.op != null) ready = co.op.isDone;
 				else if (!double.IsNaN(co.until)) ready = co.frame < frame && co.until <= Time.now + 1e-6;
 				else ready = co.frame < frame;
 				if (ready) Step(co);

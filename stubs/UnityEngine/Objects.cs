@@ -20,7 +20,6 @@ namespace UnityEngine {
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static void Destroy(Object obj) { Host.Kill(obj); }
-		public static void Destroy(Object obj, float t) { Host.DestroyLater(obj, t); }
 		public static void DestroyImmediate(Object obj) { Host.Kill(obj); }
 
 		public static T FindObjectOfType<T>() where T : Object {
@@ -30,10 +29,7 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public static Object Instantiate(Object original) { return Host.Copy(original, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Host.Copy(original, parent); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Copy(original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Host.Copy(original, parent); }
+		public static Object Instantiate(Object original) { return Host.Copy((GameObject)original); }
 	}
 
 	public sealed class GameObject : Object {
@@ -41,7 +37,6 @@ namespace UnityEngine {
 		internal Transform tr;
 		internal bool active = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -51,7 +46,6 @@ namespace UnityEngine {
 			comps.Add(tr);
 			Host.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
 
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return tr; } }
@@ -76,23 +70,16 @@ namespace UnityEngine {
 			foreach (var c in comps) if (!c.destroyed && t.IsInstanceOfType(c)) return c;
 			return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract ? AddComponent(t) : null;
 		}
-		public T[] GetComponents<T>() {
+		public T GetComponentInChildren<T>() { var a = GetComponentsInChildren<T>(); return a.Length > 0 ? a[0] : default(T); }
+		public T[] GetComponentsInChildren<T>() {
 			var l = new List<T>();
-			foreach (var c in comps) if (!c.destroyed && c is T) l.Add((T)(object)c);
+			Collect(this, l);
 			return l.ToArray();
 		}
-		public T GetComponentInChildren<T>() { var a = GetComponentsInChildren<T>(false); return a.Length > 0 ? a[0] : default(T); }
-		public T GetComponentInChildren<T>(bool includeInactive) { var a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default(T); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) {
-			var l = new List<T>();
-			Collect(this, l, includeInactive);
-			return l.ToArray();
-		}
-		static void Collect<T>(GameObject go, List<T> l, bool all) {
-			if (!all && !go.activeInHierarchy) return;
+		static void Collect<T>(GameObject go, List<T> l) {
+			if (!go.activeInHierarchy) return;
 			foreach (var c in go.comps) if (!c.destroyed && c is T) l.Add((T)(object)c);
-			foreach (var k in go.tr.kids.ToArray()) Collect(k.go, l, all);
+			foreach (var k in go.tr.kids.ToArray()) Collect(k.go, l);
 		}
 
 		public void SendMessage(string method) { Host.SendMessage(this, method, null); }
@@ -109,12 +96,8 @@ namespace UnityEngine {
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public bool CompareTag(string t) { return go.tag == t; }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string method) { go.SendMessage(method); }
 		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 	}
@@ -127,8 +110,6 @@ namespace UnityEngine {
 		public Vector3 localEulerAngles;
 
 		public Transform parent { get { return par; } set { SetParent(value, true); } }
-		public int childCount { get { return kids.Count; } }
-		public Transform GetChild(int i) { return kids[i]; }
 		public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
 
 		// World values ignore rotation.
@@ -140,7 +121,6 @@ namespace UnityEngine {
 		static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		static Vector3 Div(Vector3 a, Vector3 b) { return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z); }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			if (p == this) return;
 			bool was = go.activeInHierarchy;
@@ -178,50 +158,36 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
-		public static void print(object message) { Debug.Log(message); }
 
 		public void Invoke(string method, float time) { Host.AddInvoke(this, method, time, -1); }
 		public void InvokeRepeating(string method, float time, float repeatRate) { Host.AddInvoke(this, method, time, repeatRate); }
 		public void CancelInvoke() { Host.CancelInvoke(this, null); }
 		public void CancelInvoke(string method) { Host.CancelInvoke(this, method); }
-		public bool IsInvoking(string method) { return Host.IsInvoking(this, method); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
-		public Coroutine StartCoroutine(string method, object value) {
-			var e = Host.CallMethod(this, method, value, true) as IEnumerator;
-			return e == null ? null : Host.StartCoroutine(this, e, method);
+		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(string method) {
+			var e = Host.CallMethod(this, method, null, false) as IEnumerator;
+			return e == null ? null : Host.StartCoroutine(this, e);
 		}
-		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.root == routine); }
-		public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
-		public void StopCoroutine(string method) { Host.StopCoroutines(this, c => c.method == method); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class Coroutine {
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
-		internal string method;
-		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal bool done;
 		internal int frame, endOfFrame = -1;
 		internal double until = double.NaN;
 		internal Coroutine child;
-		internal AsyncOperation op;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	public class AsyncOperation : YieldInstruction {
+	public class AsyncOperation {
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 	}
 }

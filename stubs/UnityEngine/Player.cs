@@ -1,7 +1,6 @@
 // Plain stand-in for the Unity engine: time, input, screen, application, player prefs, debug log.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -9,18 +8,14 @@ namespace UnityEngine {
 	public static class Time {
 		internal static double now, real;
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get; internal set; } = 0.02f;
 		public static float realtimeSinceStartup { get { return (float)real; } }
-		public static int frameCount { get { return Host.frame; } }
 	}
 
 	public static class Input {
 		public static bool GetKeyDown(KeyCode key) { return Host.keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Host.touch; }
-		public static float GetAxis(string axis) { return 0f; }
 	}
 
 	public enum KeyCode {
@@ -55,7 +50,6 @@ namespace UnityEngine {
 		internal const string FreeId = "com.dravitix.bkafree";
 		public static string bundleIdentifier { get; internal set; } = FreeId;
 		public static SystemLanguage systemLanguage { get { return Host.Language; } }
-		public static string persistentDataPath { get { Directory.CreateDirectory(Host.DataPath); return Host.DataPath; } }
 		public static int targetFrameRate = -1;
 		public static void LoadLevel(string name) { Host.LoadLevel(name, null); }
 		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); Host.LoadLevel(name, op); return op; }
@@ -65,54 +59,39 @@ namespace UnityEngine {
 		}
 	}
 
-	// Kept in <persistentDataPath>/prefs.txt: one "type<TAB>key<TAB>value" line a key (tab, newline, backslash escaped).
+	// Kept in <GAME_DATA_PATH>/prefs.txt: one "key<TAB>value" line a key (tab, newline, backslash escaped).
 	public static class PlayerPrefs {
 		internal static string loadedFrom;
-		static Dictionary<string, object> values = new Dictionary<string, object>();
+		static Dictionary<string, string> values = new Dictionary<string, string>();
 
 		static string File_ { get { return Path.Combine(Host.DataPath, "prefs.txt"); } }
 
-		static Dictionary<string, object> Values {
+		static Dictionary<string, string> Values {
 			get {
 				if (loadedFrom == File_) return values;
-				values = new Dictionary<string, object>();
+				values = new Dictionary<string, string>();
 				loadedFrom = File_;
 				if (File.Exists(loadedFrom))
 					foreach (var line in File.ReadAllLines(loadedFrom)) {
 						var p = line.Split('\t');
-						if (p.Length != 3) continue;
-						string k = Unescape(p[1]), v = Unescape(p[2]);
-						values[k] = p[0] == "i" ? (object)int.Parse(v, CultureInfo.InvariantCulture) : p[0] == "f" ? (object)float.Parse(v, CultureInfo.InvariantCulture) : v;
+						if (p.Length == 2) values[Unescape(p[0])] = Unescape(p[1]);
 					}
 				return values;
 			}
 		}
 
-		static T Get<T>(string key, T fallback) {
-			object v;
-			return Values.TryGetValue(key, out v) && v is T ? (T)v : fallback;
+		public static string GetString(string key, string defaultValue) {
+			string v;
+			return Values.TryGetValue(key, out v) ? v : defaultValue;
 		}
-		static void Set(string key, object v) { Values[key] = v; Save(); }
-
-		public static int GetInt(string key) { return Get(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 
-		public static void Save() {
+		static void Save() {
 			var sb = new StringBuilder();
 			foreach (var kv in Values) {
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string v = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
-				sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
+				sb.Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
 			}
 			Directory.CreateDirectory(Host.DataPath);
 			File.WriteAllText(File_, sb.ToString());
@@ -135,10 +114,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 	}
 }

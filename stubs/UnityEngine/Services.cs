@@ -3,23 +3,12 @@ using System;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms {
-	public interface IUserProfile {
-		string userName { get; }
-		string id { get; }
-	}
-
-	public interface ILocalUser : IUserProfile {
-		bool authenticated { get; }
+	public interface ILocalUser {
 		void Authenticate(Action<bool> callback);
-		void Authenticate(Action<bool, string> callback);
 	}
 
 	class LocalUser : ILocalUser {
-		public string userName { get { return "Player"; } }
-		public string id { get { return "player"; } }
-		public bool authenticated { get { return true; } }
 		public void Authenticate(Action<bool> callback) { if (callback != null) callback(true); }
-		public void Authenticate(Action<bool, string> callback) { if (callback != null) callback(true, null); }
 	}
 }
 
@@ -28,7 +17,6 @@ namespace UnityEngine {
 		static readonly ILocalUser user = new LocalUser();
 		public static ILocalUser localUser { get { return user; } }
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
-			Host.Progress[achievementID] = progress;
 			if (callback != null) callback(true);
 		}
 		public static void ReportScore(long score, string board, Action<bool> callback) {
@@ -48,10 +36,6 @@ namespace UnityEngine {
 		}
 		static T Result<T>(string name) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject { cls = name } : default(T); }
 		public void Call(string method, params object[] args) { Note(method, args); }
-		public T Call<T>(string method, params object[] args) { Note(method, args); return Result<T>(method); }
-		public void CallStatic(string method, params object[] args) { Note(method, args); }
-		public T CallStatic<T>(string method, params object[] args) { Note(method, args); return Result<T>(method); }
-		public T Get<T>(string field) { Note(field, null); return Result<T>(field); }
 		public T GetStatic<T>(string field) { Note(field, null); return Result<T>(field); }
 		public void Dispose() { Note("Dispose", null); }
 		public override string ToString() { return cls; }
