@@ -9,23 +9,6 @@ public class FightTests
 
 	string Hp { get { return Ch.hpLabel.text; } }
 
-	// A stage 1 monster at x on the ground.
-	MonsterManager Spawn(float x, int row = 0)
-	{
-		GameObject go = Gm.monsterPool.pop();
-		go.transform.localPosition = new Vector3(x, -155f, -2f);
-		MonsterManager m = go.GetComponent<MonsterManager>();
-		m.SetData(Gm.monsterArray[row]);
-		m.UpdateSpeed();
-		go.SetActive(true);
-		return m;
-	}
-
-	static float Bar(MonsterManager m)
-	{
-		return m.transform.FindChild("HpBar").GetComponent<UISprite>().fillAmount;
-	}
-
 	[Fact]
 	public void AutoAttackKillsWhatComesAndCollectsTheCoins()
 	{
@@ -45,7 +28,7 @@ public class FightTests
 	{
 		Play.NewGame();
 		Play.Run();
-		MonsterManager m = Spawn(-1f);
+		MonsterManager m = Play.Spawn(-1f);
 		Host.Frames(50);
 		string once = Hp;
 		Assert.NotEqual("100/100", once);
@@ -59,19 +42,19 @@ public class FightTests
 	{
 		Play.NewGame();
 		Play.Run();
-		MonsterManager m = Spawn(300f, 9);
+		MonsterManager m = Play.Spawn(300f, 9);
 		Host.PressKey(KeyCode.V);
 		Host.Frame();
 		Assert.Equal("80/100", Ch.manaLabel.text);
-		Assert.True(Bar(m) < 1f);
+		Assert.True(Play.Bar(m) < 1f);
 		Assert.Contains("Damage(Clone) \"", Host.Show("ObjectPool"));
 		Play.Click("GameManager", "LeftSkillButtonDown");
 		Host.Frames(60);
 		Assert.True(Ch.objChargeEffect.activeSelf);
-		float before = Bar(m);
+		float before = Play.Bar(m);
 		Play.Click("GameManager", "LeftSkillButtonUp");
 		Assert.False(Ch.objChargeEffect.activeSelf);
-		Assert.True(Bar(m) < before);
+		Assert.True(Play.Bar(m) < before);
 	}
 
 	[Fact]
@@ -208,13 +191,13 @@ public class FightTests
 	{
 		Play.NewGame();
 		Play.Run();
-		MonsterManager m = Spawn(300f, 9);
+		MonsterManager m = Play.Spawn(300f, 9);
 		Gm.SetSpecialItem("item3");
 		Assert.NotNull(Gm.textureSpecailItem.mainTexture);
 		Host.PressKey(KeyCode.S);
 		Host.Frame();
 		Assert.Null(Gm.textureSpecailItem.mainTexture);
-		Assert.True(Bar(m) < 1f);
+		Assert.True(Play.Bar(m) < 1f);
 		Ch.Hitted(30);
 		Gm.SetSpecialItem("item5");
 		Host.PressKey(KeyCode.S);
@@ -292,7 +275,7 @@ public class FightTests
 		Play.NewGame();
 		Play.Run();
 		foreach (string item in new[] { "item2", "item6" }) {
-			Spawn(-1f);
+			Play.Spawn(-1f);
 			int kills = Gm.GetMonsterKillCount();
 			Gm.SetSpecialItem(item);
 			Host.PressKey(KeyCode.S);

@@ -97,6 +97,23 @@ public static class Play
 
 	public static GameManager Game { get { return GameManager.Instance; } }
 
+	// A monster of that table row at x on the ground.
+	public static MonsterManager Spawn(float x, int row = 0)
+	{
+		GameObject go = Game.monsterPool.pop();
+		go.transform.localPosition = new Vector3(x, -155f, -2f);
+		MonsterManager m = go.GetComponent<MonsterManager>();
+		m.SetData(Game.monsterArray[row]);
+		m.UpdateSpeed();
+		go.SetActive(true);
+		return m;
+	}
+
+	public static float Bar(MonsterManager m)
+	{
+		return m.transform.FindChild("HpBar").GetComponent<UISprite>().fillAmount;
+	}
+
 	public static string Text(GameObject obj)
 	{
 		return obj.GetComponent<UILabel>().text;

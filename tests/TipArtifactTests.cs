@@ -9,17 +9,6 @@ public class TipArtifactTests
 	GameManager Gm { get { return GameManager.Instance; } }
 	CharacterManager Ch { get { return CharacterManager.Instance; } }
 
-	MonsterManager Spawn(float x, int row = 9)
-	{
-		GameObject go = Gm.monsterPool.pop();
-		go.transform.localPosition = new Vector3(x, -155f, -2f);
-		MonsterManager m = go.GetComponent<MonsterManager>();
-		m.SetData(Gm.monsterArray[row]);
-		m.UpdateSpeed();
-		go.SetActive(true);
-		return m;
-	}
-
 	// A scenery object (or a chest) just right of the character, as PickupDeco sets one.
 	void Near(ObjectPool<GameObject> pool)
 	{
@@ -28,11 +17,6 @@ public class TipArtifactTests
 		go.SetActive(true);
 		go.SendMessage("UpdateSpeed");
 		Host.Frame();
-	}
-
-	static float Bar(MonsterManager m)
-	{
-		return m.transform.FindChild("HpBar").GetComponent<UISprite>().fillAmount;
 	}
 
 	// The event shows the tip and pauses; closed, the same event shows it no more.
@@ -61,7 +45,7 @@ public class TipArtifactTests
 		Once(() => Gm.ActiveAngel(), Gm.objTipAngel, "DeactiveTutorialTipAngel");
 		Once(() => Play.Click("GameManager", "SetSpecialItem", "item1"), Gm.objTipSpecial, "DeactiveTutorialTipSpecial");
 		Gm.artifactAbility.kockbackRate = 90;
-		Once(() => Spawn(300f).Damage(1, false), Gm.objTipAir, "DeactiveTutorialTipAir");
+		Once(() => Play.Spawn(300f, 9).Damage(1, false), Gm.objTipAir, "DeactiveTutorialTipAir");
 		Ch.Hitted(60);
 		Assert.True(Gm.objTipPotion.activeSelf);
 		Play.Click("GameManager", "AcceptTutorialPotion");
@@ -105,16 +89,16 @@ public class TipArtifactTests
 		Equip(11, 16, 15, 20, 14);
 		Host.Frames(60);
 		Gm.artifactAbility.chanceExplosion = 100;
-		Spawn(300f);
-		Spawn(390f);
-		MonsterManager far = Spawn(480f);
+		Play.Spawn(300f, 9);
+		Play.Spawn(390f, 9);
+		MonsterManager far = Play.Spawn(480f, 9);
 		Play.Click("GameManager", "LeftSkillButtonDown");
-		Assert.True(Bar(far) < 1f);
+		Assert.True(Play.Bar(far) < 1f);
 		Assert.True(Gm.objEffectArtifact1.activeSelf);
 		Play.Click("GameManager", "LeftSkillButtonUp");
 		Gm.artifactAbility.chanceAirSkill = 100;
 		Gm.artifactAbility.kockbackRate = 90;
-		Spawn(300f).Damage(1, false);
+		Play.Spawn(300f, 9).Damage(1, false);
 		Assert.True(Gm.hitLabel.gameObject.activeSelf);
 		Assert.True(Gm.objEffectArtifact2.activeSelf);
 	}
@@ -137,9 +121,9 @@ public class TipArtifactTests
 	{
 		Play.NewGame("SelectKnight", "EndlessNewGame");
 		Play.Run();
-		Spawn(300f, 58).Damage(100000, false);
+		Play.Spawn(300f, 58).Damage(100000, false);
 		Assert.Equal(0, Gm.GetArtifactCount());
-		Spawn(300f, 59).Damage(100000, false);
+		Play.Spawn(300f, 59).Damage(100000, false);
 		Assert.Equal(1, Gm.GetDragonArtifactCount());
 		Assert.Contains(Localization.Get("GetArtifact"), Host.Show());
 		Host.Frames(170);
