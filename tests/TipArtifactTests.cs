@@ -89,9 +89,12 @@ public class TipArtifactTests
 		Equip(11, 16, 15, 20, 14);
 		Host.Frames(60);
 		Gm.artifactAbility.chanceExplosion = 100;
+		foreach (MonsterManager m in Gm.stagePool.GetComponentsInChildren<MonsterManager>()) {
+			m.DeactiveMonster();
+		}
 		Play.Spawn(300f, 9);
-		Play.Spawn(390f, 9);
-		MonsterManager far = Play.Spawn(480f, 9);
+		Play.Spawn(345f, 9);
+		MonsterManager far = Play.Spawn(402f, 9); // past the skill's reach, in the explosion's even when one is knocked up
 		Play.Click("GameManager", "LeftSkillButtonDown");
 		Assert.True(Play.Bar(far) < 1f);
 		Assert.True(Gm.objEffectArtifact1.activeSelf);
