@@ -408,6 +408,7 @@ public partial class GameManager : MonoBehaviour {
         objTempBomb.SetActive(true);
         objTempBomb.GetComponent<Rigidbody>().velocity = Vector3.zero;
         objTempBomb.GetComponent<Rigidbody>().AddForce(UnityEngine.Random.Range(60, 150), UnityEngine.Random.Range(80, 150), 0);
+        StartCoroutine(PushGO(bombPool, objTempBomb, 2.1f));	// back to the pool as the meteors go
     }
     public void PickupMeteo() {
         // Five meteors fire at random delays of up to 0.4 s. Each one is returned to the pool 2.1

@@ -822,7 +822,8 @@ public partial class GameManager : MonoBehaviour
 		// The stage is shown to the player counting from 1.
 		labelStage.text = "STAGE " + (posStage + 1).ToString();
 
-		if (!isEndlessMode) {
+		if (!isEndlessMode)
+		{
 			SetStageMonsterMaxLevel();	// endless mode keeps the top level SetDataMode set
 		}
 		PickupMonster();	// kind of monsters

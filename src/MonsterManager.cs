@@ -29,11 +29,11 @@ public class MonsterManager : MonoBehaviour {
 		GetComponent<Rigidbody>().useGravity = false;
 		GetComponent<Renderer>().material.mainTexture = data.texture1;
 		if (BossType > 0) {
-			InvokeRepeating("Fire", 10f, 10f);
+			InvokeRepeating("Fire", 1f, 10f);
 		}
 	}
 
-	// a boss shoots at the character from where it stands: a dragon its fire, the others a horn shot
+	// a boss shoots at the character from where it stands, first on its way in: a dragon its fire, the others a horn shot
 	void Fire() {
 		GameManager gm = GameManager.Instance;
 		if (state == MonState.DEAD || !gm.IsScroll()) {

@@ -151,8 +151,9 @@ public static class Scenes
 		gm.objManaPotion = Prefab("ManaPotion", typeof(ManaPotionManager), rb);
 		gm.objTreasure = Prefab("Treasure", typeof(TreasureManager), rd);
 		gm.objBonfire = Prefab("Bonfire", typeof(BonfireManager));
-		gm.objFireball = Trigger(Prefab("Fireball", typeof(FireballManager), rb), 20f, "Fireball");
+		gm.objFireball = Trigger(Prefab("Fireball", typeof(FireballManager), rb), 64f, "Fireball");
 		gm.objBomb = Trigger(Prefab("Bomb", rb), 150f, "Bomb");
+		gm.objBomb.GetComponent<Rigidbody>().useGravity = true; // the engine's default for a body
 		gm.objMeteo = Trigger(Prefab("Meteo", rb), 700f, "Meteo");
 		gm.objHornshot = Trigger(Prefab("Hornshot", typeof(HornshotManager), rb), 20f);
 		gm.objBossFire = Prefab("BossFire", rb);

@@ -17,7 +17,7 @@ public class FightTests
 		Play.Click("GameManager", "AutoCheck");
 		Host.Frames(1500);
 		Assert.NotEqual(CharacterManager.CharState.DEAD, Ch.GetState());
-		Assert.True(Gm.GetMonsterKillCount() > 0);
+		Assert.True(Gm.resultData.killTotal > 0);
 		Assert.True(Gm.GetCurScore() > 0);
 		Assert.True(Gm.GetHaveGold() > 0);
 		Assert.Equal(string.Format("{0:#,###} G", Gm.GetHaveGold()), Gm.coinLabel.text);
@@ -276,12 +276,27 @@ public class FightTests
 		Play.Run();
 		foreach (string item in new[] { "item2", "item6" }) {
 			Play.Spawn(-1f);
-			int kills = Gm.GetMonsterKillCount();
+			int kills = Gm.resultData.killTotal;
 			Gm.SetSpecialItem(item);
 			Host.PressKey(KeyCode.S);
 			Host.Frames(30);
-			Assert.True(Gm.GetMonsterKillCount() > kills, item);
+			Assert.True(Gm.resultData.killTotal > kills, item);
 		}
+		Host.Frames(100);
+		Assert.DoesNotContain("Bomb(Clone)", Host.Show("ObjectPool"));
+	}
+
+	[Fact]
+	public void SorceressFireballsBreakTheHornShotOfABossOnItsWay()
+	{
+		Play.NewGame("SelectSorcerer");
+		Play.Run();
+		Play.Click("GameManager", "AutoCheck");
+		Play.Click("GameManager", "ClickCallBoss", 1);
+		Host.Frames(60);
+		Assert.Contains("Hornshot(Clone)", Host.Show("ObjectPool"));
+		Assert.DoesNotContain("OnTrigger Enter - char", ServiceTests.Logged(() => Host.Frames(150)));
+		Assert.DoesNotContain("Hornshot(Clone)", Host.Show("ObjectPool"));
 	}
 
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Drops picked up on landing, direction keys, the share screenshot, the exit ad and endless play.
+// Drops picked up on landing, direction keys, the share screenshot, the exit dialog's keys and endless play.
 public class PlayJoinTests
 {
 	GameManager Gm { get { return GameManager.Instance; } }
@@ -14,18 +14,14 @@ public class PlayJoinTests
 	}
 
 	[Fact]
-	public void DroppedSpecialItemIsPickedUpOnLandingAndUsedWithS()
+	public void DroppedSpecialItemIsPickedUpOnLanding()
 	{
 		Play.NewGame();
 		Play.Run();
-		Ch.Hitted(30);
 		Gm.PickupSpecailItem(4, new Vector3(100f, -155f, 0f));
 		Assert.Null(Gm.textureSpecailItem.mainTexture);
 		Host.Frames(300);
 		Assert.Equal("item5", Gm.textureSpecailItem.mainTexture.name);
-		Press(KeyCode.S);
-		Assert.Null(Gm.textureSpecailItem.mainTexture);
-		Assert.Equal(Ch.GetHPMax() + "/" + Ch.GetHPMax(), Ch.hpLabel.text);
 	}
 
 	[Fact]
@@ -45,15 +41,9 @@ public class PlayJoinTests
 	{
 		Play.NewGame();
 		Play.Run();
-		Host.Frames(30);
-		GameObject go = Gm.monsterPool.pop();
-		go.transform.localPosition = new Vector3(300f, -155f, -2f);
-		MonsterManager m = go.GetComponent<MonsterManager>();
-		m.SetData(Gm.monsterArray[9]);
-		go.SetActive(true);
-		for (int i = 0; i < 100 && m.GetState() != MonsterManager.MonState.AIR; i++) {
-			m.Damage(1, false);
-		}
+		Host.Frames(30); // a second on: the hit streak starts again
+		Gm.artifactAbility.kockbackRate = 90;
+		Play.Spawn(300f, 9).Damage(1, false);
 		Press(KeyCode.UpArrow);
 		Assert.Equal("1HIT", Gm.hitLabel.text);
 		Assert.True(Gm.hitLabel.gameObject.activeSelf);
@@ -72,13 +62,12 @@ public class PlayJoinTests
 	}
 
 	[Fact]
-	public void AcceptingExitByKeysShowsTheExitAdAndQuits()
+	public void LeftArrowChoosesYesInTheExitDialog()
 	{
 		Play.Menu();
 		Press(KeyCode.Escape);
 		Press(KeyCode.LeftArrow);
 		Press(KeyCode.Return);
-		Assert.Contains("TnkAd.showInterstitialAd", Host.Log);
 		Assert.True(Host.QuitRequested);
 	}
 

@@ -63,6 +63,11 @@ public class TipArtifactTests
 		Play.Click("GameManager", "CloseArtifactInven");
 	}
 
+	int Mana()
+	{
+		return int.Parse(Ch.manaLabel.text.Split('/')[0]);
+	}
+
 	[Fact]
 	public void EquippedAbilitiesTakeEffectAndFlashTheirSlot()
 	{
@@ -80,10 +85,11 @@ public class TipArtifactTests
 		Assert.True(Gm.objEffectArtifact3.activeSelf);
 		Assert.True(Gm.objTipAbility.activeSelf);
 		Play.Click("GameManager", "DeactiveTutorialTipAbility");
-		string hp = Ch.hpLabel.text, mana = Ch.manaLabel.text;
+		string hp = Ch.hpLabel.text;
+		int mana = Mana();
 		Host.Frames(51);
 		Assert.NotEqual(hp, Ch.hpLabel.text);
-		Assert.NotEqual(mana, Ch.manaLabel.text);
+		Assert.True(Mana() >= mana + 10); // the slow refill gives 2 a second
 		Assert.True(Gm.objEffectArtifact1.activeSelf && Gm.objEffectArtifact2.activeSelf);
 
 		Equip(11, 16, 15, 20, 14);

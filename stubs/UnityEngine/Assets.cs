@@ -138,7 +138,6 @@ namespace UnityEngine {
 	// Plays its clip (if it has one) for the clip's length, in scaled time; at the end the clip's event is sent to the object.
 	public class Animation : Behaviour {
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		internal float left;
 		public bool isPlaying { get { return left > 0; } }
 		public bool Play() { left = clip != null ? clip.length : 0; return clip != null; }

@@ -230,7 +230,7 @@ namespace UnityEngine {
 				if (!now) StopCoroutines(mb);
 				else if (!mb.awoken && mb.go.activeInHierarchy) Wake(mb);
 			}
-			if (now) foreach (var a in go.GetComponentsInChildren<Animation>()) if (a.playAutomatically) a.Play();
+			if (now) foreach (var a in go.GetComponentsInChildren<Animation>()) a.Play();
 		}
 
 		// The one trigger rule: two active objects with enabled colliders closer than the sum of their sizes

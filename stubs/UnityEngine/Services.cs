@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine's platform services: Social (signed in, reports kept) and the Android Java bridge (calls logged).
+// Plain stand-in for the Unity engine's platform services: Social (signed in, reports answered true, scores kept) and the Android Java bridge (calls logged).
 using System;
 using UnityEngine.SocialPlatforms;
 
