@@ -11,8 +11,11 @@ public class CoinManager : MonoBehaviour {
 	// the coin falls (Rigidbody) and is collected once it lands
 	void Update () {
 		if (transform.localPosition.y <= -200) {
-			GameManager.Instance.AddGold(coinAmount);
-			ShopManager.Instance.CheckGoldTips();
+			// the game over has saved the gold: a coin landing after it is not counted
+			if (GameManager.Instance.GetState() != GameManager.GameState.GAMEOVER) {
+				GameManager.Instance.AddGold(coinAmount);
+				ShopManager.Instance.CheckGoldTips();
+			}
 			gameObject.SetActive(false);
 			GameManager.Instance.coinPool.push(gameObject);
 		}

@@ -184,6 +184,17 @@ public static class Scenes
 		foreach (GameObject panel in new GameObject[] { gm.objCharPanel, gm.objChar2Panel, gm.objItemPanel, gm.objPotionPanel, gm.objGemPanel, gm.objMonsterTab }) {
 			Under(panel, gm.objShop, panel == gm.objCharPanel);
 		}
+		// The monster tab: a row a monster of the table, named by its id as ShopManager finds it, with its raise price.
+		foreach (string line in gm.monDB.text.Split('\n')) {
+			string[] f = line.Trim().Split(',');
+			if (f.Length < 9) continue;
+			int id = int.Parse(f[0]);
+			Transform row = gm.objMonsterTab.transform.FindChild(f[0]);
+			row.FindChild("Texture").gameObject.SetActive(false);
+			row.FindChild("UpButton").FindChild("Label").GetComponent<UILabel>().text = string.Format("{0:#,###} G", int.Parse(f[8]));
+			row.FindChild("UpButton").gameObject.SetActive(id > 1000); // the first monster comes from the start
+			row.FindChild("Lock").gameObject.SetActive(id > 1001); // the next one is the first to raise
+		}
 		gm.objGameover.AddComponent<GameOverManager>();
 		gm.objGameover.AddComponent<Animation>().clip = new AnimationClip { length = 1f, endEvent = "ActiveTutorialTipShop" };
 		gm.objGameover.name = "GameOver";

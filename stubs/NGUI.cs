@@ -17,7 +17,8 @@ public class UILabel : MonoBehaviour {
 public class UISprite : MonoBehaviour {
 	public string spriteName = "";
 	public Color color = Color.white;
-	public float fillAmount = 1f;
+	float fill = 1f;
+	public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } } // kept within 0..1, as the kit does
 }
 
 public class UITexture : MonoBehaviour {

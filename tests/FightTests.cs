@@ -58,6 +58,19 @@ public class FightTests
 	}
 
 	[Fact]
+	public void ChargePressedRightAfterGoFiresOnceTheBarIsFull()
+	{
+		Play.NewGame();
+		Play.Click("Character", "OnPressGo");
+		Play.Click("GameManager", "DeactiveTutorialStart");
+		Play.Click("GameManager", "DeactiveTutorialTipCharge");
+		Host.Frames(5); // a moment where the bar's time passes 1 without meeting it
+		Play.Click("GameManager", "LeftSkillButtonDown");
+		Host.Frames(60);
+		Assert.True(Ch.objChargeEffect.activeSelf);
+	}
+
+	[Fact]
 	public void GoldGemsAndKeysAreSpentOnlyWhenThereAreEnough()
 	{
 		Play.NewGame();
@@ -148,6 +161,24 @@ public class FightTests
 		Host.Frames(2);
 		Assert.NotSame(old, Gm);
 		Assert.Equal("100/100", Hp);
+	}
+
+	[Fact]
+	public void GoldShownAtTheGameOverIsWhatRetryBringsBack()
+	{
+		Play.NewGame();
+		Play.Run();
+		Gm.tutorialTipShop = 1;
+		Gm.DropCoin(500, new Vector3(0f, -155f, 0f));
+		Host.Frames(400);
+		Gm.DropCoin(300, new Vector3(0f, -155f, 0f)); // still falling at the death
+		Ch.Hitted(100000);
+		Host.Frames(400);
+		string shown = Gm.coinLabel.text;
+		Assert.NotEqual("0 G", shown);
+		Play.Click("GameManager", "Retry");
+		Host.Frames(2);
+		Assert.Equal(shown, Gm.coinLabel.text);
 	}
 
 	[Fact]

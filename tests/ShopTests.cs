@@ -62,6 +62,7 @@ public class ShopTests
 		Assert.Equal("x" + (potions + 1), Label(Gm.objPotionPanel, "hpLabel/Count"));
 
 		Shop("ClickMonsterTab");
+		Assert.Contains("\"" + Gm.monsterArray[1].up_money + " G\"", Host.Show("objMonsterTab"));
 		gold = Gm.GetHaveGold();
 		int lv = Gm.GetMonsterLevel();
 		Play.Click("GameManager", "UpMonster", 1001);
