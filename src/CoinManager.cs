@@ -11,10 +11,9 @@ public class CoinManager : MonoBehaviour {
 	// the coin falls (Rigidbody) and is collected once it lands
 	void Update () {
 		if (transform.localPosition.y <= -200) {
-			// the game over has saved the gold: a coin landing after it is not counted
-			if (GameManager.Instance.GetState() != GameManager.GameState.GAMEOVER) {
+			// the game over has saved the gold: a coin landing after the death is not counted
+			if (CharacterManager.Instance.GetState() != CharacterManager.CharState.DEAD) {
 				GameManager.Instance.AddGold(coinAmount);
-				ShopManager.Instance.CheckGoldTips();
 			}
 			gameObject.SetActive(false);
 			GameManager.Instance.coinPool.push(gameObject);

@@ -144,7 +144,7 @@ public class ShopManager : MonoBehaviour {
 	}
 
 	// The shop tips, once each: gold enough for a stat level, then for an item not worn.
-	public void CheckGoldTips()
+	private void CheckGoldTips()
 	{
 		GameManager gm = GameManager.Instance;
 		if (gm.tutorialCharacter == 0 && CanBuyStat())
@@ -184,9 +184,11 @@ public class ShopManager : MonoBehaviour {
 	#endregion
 
 	#region item
+	// The play scene has loaded the slot: the shop tips come up here, before GO, where the shop's close leads on.
 	public void InitItemPanel()
 	{
 		items = GameManager.Instance.itemArray.OrderBy(item => item.price).ToList();
+		CheckGoldTips();
 	}
 
 	// kind: weapon, shield, armor, helmet, pants (gloves in endless mode), shoes

@@ -154,7 +154,7 @@ public static class Scenes
 		gm.objFireball = Trigger(Prefab("Fireball", typeof(FireballManager), rb), 64f, "Fireball");
 		gm.objBomb = Trigger(Prefab("Bomb", rb), 150f, "Bomb");
 		gm.objBomb.GetComponent<Rigidbody>().useGravity = true; // the engine's default for a body
-		gm.objMeteo = Trigger(Prefab("Meteo", rb), 700f, "Meteo");
+		gm.objMeteo = Trigger(Prefab("Meteo", rb), 850f, "Meteo"); // from where it falls, reaches the monsters on the ground
 		gm.objHornshot = Trigger(Prefab("Hornshot", typeof(HornshotManager), rb), 20f);
 		gm.objBossFire = Prefab("BossFire", rb);
 		gm.objUsedKey = Prefab("UsedKey", rb);

@@ -163,19 +163,28 @@ public class FightTests
 		Assert.Equal("100/100", Hp);
 	}
 
+	// The first game over: its shop tip opens the shop, where a tip closed sets PLAY, with coins still falling.
 	[Fact]
 	public void GoldShownAtTheGameOverIsWhatRetryBringsBack()
 	{
 		Play.NewGame();
 		Play.Run();
-		Gm.tutorialTipShop = 1;
 		Gm.DropCoin(500, new Vector3(0f, -155f, 0f));
 		Host.Frames(400);
-		Gm.DropCoin(300, new Vector3(0f, -155f, 0f)); // still falling at the death
+		Gm.tutorialTipSpecial = 0;
+		Gm.PickupSpecailItem(0, new Vector3(0f, -155f, 0f)); // lands in the shop, its tip first seen there
+		Gm.DropCoin(300, new Vector3(0f, -100f, 0f)); // still falling after that
 		Ch.Hitted(100000);
+		Host.Frames(60);
+		Play.Click("GameManager", "DeactiveTutorialShop");
+		Host.Frames(150);
+		Assert.True(Gm.objTipSpecial.activeSelf);
+		Play.Click("GameManager", "DeactiveTutorialTipSpecial");
 		Host.Frames(400);
+		Play.Click("GameManager", "CloseShop");
 		string shown = Gm.coinLabel.text;
 		Assert.NotEqual("0 G", shown);
+		Assert.Equal(string.Format("{0:#,###} G", EncryptedPlayerPrefs.GetLong("Slot0_gold")), shown);
 		Play.Click("GameManager", "Retry");
 		Host.Frames(2);
 		Assert.Equal(shown, Gm.coinLabel.text);

@@ -103,10 +103,6 @@ public class GameTests
 		Play.Click("GameManager", "DeactiveTutorialStart");
 		Play.Click("GameManager", "DeactiveTutorialTipCharge");
 		Assert.Equal(1f, Time.timeScale);
-		Play.Click("GameManager", "ActiveTutorialCharacter");
-		Play.Click("GameManager", "AcceptTutorialCharacter");
-		Assert.True(Gm.objShop.activeSelf);
-		Assert.Equal(0, ShopManager.Instance.GetTabType());
 	}
 
 	[Fact]

@@ -36,10 +36,6 @@ public class TipArtifactTests
 	{
 		Play.NewGame(tips: true);
 		Play.Run();
-		Vector3 ground = new Vector3(0f, -210f, 0f);
-		Once(() => { Gm.DropCoin(100, ground); Host.Frame(); }, Gm.objCharacterUp, "CancelTutorialCharacter");
-		Assert.True(Gm.objItemUp.activeSelf);
-		Play.Click("GameManager", "CancelTutorialItem");
 		Once(() => Near(Gm.decoPool), Gm.objTipDeco, "DeactiveTutorialDeco");
 		Once(() => Near(Gm.treasurePool), Gm.objTipChest, "DeactiveTutorialTipChest");
 		Once(() => Gm.ActiveAngel(), Gm.objTipAngel, "DeactiveTutorialTipAngel");
@@ -51,6 +47,36 @@ public class TipArtifactTests
 		Play.Click("GameManager", "AcceptTutorialPotion");
 		Assert.Equal(0, Ch.GetHPPotion());
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("tutorialTipPotion"));
+	}
+
+	// The play scene opened on a slot with gold enough shows the shop tip: accepted, then the shop closed, GO starts a run that plays.
+	void GoldTip(GameObject tip, string accept, int tab)
+	{
+		Assert.True(tip.activeSelf, tip.name);
+		Play.Click("GameManager", accept);
+		Assert.Equal(tab, ShopManager.Instance.GetTabType());
+		Play.Click("GameManager", "CloseShop");
+		Play.Run();
+		Gm.DropCoin(100, new Vector3(0f, -210f, 0f));
+		Host.Frame(); // the coin lands
+		Host.PressKey(KeyCode.Escape);
+		Host.Frames(2);
+		Assert.True(Gm.objPause.activeSelf);
+		Assert.False(Gm.objItemUp.activeSelf);
+		Play.Click("GameManager", "DisablePause");
+	}
+
+	[Fact]
+	public void GoldTipsComeUpWhenThePlaySceneOpensBeforeGo()
+	{
+		Play.NewGame(tips: true);
+		EncryptedPlayerPrefs.SetLong("Slot0_gold", 100000);
+		Play.Reload("MainScene");
+		GoldTip(Gm.objCharacterUp, "AcceptTutorialCharacter", 0);
+		Play.Reload("MainScene");
+		GoldTip(Gm.objItemUp, "AcceptTutorialItem", 1);
+		Play.Reload("MainScene");
+		Assert.False(Gm.objCharacterUp.activeSelf || Gm.objItemUp.activeSelf);
 	}
 
 	// Puts on (or takes off) artifacts from the inventory.
