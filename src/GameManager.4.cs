@@ -375,11 +375,11 @@ public partial class GameManager : MonoBehaviour
 			objTmp.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
 		}
 
-		if (charArtifact[1] == 0 && charArtifact[2] != 0) {
+		if (charArtifact[0] != 0 && charArtifact[1] == 0 && charArtifact[2] != 0) {
 			objTmp.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
 		}
 		
-		if (charArtifact[1] != 0 && charArtifact[2] != 0) {
+		if (charArtifact[0] != 0 && charArtifact[1] != 0 && charArtifact[2] != 0) {
 			objTmp.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
 			objTmp.transform.FindChild("3").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
 		}

@@ -325,7 +325,7 @@ public partial class GameManager : MonoBehaviour
                         {
                             resultCallback = result =>
                             {
-                                VideoFinish();
+                                if (result == ShowResult.Finished) VideoFinish();
                                 Debug.Log(result.ToString());
                             }
                         });
@@ -344,7 +344,7 @@ public partial class GameManager : MonoBehaviour
                         {
                             resultCallback = result =>
                             {
-                                VideoFinish();
+                                if (result == ShowResult.Finished) VideoFinish();
                                 Debug.Log(result.ToString());
                             }
                         });
@@ -358,7 +358,7 @@ public partial class GameManager : MonoBehaviour
                 {
                     resultCallback = result =>
                     {
-                        VideoFinish();
+                        if (result == ShowResult.Finished) VideoFinish();
                         Debug.Log(result.ToString());
                     }
                 });
@@ -527,9 +527,9 @@ public partial class GameManager : MonoBehaviour
         else if (GetState() == GameManager.GameState.GAMEOVER)
         {
             posOverMenu++;
-            if (posOverMenu > 3)
+            if (posOverMenu > 2)
             {
-                posOverMenu = 3;
+                posOverMenu = 2;
             }
 
             ChangeOverMenu(posOverMenu);
@@ -538,9 +538,9 @@ public partial class GameManager : MonoBehaviour
         else if (GetState() == GameManager.GameState.PAUSE)
         {
             posPauseMenu++;
-            if (posPauseMenu > 2)
+            if (posPauseMenu > 3)
             {
-                posPauseMenu = 2;
+                posPauseMenu = 3;
             }
 
             ChangePauseMenu(posPauseMenu);

@@ -74,7 +74,7 @@ public partial class GameManager : MonoBehaviour {
 		//didGiveRewardItem 의 요청결과를 확인 할 수 있습니다.
 		//Can confirm the result of didGiveRewardItem request
 		Debug.Log("****** mOnDidGiveRewardItemRequestResult");
-		DisplayError (Localization.Get ("GetGems"), 1f);
+		if (isSuccess) DisplayError (Localization.Get ("GetGems"), 1f);
 	}
 
 	void mOnClosedOfferwallPage() 
@@ -270,7 +270,7 @@ public partial class GameManager : MonoBehaviour {
 	void OnVideoFinished(bool ad_was_shown)
 	{
 		Debug.Log ("On Video Finished");
-		VideoFinish ();
+		if (ad_was_shown) VideoFinish ();
 	}
 
 	public bool IsSwordDistance()

@@ -17,6 +17,7 @@ public class HornshotManager : MonoBehaviour {
 
 	void DeactiveHornshot()
 	{
+		iCounter = 0;
 		PushGO(GameManager.Instance.hornPool, gameObject);
 	}
 

@@ -1008,9 +1008,11 @@ public class MainMenuManager : MonoBehaviour
 				if( isAdmob == false ){
 					AndroidJavaObject androidJob = new AndroidJavaObject("com.dravitix.ontheherofree.BuffPluginClass", activity );
 					androidJob.Call("OpenShared", Localization.Get("ShareTitle") , Localization.Get("ShareTitle") , Localization.Get("ShareMent") + " http://bit.ly/bkapaid" );
+					androidJob.Dispose();
 				}else{
 					AndroidJavaObject androidJob = new AndroidJavaObject("com.dravitix.ontheherofree.BuffPluginClass", activity );
 					androidJob.Call("OpenShared", Localization.Get("ShareTitle") , Localization.Get("ShareTitle") , Localization.Get("ShareMent") + " http://bit.ly/bkafree" );
+					androidJob.Dispose();
 				}
 			}
 		}
