@@ -239,18 +239,18 @@ public partial class GameManager : MonoBehaviour
 
             if (OptionManager.Instance.GetButtonOption() == 1)
             {
-                temp1 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
-                temp2 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
-                temp3 = objMainUI.transform.FindChild("WSkillButton").localPosition;
-                temp4 = objMainUI.transform.FindChild("SkillButton").localPosition;
+                buttonSlotPos1 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
+                buttonSlotPos2 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
+                buttonSlotPos3 = objMainUI.transform.FindChild("WSkillButton").localPosition;
+                buttonSlotPos4 = objMainUI.transform.FindChild("SkillButton").localPosition;
                 TypeOne();
             }
             else
             {
-                temp3 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
-                temp4 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
-                temp1 = objMainUI.transform.FindChild("WSkillButton").localPosition;
-                temp2 = objMainUI.transform.FindChild("SkillButton").localPosition;
+                buttonSlotPos3 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
+                buttonSlotPos4 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
+                buttonSlotPos1 = objMainUI.transform.FindChild("WSkillButton").localPosition;
+                buttonSlotPos2 = objMainUI.transform.FindChild("SkillButton").localPosition;
                 TypeTwo();
             }
             
@@ -1016,7 +1016,7 @@ public partial class GameManager : MonoBehaviour
             }
 
             CharacterManager.Instance.OffAutoAttack();
-            timeButtonA = Time.time;
+            chargeStartTime = Time.time;
             objChargeBar.SetActive(true);
 
 
@@ -1025,7 +1025,7 @@ public partial class GameManager : MonoBehaviour
     }
     public void UpdateChargeBar()
     {
-        sprChargeBar.fillAmount = (Time.time - timeButtonA) * 100 * (0.01f / CharacterManager.Instance.GetChargeAttackSpeed());
+        sprChargeBar.fillAmount = (Time.time - chargeStartTime) * 100 * (0.01f / CharacterManager.Instance.GetChargeAttackSpeed());
 
         if (!bCharge && objChargeBar.activeSelf && sprChargeBar.fillAmount == 1)
         {

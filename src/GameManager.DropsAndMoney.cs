@@ -22,10 +22,10 @@ public partial class GameManager : MonoBehaviour
 		objTempKey.GetComponent<Rigidbody>().useGravity = true;
 		objTempKey.SetActive(true);
 
-		power.x = UnityEngine.Random.Range(-100f, 100f);
-		power.y = UnityEngine.Random.Range(100f, 250f);
+		dropForce.x = UnityEngine.Random.Range(-100f, 100f);
+		dropForce.y = UnityEngine.Random.Range(100f, 250f);
 
-		objTempKey.GetComponent<Rigidbody>().AddForce(power);
+		objTempKey.GetComponent<Rigidbody>().AddForce(dropForce);
 	}
 
 
@@ -48,10 +48,10 @@ public partial class GameManager : MonoBehaviour
 		objTempPotion.GetComponent<PotionManager>().Init();
 		objTempPotion.SetActive(true);
 		
-		power.x = UnityEngine.Random.Range(-100f, 100f);
-		power.y = UnityEngine.Random.Range(100f, 250f);
+		dropForce.x = UnityEngine.Random.Range(-100f, 100f);
+		dropForce.y = UnityEngine.Random.Range(100f, 250f);
 		
-		objTempPotion.GetComponent<Rigidbody>().AddForce(power);
+		objTempPotion.GetComponent<Rigidbody>().AddForce(dropForce);
 	}
 
 	public void PickupManaPotion(Vector3 pos)
@@ -62,22 +62,22 @@ public partial class GameManager : MonoBehaviour
 		}
 		
 		
-		objTempPotion = manaPotionPool.pop();
+		objTempManaPotion = manaPotionPool.pop();
 
 		temp = pos;
 		temp.z = -3f;
-		objTempPotion.transform.localPosition = temp;
+		objTempManaPotion.transform.localPosition = temp;
 
-		objTempPotion.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		objTempManaPotion.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
-		objTempPotion.GetComponent<Rigidbody>().useGravity = true;
-		objTempPotion.GetComponent<ManaPotionManager>().Init();
-		objTempPotion.SetActive(true);
+		objTempManaPotion.GetComponent<Rigidbody>().useGravity = true;
+		objTempManaPotion.GetComponent<ManaPotionManager>().Init();
+		objTempManaPotion.SetActive(true);
 		
-		power.x = UnityEngine.Random.Range(-100f, 100f);
-		power.y = UnityEngine.Random.Range(100f, 250f);
+		dropForce.x = UnityEngine.Random.Range(-100f, 100f);
+		dropForce.y = UnityEngine.Random.Range(100f, 250f);
 		
-		objTempPotion.GetComponent<Rigidbody>().AddForce(power);
+		objTempManaPotion.GetComponent<Rigidbody>().AddForce(dropForce);
 	}
 	
 	public void PickupUsedKey(Vector3 pos)
@@ -92,9 +92,9 @@ public partial class GameManager : MonoBehaviour
 
 		objTempUsedKey.SetActive(true);
 		
-		power.y = 30f;
+		dropForce.y = 30f;
 		
-		objTempUsedKey.GetComponent<Rigidbody>().AddForce(power);
+		objTempUsedKey.GetComponent<Rigidbody>().AddForce(dropForce);
 		
 		// The used key goes back to usedKeyPool after 0.5 s.
 		StartCoroutine( PushGO(usedKeyPool, objTempUsedKey, 0.5f) ); // x sec later
@@ -125,10 +125,10 @@ public partial class GameManager : MonoBehaviour
 		objTempSpecial.GetComponent<Rigidbody>().useGravity = true;
 		objTempSpecial.SetActive(true);
 		
-		power.x = UnityEngine.Random.Range(50f, 100f);
-		power.y = UnityEngine.Random.Range(200f, 250f);
+		dropForce.x = UnityEngine.Random.Range(50f, 100f);
+		dropForce.y = UnityEngine.Random.Range(200f, 250f);
 		
-		objTempSpecial.GetComponent<Rigidbody>().AddForce(power);
+		objTempSpecial.GetComponent<Rigidbody>().AddForce(dropForce);
 	}
 
 	public void PickupMessage(Vector3 pos, string data, int type = 0, float t = 1f)

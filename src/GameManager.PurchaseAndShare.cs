@@ -189,15 +189,15 @@ public partial class GameManager : MonoBehaviour {
 		if(objRebirth.activeSelf == true)
 			return;
 
-		if (noRebirth >= 100) {
+		if (rebirthCount >= 100) {
 			DisplayError (Localization.Get ("LimitRebirth"), 2f);
 			return;
 		}
 
-		if (noRebirth > 8) {
+		if (rebirthCount > 8) {
 			requireGems = 500;
 		} else {
-			requireGems = RebirthGems [noRebirth];
+			requireGems = RebirthGems [rebirthCount];
 		}
 		objRebirth.gameObject.transform.FindChild ("Gem").FindChild ("Label").GetComponent<UILabel> ().text = requireGems.ToString ();
 
@@ -226,9 +226,9 @@ public partial class GameManager : MonoBehaviour {
 		SoundManager.Instance.StopBGM ();
 		SoundManager.Instance.Play_Effect_Sound ("sfx_se_revive");
 
-		noRebirth++;
-		EncryptedPlayerPrefs.SetInt (saveTempString + "RebirthCount", noRebirth);
-		Debug.Log ("Set RebirthCount : " + noRebirth);
+		rebirthCount++;
+		EncryptedPlayerPrefs.SetInt (saveTempString + "RebirthCount", rebirthCount);
+		Debug.Log ("Set RebirthCount : " + rebirthCount);
 
 		objGameover.SetActive(false);
 		GetArtifactForEndless(2);
@@ -243,7 +243,7 @@ public partial class GameManager : MonoBehaviour {
 
 	public float GetRateRebirthAbility()
 	{
-		return 1 + (noRebirth)*0.2f;
+		return 1 + (rebirthCount)*0.2f;
 	}
 
 	public void RebirthRetry()
@@ -254,7 +254,7 @@ public partial class GameManager : MonoBehaviour {
 
 	private long GetRewardGold()
 	{
-		return (long)((tempLastGold - startGold) * 0.5f);
+		return (long)((gameOverGold - startGold) * 0.5f);
 	}
 
 	public void ClickVideoForGem()

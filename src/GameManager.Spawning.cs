@@ -656,10 +656,10 @@ public partial class GameManager : MonoBehaviour {
         // 2 is coin_3 worth 100.
         objTempCoin.GetComponent<CoinManager>().SetCoinAmount((int)(Mathf.Pow(10, (float)type))); //Amount
         objTempCoin.SetActive(true);
-        power.x = UnityEngine.Random.Range(-100f, 100f);
-        power.y = UnityEngine.Random.Range(100f, 300f);
+        dropForce.x = UnityEngine.Random.Range(-100f, 100f);
+        dropForce.y = UnityEngine.Random.Range(100f, 300f);
 
-        objTempCoin.GetComponent<Rigidbody>().AddForce(power);
+        objTempCoin.GetComponent<Rigidbody>().AddForce(dropForce);
     }
 
     public void DropGem(int amount, Vector3 pos) {
@@ -676,9 +676,9 @@ public partial class GameManager : MonoBehaviour {
         objTempGem.GetComponent<Rigidbody>().velocity = Vector3.zero;
         objTempGem.GetComponent<Rigidbody>().useGravity = true;
         objTempGem.SetActive(true);
-        power.x = UnityEngine.Random.Range(-100f, 100f);
-        power.y = UnityEngine.Random.Range(100f, 250f);
+        dropForce.x = UnityEngine.Random.Range(-100f, 100f);
+        dropForce.y = UnityEngine.Random.Range(100f, 250f);
 
-        objTempGem.GetComponent<Rigidbody>().AddForce(power);
+        objTempGem.GetComponent<Rigidbody>().AddForce(dropForce);
     }
 }

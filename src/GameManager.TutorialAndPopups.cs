@@ -153,7 +153,7 @@ public partial class GameManager : MonoBehaviour {
 		if( Advertisement.IsReady() || AppLovin.HasPreloadedInterstitial() ) {
 			// Gold is recorded before any reward is granted, so the amount after the ad can be
 			// compared with it.
-			tempLastGold = GetHaveGold();
+			gameOverGold = GetHaveGold();
 			objGameover.transform.FindChild("WatchButton").gameObject.SetActive(true);
 			objGameover.transform.FindChild("WatchButton2").gameObject.SetActive(true);
 			objGameover.transform.FindChild("WatchButton2").FindChild("Label").GetComponent<UILabel>().text = "+" + GetRewardGold() + " G";
@@ -797,32 +797,32 @@ public partial class GameManager : MonoBehaviour {
 
 
     /// <summary>
-    /// temp1..temp4 hold the four button slot positions. TypeOne puts HP and mana on slots 1 and 2
+    /// buttonSlotPos1..buttonSlotPos4 hold the four button slot positions. TypeOne puts HP and mana on slots 1 and 2
     /// with the skills on slots 3 and 4, and TypeTwo swaps the pairs. The slots are read back after
     /// each move.
     /// </summary>
     public void TypeOne() {
-        objMainUI.transform.FindChild("HPPotionButton").localPosition = temp1;
-        objMainUI.transform.FindChild("ManaPotionButton").localPosition = temp2;
-        objMainUI.transform.FindChild("WSkillButton").localPosition = temp3;
-        objMainUI.transform.FindChild("SkillButton").localPosition = temp4;
+        objMainUI.transform.FindChild("HPPotionButton").localPosition = buttonSlotPos1;
+        objMainUI.transform.FindChild("ManaPotionButton").localPosition = buttonSlotPos2;
+        objMainUI.transform.FindChild("WSkillButton").localPosition = buttonSlotPos3;
+        objMainUI.transform.FindChild("SkillButton").localPosition = buttonSlotPos4;
         
-        temp1 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
-        temp2 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
-        temp3 = objMainUI.transform.FindChild("WSkillButton").localPosition;
-        temp4 = objMainUI.transform.FindChild("SkillButton").localPosition;
+        buttonSlotPos1 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
+        buttonSlotPos2 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
+        buttonSlotPos3 = objMainUI.transform.FindChild("WSkillButton").localPosition;
+        buttonSlotPos4 = objMainUI.transform.FindChild("SkillButton").localPosition;
     }
     
     public void TypeTwo() {
-        objMainUI.transform.FindChild("HPPotionButton").localPosition = temp3;
-        objMainUI.transform.FindChild("ManaPotionButton").localPosition = temp4;
-        objMainUI.transform.FindChild("WSkillButton").localPosition = temp1;
-        objMainUI.transform.FindChild("SkillButton").localPosition = temp2;
+        objMainUI.transform.FindChild("HPPotionButton").localPosition = buttonSlotPos3;
+        objMainUI.transform.FindChild("ManaPotionButton").localPosition = buttonSlotPos4;
+        objMainUI.transform.FindChild("WSkillButton").localPosition = buttonSlotPos1;
+        objMainUI.transform.FindChild("SkillButton").localPosition = buttonSlotPos2;
         
-        temp1 = objMainUI.transform.FindChild("WSkillButton").localPosition;
-        temp2 = objMainUI.transform.FindChild("SkillButton").localPosition;
-        temp3 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
-        temp4 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
+        buttonSlotPos1 = objMainUI.transform.FindChild("WSkillButton").localPosition;
+        buttonSlotPos2 = objMainUI.transform.FindChild("SkillButton").localPosition;
+        buttonSlotPos3 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
+        buttonSlotPos4 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
     }
     
     public void ScreenshotPause() {
@@ -836,10 +836,10 @@ public partial class GameManager : MonoBehaviour {
         hitLabel.text = sb.AppendFormat("{0}HIT", tempHitCount.ToString() ).ToString();
 
 		// The label is placed at the hit, then moved 300 units right of it.
-		tempPos = objTrans.transform.localPosition;
-		hitLabel.gameObject.transform.localPosition = tempPos;
-		tempPos.x += 300f;
-		hitLabel.gameObject.transform.localPosition = tempPos;
+		hitLabelPos = objTrans.transform.localPosition;
+		hitLabel.gameObject.transform.localPosition = hitLabelPos;
+		hitLabelPos.x += 300f;
+		hitLabel.gameObject.transform.localPosition = hitLabelPos;
 
         // If the label is still showing from an earlier hit, the pending hide is cancelled, so it
         // fires 1s after the latest hit rather than the first.
@@ -864,10 +864,10 @@ public partial class GameManager : MonoBehaviour {
             score = 100 * (hitCount/10*10) * hitCount;
         }
 
-        // tempPos was moved 300 right in DisplayHitCombo, so the score pops up 200 left of the hit
+        // hitLabelPos was moved 300 right in DisplayHitCombo, so the score pops up 200 left of the hit
         // point.
-        tempPos.x -= 500f;
-        AddScore( score, tempPos );
+        hitLabelPos.x -= 500f;
+        AddScore( score, hitLabelPos );
         hitCount = 0;
         hitLabel.gameObject.SetActive( false );
     }

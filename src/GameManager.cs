@@ -204,10 +204,10 @@ public partial class GameManager : MonoBehaviour
 	private Vector3 Size64 = new Vector3(64f, 64f, 64f);
 	private Vector3 Size1 = new Vector3(1.0f, 1.0f, 1.0f);
 
-	private Vector3 temp1;
-	private Vector3 temp2;
-	private Vector3 temp3;
-	private Vector3 temp4;
+	private Vector3 buttonSlotPos1;
+	private Vector3 buttonSlotPos2;
+	private Vector3 buttonSlotPos3;
+	private Vector3 buttonSlotPos4;
 
 	private Vector3 temp = new Vector3(0.0f, 0.0f, 0.0f);
 	private Color cirticalColor = new Color32(255, 174, 0, 255);
@@ -234,7 +234,7 @@ public partial class GameManager : MonoBehaviour
 	private bool isTimeSlow;
 
 	//hp/mp toggle
-	private Vector3 power = new Vector3(0.0f, 0.0f, 0.0f);
+	private Vector3 dropForce = new Vector3(0.0f, 0.0f, 0.0f);
 
 	//uicolor
 	private Color whiteColor = new Color32(255, 255, 255, 255);
@@ -260,7 +260,7 @@ public partial class GameManager : MonoBehaviour
 	private float timeTerm;
 
 	//button A
-	private float timeButtonA;
+	private float chargeStartTime;
 
 	//color change
 	int GradeCount;
@@ -423,7 +423,7 @@ public partial class GameManager : MonoBehaviour
 	private bool isChangedGrade;
 	private bool isGetArtifact;
 	private int tempHitCount;
-	private Vector3 tempPos;
+	private Vector3 hitLabelPos;
 	private int rewardType;
 	private int posOverMenu;
 	private int posPauseMenu;
@@ -432,8 +432,8 @@ public partial class GameManager : MonoBehaviour
 	public Texture2D playScrShot;
 	private int network;
 	private int requireGems;
-	private int noRebirth;
-	private long tempLastGold;
+	private int rebirthCount;
+	private long gameOverGold;
 	private int[] RebirthGems = new int[] { 20, 40, 80, 130, 190, 260, 340, 420, 500 };
 
 	/// <summary>
@@ -451,8 +451,8 @@ public partial class GameManager : MonoBehaviour
 		posSlot = EncryptedPlayerPrefs.GetInt("SlotPos", 0);
 		saveTempString = "Slot" + posSlot.ToString() + "_";
 
-		noRebirth = EncryptedPlayerPrefs.GetInt(saveTempString + "RebirthCount", 0);
-		Debug.Log("noRebirth : " + noRebirth);
+		rebirthCount = EncryptedPlayerPrefs.GetInt(saveTempString + "RebirthCount", 0);
+		Debug.Log("rebirthCount : " + rebirthCount);
 
 		// Keys are filled only when none are set, so keys assigned earlier are kept.
 		if (EncryptedPlayerPrefs.keys == null)
@@ -787,10 +787,10 @@ public partial class GameManager : MonoBehaviour
 
 		// The four button positions are read before TypeOne or TypeTwo applies a layout, so these
 		// are the positions from the scene.
-		temp1 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
-		temp2 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
-		temp3 = objMainUI.transform.FindChild("WSkillButton").localPosition;
-		temp4 = objMainUI.transform.FindChild("SkillButton").localPosition;
+		buttonSlotPos1 = objMainUI.transform.FindChild("HPPotionButton").localPosition;
+		buttonSlotPos2 = objMainUI.transform.FindChild("ManaPotionButton").localPosition;
+		buttonSlotPos3 = objMainUI.transform.FindChild("WSkillButton").localPosition;
+		buttonSlotPos4 = objMainUI.transform.FindChild("SkillButton").localPosition;
 
 		// A value of 1 picks the old layout. Any other value picks the new one.
 		if (OptionManager.Instance.GetButtonOption() == 1)	// old type
