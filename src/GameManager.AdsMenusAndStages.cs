@@ -87,9 +87,9 @@ public partial class GameManager : MonoBehaviour
         objEffectArtifact3.SetActive(false);
     }
 
-    public void ProceedCheatUser(string temp )
+    public void ProceedCheatUser(string valueName)
     {
-        DisplayError("You are cheater!! " + temp , 1.0f , 0);
+        DisplayError("You are cheater!! " + valueName, 1.0f , 0);
         Invoke("Quit", 1.0f);
     }
 
@@ -201,8 +201,8 @@ public partial class GameManager : MonoBehaviour
     private void DistanceProceed(float dist)
     {
         varDistance += dist;
-        int temp = (int)(varDistance / 5.0f);
-        objDistance.GetComponent<UILabel>().text = temp.ToString() + "m";
+        int meters = (int)(varDistance / 5.0f);
+        objDistance.GetComponent<UILabel>().text = meters.ToString() + "m";
     }
 
     #endregion
@@ -829,7 +829,7 @@ public partial class GameManager : MonoBehaviour
     {
         Debug.Log("******** UpdateProgress");
 
-        int percent = (int)((float)(MonsterLevel - 1 - posStage * 10) / (float)(MonsterMaxLevel - posStage * 10) * 100);
+        int percent = (int)((float)(MonsterLevel - 1 - posStage * 10) / (MonsterMaxLevel - posStage * 10) * 100);
         if (isBoss)
         {
             labelProgress.text = Localization.Get("Progress") + " : 100%";
@@ -845,13 +845,12 @@ public partial class GameManager : MonoBehaviour
     /// <summary>
     /// 다음 단계 잠금 해제
     /// </summary>
-    private void UnlockStage(int num)
+    private void UnlockStage(int stageNumber)
     {
-        string temp = EncryptedPlayerPrefs.GetString("Slot" + posSlot.ToString() + "_StateStage", "100000000000");
-        string temp2 = temp.Remove(num - 1, 1);
-        temp2 = temp2.Insert(num - 1, "1");
-        temp = temp2;
-        EncryptedPlayerPrefs.SetString("Slot" + posSlot.ToString() + "_StateStage", temp);
+        string stageStates = EncryptedPlayerPrefs.GetString("Slot" + posSlot.ToString() + "_StateStage", "100000000000");
+        stageStates = stageStates.Remove(stageNumber - 1, 1);
+        stageStates = stageStates.Insert(stageNumber - 1, "1");
+        EncryptedPlayerPrefs.SetString("Slot" + posSlot.ToString() + "_StateStage", stageStates);
 
     }
     #endregion
@@ -1039,29 +1038,29 @@ public partial class GameManager : MonoBehaviour
     public int GetClearStageCount()
     {
 
-        string temp = EncryptedPlayerPrefs.GetString("Slot" + posSlot.ToString() + "_StateStage", "100000000000");
-        if (temp == "000000000000" || temp == string.Empty || temp == null)
+        string stageStates = EncryptedPlayerPrefs.GetString("Slot" + posSlot.ToString() + "_StateStage", "100000000000");
+        if (stageStates == "000000000000" || stageStates == string.Empty || stageStates == null)
         {
-            temp = "100000000000";
+            stageStates = "100000000000";
         }
 
-        int ret = 0;
+        int clearedCount = 0;
         for (int i = 0; i < 12; i++)
         {
-            if (temp.Substring(i, 1) == "1")
+            if (stageStates.Substring(i, 1) == "1")
             {
-                ret++;
+                clearedCount++;
             }
         }
 
-        return ret;
+        return clearedCount;
     }
     private bool IsClearedStage()
     {
-        string temp = EncryptedPlayerPrefs.GetString("Slot" + posSlot.ToString() + "_StateStage", "100000000000");
+        string stageStates = EncryptedPlayerPrefs.GetString("Slot" + posSlot.ToString() + "_StateStage", "100000000000");
 
 
-        if (posStage < 11 && temp.Substring(posStage + 1, 1) == "1")
+        if (posStage < 11 && stageStates.Substring(posStage + 1, 1) == "1")
         {
             return true;
         }

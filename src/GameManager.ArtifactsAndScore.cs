@@ -496,19 +496,14 @@ public partial class GameManager : MonoBehaviour {
 	private void ReadyCallBoss() {
 		objBossButton.SetActive(true);
 
-		// The position read is overwritten with the origin, so only the origin is used.
-		Vector3 temp = transform.localPosition;
-		temp.Set(0.0f, 0.0f, 0.0f);
-		PickupMessage(temp, Localization.Get("End1"), 0, 3.0f);
+		PickupMessage(Vector3.zero, Localization.Get("End1"), 0, 3.0f);
 
 		// The delay matches End1's 3-second display, so End2 follows without overlap.
 		Invoke ("SecondMessage", 3.0f);
 	}
 
 	private void SecondMessage () {
-		Vector3 temp = transform.localPosition;
-		temp.Set(0.0f, 0.0f, 0.0f);
-		PickupMessage(temp, Localization.Get("End2"), 0, 3.0f);
+		PickupMessage(Vector3.zero, Localization.Get("End2"), 0, 3.0f);
 	}
 
 	public void ClickCallBoss(int num = 1) {
@@ -549,9 +544,9 @@ public partial class GameManager : MonoBehaviour {
 		objTempMonster.SetActive(true);
 		
 		GameObject Boss_Smoke = FxManager.Instance.Play_Fx("FX_Heal", objTempMonster.transform.localPosition);
-		Vector3 temp = objTempMonster.transform.localPosition;
-		temp.z = -5.0f;
-		Boss_Smoke.transform.localPosition = temp;
+		Vector3 smokePos = objTempMonster.transform.localPosition;
+		smokePos.z = -5.0f;
+		Boss_Smoke.transform.localPosition = smokePos;
 		// The smoke effect goes back to its pool after 1.1 seconds.
 		StartCoroutine(FxManager.Instance.PushGO("FX_Heal", Boss_Smoke, 1.1f));
 		SoundManager.Instance.Play_Effect_Sound("sfx_se_boss_appearance_effect_01", false, 0.65f);
@@ -560,9 +555,9 @@ public partial class GameManager : MonoBehaviour {
 		Shake(0.2f, 0.005f);
 	}
 
-	public void Shake(float t = 0.2f, float d = 0.02f) {
-		shake_intensity = t;
-		shake_decay = d;
+	public void Shake(float intensity = 0.2f, float decay = 0.02f) {
+		shake_intensity = intensity;
+		shake_decay = decay;
 	}
 
 	public void DisplayError (string data, float time = 1.0f, int type = 0) {
@@ -589,7 +584,7 @@ public partial class GameManager : MonoBehaviour {
 	public IEnumerator EndGame(float waitSecond) {
 		// Eight seconds leaves room for the artifact messages: the upgrade or max-level message is
 		// queued at 5.5 seconds and shown for 2, ending at 7.5.
-		float tempTime = 8.0f;
+		float messageWait = 8.0f;
 
 		yield return new WaitForSeconds (waitSecond);
 
@@ -601,14 +596,14 @@ public partial class GameManager : MonoBehaviour {
 		} else if (IsChance(10, 0)) {
 			GetArtifactForEndless();
 		} else {
-			tempTime = 0.0f;
+			messageWait = 0.0f;
 		}
 
 
 		SoundManager.Instance.StopBGM ();
 		SoundManager.Instance.Play_Effect_Sound("sfx_se_stage_clear_01", false, 0.65f);
 		
-		yield return new WaitForSeconds (tempTime);
+		yield return new WaitForSeconds (messageWait);
 
 		yield return StartCoroutine (TakeSnapshot ());
 		ActiveShare ();
@@ -639,9 +634,9 @@ public partial class GameManager : MonoBehaviour {
 
 				// The integer Random.Range excludes its upper bound, so this gives 1..7. A roll of
 				// 7 leaves the label's existing text, so Hint1..Hint6 are the hints shown.
-				int tempRandom = Random.Range(1, 8);
-				if (tempRandom != 7) {
-					objBadEnding.transform.Find("Label").GetComponent<UILabel>().text = Localization.Get("Hint" + tempRandom.ToString());
+				int hintNumber = Random.Range(1, 8);
+				if (hintNumber != 7) {
+					objBadEnding.transform.Find("Label").GetComponent<UILabel>().text = Localization.Get("Hint" + hintNumber.ToString());
 				}
 			}
 				// Unlocked on both endings.
@@ -681,24 +676,24 @@ public partial class GameManager : MonoBehaviour {
 	private string GetGrade() {
 		// Thresholds: below 10 (including negative) gives Grade1, 10–19 Grade2, 20–29 Grade3,
 		// 30–44 Grade4, 45–59 Grade5, 60–79 Grade6, 80–102 Grade7, and 103 or more Grade8.
-		string s = Localization.Get("Grade1");
+		string grade = Localization.Get("Grade1");
 		if (GradeCount >= 10 && GradeCount < 20) {
-			s = Localization.Get("Grade2");
+			grade = Localization.Get("Grade2");
 		} else if (GradeCount >= 20 && GradeCount < 30) {
-			s = Localization.Get("Grade3");
+			grade = Localization.Get("Grade3");
 		} else if (GradeCount >= 30 && GradeCount < 45) {
-			s = Localization.Get("Grade4");
+			grade = Localization.Get("Grade4");
 		} else if (GradeCount >= 45 && GradeCount < 60) {
-			s = Localization.Get("Grade5");
+			grade = Localization.Get("Grade5");
 		} else if (GradeCount >= 60 && GradeCount < 80) {
-			s = Localization.Get("Grade6");
+			grade = Localization.Get("Grade6");
 		} else if (GradeCount >= 80 && GradeCount < 103) {
-			s = Localization.Get("Grade7");
+			grade = Localization.Get("Grade7");
 		} else if (GradeCount >= 103) {
-			s = Localization.Get("Grade8");
+			grade = Localization.Get("Grade8");
 		}
 
-		return s;
+		return grade;
 	}
 
 	private void UpdateGrade() {
@@ -797,15 +792,15 @@ public partial class GameManager : MonoBehaviour {
 		EncryptedPlayerPrefs.SetInt (saveTempString + "clearTime", clearTime);
 	}
 
-	private string GetSringClearTime(float data) {
-		System.TimeSpan t = System.TimeSpan.FromSeconds(data);
+	private string GetSringClearTime(float seconds) {
+		System.TimeSpan t = System.TimeSpan.FromSeconds(seconds);
 		// t.Hours is the hours component only, so 25 hours displays as 01:00:00.
 		return string.Format("{0:D2}:{1:D2}:{2:D2}",
 		                     t.Hours, t.Minutes, t.Seconds);
 	}
 
-	private int GetIntClearTime(float data) {
-		System.TimeSpan t = System.TimeSpan.FromSeconds(data);
+	private int GetIntClearTime(float seconds) {
+		System.TimeSpan t = System.TimeSpan.FromSeconds(seconds);
 		// Fits an int only up to 2,147,483,647 ms, about 596 hours.
 		return (int)(t.TotalMilliseconds);
 	}
@@ -1010,28 +1005,28 @@ public partial class GameManager : MonoBehaviour {
 	public void GetArtifactForEndless(int type = 0) {
 		// Yields 1..20. For type 0, rolls 1..12 (60%) are replaced by the current stage's
 		// artifact. Example: posStage 2 gives artifact 3.
-		int rand = Random.Range (1, 21);
+		int artifactNum = Random.Range (1, 21);
 		
-		if (rand < 13 && type == 0) {
-			rand = posStage + 1;
+		if (artifactNum < 13 && type == 0) {
+			artifactNum = posStage + 1;
 		}
 		
-		if (IsArftifactMaxLevel(rand)) {
-			rand = GetArtfactNotMaxNum();
+		if (IsArftifactMaxLevel(artifactNum)) {
+			artifactNum = GetArtfactNotMaxNum();
 		} // 해당 아티팩트가 맥스 레벨일 경우 일반 아티팩트를 드랍시킴
 
 		// 0 means nothing is dropped, so return before any message is shown.
-		if (rand == 0) { return; }
+		if (artifactNum == 0) { return; }
 
 		FindArtifactMessage();
 		
-		if (GetArtifactState(rand) == 0) {
-			SetArtifact(rand);
+		if (GetArtifactState(artifactNum) == 0) {
+			SetArtifact(artifactNum);
 		}
 		
 		// UpgradeArtifact takes a new artifact from 0 to level 1 with no upgrade message.
-		UpgradeArtifact(rand);
-		GetArtifactEffect(rand);
+		UpgradeArtifact(artifactNum);
+		GetArtifactEffect(artifactNum);
 		SocialManager.Instance.UnlockProgressArtifactAchievements(GetArtifactCount());
 		
 	}

@@ -106,9 +106,9 @@ public partial class GameManager : MonoBehaviour
 	{
 		if (IsChance(chance)) {
 			// Random.Range with ints gives 0..5, so specialTexture needs at least six entries.
-			int rate = UnityEngine.Random.Range(0, 6);
+			int specialType = UnityEngine.Random.Range(0, 6);
 
-			PickupSpecailItem(rate, pos);
+			PickupSpecailItem(specialType, pos);
 		}
 	}
 	public void PickupSpecailItem(int type ,Vector3 pos)
@@ -131,7 +131,7 @@ public partial class GameManager : MonoBehaviour
 		objTempSpecial.GetComponent<Rigidbody>().AddForce(dropForce);
 	}
 
-	public void PickupMessage(Vector3 pos, string data, int type = 0, float t = 1f)
+	public void PickupMessage(Vector3 pos, string data, int type = 0, float duration = 1f)
 	{
 		objTempMessage = messagePool.pop();
 		temp = pos;
@@ -210,8 +210,8 @@ public partial class GameManager : MonoBehaviour
 
 		} 
 		
-		// The message goes back to messagePool after t seconds.
-		StartCoroutine(PushGO(messagePool, objTempMessage, t));
+		// The message goes back to messagePool after duration seconds.
+		StartCoroutine(PushGO(messagePool, objTempMessage, duration));
 
 
 	}
@@ -344,49 +344,49 @@ public partial class GameManager : MonoBehaviour
 
 		CharacterManager.Instance.ApplyData(type);
 
-		GameObject objTmp = GameObject.Find("Artifact");
+		GameObject objArtifactSlots = GameObject.Find("Artifact");
 
-		objTmp.transform.FindChild("1").GetComponent<UITexture>().mainTexture = null;
-		objTmp.transform.FindChild("2").GetComponent<UITexture>().mainTexture = null;
-		objTmp.transform.FindChild("3").GetComponent<UITexture>().mainTexture = null;
+		objArtifactSlots.transform.FindChild("1").GetComponent<UITexture>().mainTexture = null;
+		objArtifactSlots.transform.FindChild("2").GetComponent<UITexture>().mainTexture = null;
+		objArtifactSlots.transform.FindChild("3").GetComponent<UITexture>().mainTexture = null;
 
 		if (charArtifact[0] == 0 && charArtifact[1] == 0 && charArtifact[2] == 0) {
-			objTmp.transform.FindChild("Label").gameObject.SetActive(false);
+			objArtifactSlots.transform.FindChild("Label").gameObject.SetActive(false);
 		} else {
-			objTmp.transform.FindChild("Label").gameObject.SetActive(true);
+			objArtifactSlots.transform.FindChild("Label").gameObject.SetActive(true);
 		}
 		
 		// Slots are filled left to right. Later blocks overwrite slots set by earlier ones, so
 		// their order matters. Example: {3, 0, 9} shows 3 in slot 1 and 9 in slot 2. Texture index
 		// is id - 1, because 0 means an empty slot.
 		if (charArtifact[0] != 0) {
-			objTmp.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[0]-1] as Texture;
+			objArtifactSlots.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[0]-1] as Texture;
 		}
 		
 		if (charArtifact[0] == 0 && charArtifact[1] != 0) {
-			objTmp.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
+			objArtifactSlots.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
 		}
 		
 		if (charArtifact[0] != 0 && charArtifact[1] != 0) {
-			objTmp.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
+			objArtifactSlots.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
 		}
 
 		if (charArtifact[0] == 0 && charArtifact[1] == 0 && charArtifact[2] != 0) {
-			objTmp.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
+			objArtifactSlots.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
 		}
 
 		if (charArtifact[0] != 0 && charArtifact[1] == 0 && charArtifact[2] != 0) {
-			objTmp.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
+			objArtifactSlots.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
 		}
 		
 		if (charArtifact[0] != 0 && charArtifact[1] != 0 && charArtifact[2] != 0) {
-			objTmp.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
-			objTmp.transform.FindChild("3").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
+			objArtifactSlots.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
+			objArtifactSlots.transform.FindChild("3").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
 		}
 
 		if (charArtifact[0] == 0 && charArtifact[1] != 0 && charArtifact[2] != 0) {
-			objTmp.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
-			objTmp.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
+			objArtifactSlots.transform.FindChild("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
+			objArtifactSlots.transform.FindChild("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
 		}
 	}
 
@@ -825,7 +825,7 @@ public partial class GameManager : MonoBehaviour
 
 	public List<GameObject> GetSkillTargetMonster()
 	{
-		GameObject objTmp = null;
+		GameObject objTarget = null;
 		Transform[] stage = GameObject.Find("StagePool").GetComponentsInChildren<Transform>();
 		
 		//위치 알아냄
@@ -833,7 +833,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			if (go.name == "Monster(Clone)")
 			{
-				objTmp = go.gameObject;
+				objTarget = go.gameObject;
 				break;
 			}
 		}
@@ -845,9 +845,9 @@ public partial class GameManager : MonoBehaviour
 				
 				
 				// Picks the leftmost monster; the collection below is centred on it.
-				if (go.localPosition.x < objTmp.transform.localPosition.x)
+				if (go.localPosition.x < objTarget.transform.localPosition.x)
 				{
-					objTmp = go.gameObject;
+					objTarget = go.gameObject;
 				}
 			}
 		}
@@ -858,7 +858,7 @@ public partial class GameManager : MonoBehaviour
 		foreach (Transform go in stage)
 		{				
 			if (go.name == "Monster(Clone)" &&
-				(Vector3.Distance( go.localPosition, objTmp.transform.localPosition ) < 100 ))
+				(Vector3.Distance( go.localPosition, objTarget.transform.localPosition ) < 100 ))
 			{
 				// Beyond x 630, only bosses are taken, and only up to x 700. Deco objects within
 				// 100 units are added whatever their state.
@@ -877,13 +877,13 @@ public partial class GameManager : MonoBehaviour
 				}
 			}
 			
-			if (objTmp == null)
+			if (objTarget == null)
 			{
 				break;
 			}
 			
 			if (go.name == "Deco(Clone)" && 
-				(Vector3.Distance(go.localPosition, objTmp.transform.localPosition) < 100)
+				(Vector3.Distance(go.localPosition, objTarget.transform.localPosition) < 100)
 			    )
 			{
 				
@@ -895,7 +895,7 @@ public partial class GameManager : MonoBehaviour
 	}
 
 
-	public List<GameObject> GetExplosionTargetMonster(GameObject objTmp)
+	public List<GameObject> GetExplosionTargetMonster(GameObject objCenter)
 	{
 		Transform[] stage = GameObject.Find("StagePool").GetComponentsInChildren<Transform>();
 		
@@ -904,24 +904,24 @@ public partial class GameManager : MonoBehaviour
 		foreach (Transform go in stage)
 		{				
 			if (go.name == "Monster(Clone)" &&
-			    (Vector3.Distance( go.localPosition, objTmp.transform.localPosition ) < 100 ))
+			    (Vector3.Distance( go.localPosition, objCenter.transform.localPosition ) < 100 ))
 			{
 				if (go.localPosition.x < 630)
 				{
 					if ( go.gameObject.GetComponent<MonsterManager>().GetState() != MonsterManager.MonState.DEAD &&
-					    Vector3.Distance( go.localPosition, objTmp.transform.localPosition ) != 0
+					    Vector3.Distance( go.localPosition, objCenter.transform.localPosition ) != 0
 					     )
 						objList.Add(go.gameObject);
 				}
 			}
 			
-			if (objTmp == null)
+			if (objCenter == null)
 			{
 				break;
 			}
 			
 			if (go.name == "Deco(Clone)" && 
-			    (Vector3.Distance(go.localPosition, objTmp.transform.localPosition) < 100)
+			    (Vector3.Distance(go.localPosition, objCenter.transform.localPosition) < 100)
 			    )
 			{
 				
@@ -934,7 +934,7 @@ public partial class GameManager : MonoBehaviour
 
 	public List<GameObject> GetAirTargetMonster()
 	{
-		GameObject objTmp = null;
+		GameObject objTarget = null;
 		Transform[] stage = GameObject.Find("StagePool").GetComponentsInChildren<Transform>();
 
 		objList.Clear();
@@ -961,16 +961,16 @@ public partial class GameManager : MonoBehaviour
 		{
 			if (objMon.name == "Monster(Clone)")
 			{
-				objTmp = objMon;
+				objTarget = objMon;
 				break;
 			}
 		}
 		
 		foreach (GameObject objMon in objList)
 		{
-			if (objMon.transform.localPosition.x < objTmp.transform.localPosition.x)
+			if (objMon.transform.localPosition.x < objTarget.transform.localPosition.x)
 			{
-				objTmp = objMon;
+				objTarget = objMon;
 			}
 
 		}
@@ -979,9 +979,9 @@ public partial class GameManager : MonoBehaviour
 		objList.Clear();
 
 		//자기 바로 앞에 몬스터 중 가장 첫번째 몬스터
-		if (objTmp != null)
+		if (objTarget != null)
 		{
-			objList.Add(objTmp);
+			objList.Add(objTarget);
 		}
 
 		return objList;
@@ -1018,22 +1018,22 @@ public partial class GameManager : MonoBehaviour
 		PickupUsedKey(pos);
 
 		// monsterArray is indexed by level - 1. Random.Range with ints excludes the upper bound,
-		// so coin falls in [value, 2 * value]. Example: drop_money 10 gives value 16 and coin
+		// so coin falls in [minCoin, 2 * minCoin]. Example: drop_money 10 gives minCoin 16 and coin
 		// 16..32.
-		int value = (int)(monsterArray[GetMonsterLevel() - 1].drop_money * 1.5f) + 1;
+		int minCoin = (int)(monsterArray[GetMonsterLevel() - 1].drop_money * 1.5f) + 1;
 		
-		int coin = UnityEngine.Random.Range(value, value * 2 + 1);
+		int coin = UnityEngine.Random.Range(minCoin, minCoin * 2 + 1);
 		
-		// 0.0f forces float division, so the bonus is truncated only once. Example: coin 30 with
+		// 100.0f forces float division, so the bonus is truncated only once. Example: coin 30 with
 		// rateTreasureReward 20 gives 30 + 6 = 36.
 		coin += (int)(coin * artifactAbility.rateTreasureReward / 100.0f);
 		
 		// Above 999, everything after the two leading digits is zeroed. Example: 12345 has 5
-		// digits, value2 = 10^3, so coin = 12000; 1234 becomes 1200.
+		// digits, roundingUnit = 10^3, so coin = 12000; 1234 becomes 1200.
 		if (coin > 999) {
-			int value2 = (int)Mathf.Pow(10f, coin.ToString().Length - 2);
+			int roundingUnit = (int)Mathf.Pow(10f, coin.ToString().Length - 2);
 			
-			coin = (coin / value2) * value2; //계산해서 치환하는 방식으로 바꿈
+			coin = (coin / roundingUnit) * roundingUnit; //계산해서 치환하는 방식으로 바꿈
 		}
 
 		
@@ -1076,9 +1076,7 @@ public partial class GameManager : MonoBehaviour
 
 	public Texture GetTreasureTexure(int t)
 	{
-		Texture tmp = treasureTexture[t] as Texture;
-
-		return tmp;
+		return treasureTexture[t] as Texture;
 	}
 
 	public int GetDecoDropRate()

@@ -76,8 +76,8 @@ public partial class GameManager : MonoBehaviour {
         artifactLevel.LampMagicLevel = EncryptedPlayerPrefs.GetInt(saveTempString + "LampMagicLevel", artifactLevel.LampMagicLevel);
     }
     //background scroll
-    public void SetScroll(bool temp) {
-        bScroll = temp;
+    public void SetScroll(bool scroll) {
+        bScroll = scroll;
     }
     public bool IsScroll() {
         return bScroll;
@@ -85,21 +85,21 @@ public partial class GameManager : MonoBehaviour {
     private void PickupMap() {
         // Stage textures are numbered from 1 while posStage starts at 0.
         mapTexture = Resources.Load("texture/map/stage" + (posStage + 1), typeof(Texture));
-        GameObject go1 = GameObject.Find("Map1");
-        go1.GetComponent<Renderer>().material.mainTexture = mapTexture as Texture;
-        GameObject go2 = GameObject.Find("Map2");
+        GameObject map1 = GameObject.Find("Map1");
+        map1.GetComponent<Renderer>().material.mainTexture = mapTexture as Texture;
+        GameObject map2 = GameObject.Find("Map2");
         // Both map strips share one texture.
-        go2.GetComponent<Renderer>().material.mainTexture = go1.GetComponent<Renderer>().material.mainTexture;
+        map2.GetComponent<Renderer>().material.mainTexture = map1.GetComponent<Renderer>().material.mainTexture;
         // Only stage index 3 turns on the waterfall children, on both map strips.
         if (posStage == 3) {
-            go1.transform.FindChild("Waterfall_1").gameObject.SetActive(true);
-            go1.transform.FindChild("Waterfall_2").gameObject.SetActive(true);
-            go1.transform.FindChild("Waterfall_3").gameObject.SetActive(true);
-            go1.transform.FindChild("Waterfall_4").gameObject.SetActive(true);
-            go2.transform.FindChild("Waterfall_1").gameObject.SetActive(true);
-            go2.transform.FindChild("Waterfall_2").gameObject.SetActive(true);
-            go2.transform.FindChild("Waterfall_3").gameObject.SetActive(true);
-            go2.transform.FindChild("Waterfall_4").gameObject.SetActive(true);
+            map1.transform.FindChild("Waterfall_1").gameObject.SetActive(true);
+            map1.transform.FindChild("Waterfall_2").gameObject.SetActive(true);
+            map1.transform.FindChild("Waterfall_3").gameObject.SetActive(true);
+            map1.transform.FindChild("Waterfall_4").gameObject.SetActive(true);
+            map2.transform.FindChild("Waterfall_1").gameObject.SetActive(true);
+            map2.transform.FindChild("Waterfall_2").gameObject.SetActive(true);
+            map2.transform.FindChild("Waterfall_3").gameObject.SetActive(true);
+            map2.transform.FindChild("Waterfall_4").gameObject.SetActive(true);
         }
         PickupTile();
         // Rain or snow is each chosen on an even split of the weather check. weatherState is
@@ -126,9 +126,9 @@ public partial class GameManager : MonoBehaviour {
         UISprite land2 = GameObject.Find("Land2").GetComponent<UISprite>();
         // Both land strips take the same tile, chosen from tile1 to tile10 because the integer
         // maximum is exclusive.
-        int temp = UnityEngine.Random.Range(1, 11);
-        land1.spriteName = "tile" + temp;
-        land2.spriteName = "tile" + temp;
+        int tileNumber = UnityEngine.Random.Range(1, 11);
+        land1.spriteName = "tile" + tileNumber;
+        land2.spriteName = "tile" + tileNumber;
     }
     private void PickupDeco() {
         // No scenery appears in the first or last 100 units of a bonfire interval. The count falls
@@ -169,11 +169,11 @@ public partial class GameManager : MonoBehaviour {
                     decoPos.y = -155;
                     decoPos.z = 0f;
                     objTempDeco.transform.localPosition = decoPos;
-                    int temp = UnityEngine.Random.Range(0, decoTexture.Length);
-                    objTempDeco.GetComponent<Renderer>().material.mainTexture = decoTexture[temp] as Texture;
+                    int decoIndex = UnityEngine.Random.Range(0, decoTexture.Length);
+                    objTempDeco.GetComponent<Renderer>().material.mainTexture = decoTexture[decoIndex] as Texture;
                     objTempDeco.GetComponent<DecoManager>().UpdateSpeed();
                     objTempDeco.GetComponent<DecoManager>().DisableEnter();
-                    objTempDeco.GetComponent<DecoManager>().SetDecoType(temp);
+                    objTempDeco.GetComponent<DecoManager>().SetDecoType(decoIndex);
                     objTempDeco.SetActive(true);
                 }
             }
@@ -217,7 +217,7 @@ public partial class GameManager : MonoBehaviour {
         // The elite counter is reset to 1500 and fires at 500 or below, so an elite appears every
         // 1000 units while elite mode is on.
         if (monsterEliteCount <= 500f && isEliteMode) {
-            int temp = 0;
+            int monsterIndex = 0;
             int minMonsterLv = GetMonsterLevel() - 7;
             if (minMonsterLv < 0) {
                 minMonsterLv = 0;
@@ -228,21 +228,21 @@ public partial class GameManager : MonoBehaviour {
             if (isEndlessMode) {
                 // An integer Random.Range excludes its maximum, so an elite is always below the
                 // current level.
-                temp = UnityEngine.Random.Range(minMonsterLv, GetMonsterLevel());
+                monsterIndex = UnityEngine.Random.Range(minMonsterLv, GetMonsterLevel());
             }
             else {
                 if (GetMonsterLevel() < MonsterMaxLevel) {
-                    temp = UnityEngine.Random.Range(minMonsterLv, GetMonsterLevel());
+                    monsterIndex = UnityEngine.Random.Range(minMonsterLv, GetMonsterLevel());
                 }
                 else {
                     // At the top level the maximum is lowered once more, so an elite never takes
                     // index MonsterMaxLevel - 1, which is the boss entry.
-                    temp = UnityEngine.Random.Range(minMonsterLv, GetMonsterLevel() - 1);
+                    monsterIndex = UnityEngine.Random.Range(minMonsterLv, GetMonsterLevel() - 1);
                 }
             }
             // The index is capped at 58, so monsterArray must hold at least 59 entries.
-            if (temp >= 59) {
-                temp = 58;
+            if (monsterIndex >= 59) {
+                monsterIndex = 58;
             }
             objTempMonster = monsterPool.pop();
             monPos = objTempMonster.transform.localPosition;
@@ -254,7 +254,7 @@ public partial class GameManager : MonoBehaviour {
             monRotation.z = -180f;
             objTempMonster.transform.localEulerAngles = monRotation;
             objTempMonster.GetComponent<Rigidbody>().velocity = Vector3.zero;
-            objTempMonster.GetComponent<MonsterManager>().SetData(monsterArray[temp], 1);
+            objTempMonster.GetComponent<MonsterManager>().SetData(monsterArray[monsterIndex], 1);
             objTempMonster.GetComponent<MonsterManager>().UpdateSpeed();
             objTempMonster.transform.localScale = OneHalfSize;
             objTempMonster.SetActive(true);
@@ -264,7 +264,7 @@ public partial class GameManager : MonoBehaviour {
         }
         else {
             if (monsterUpdateCount <= 0f) {
-                int temp = 0;
+                int monsterIndex = 0;
                 int minMonsterLv = GetMonsterLevel() - 4;
                 // Normal spawns never go below the first level of the current stage, which is
                 // posStage * 10. Endless mode raises that floor to 30.
@@ -274,11 +274,11 @@ public partial class GameManager : MonoBehaviour {
                 if (isEndlessMode && minMonsterLv < 30) {
                     minMonsterLv = 30;
                 }
-                temp = UnityEngine.Random.Range(minMonsterLv, GetMonsterLevel());
+                monsterIndex = UnityEngine.Random.Range(minMonsterLv, GetMonsterLevel());
                 // The pack size is bounded by how far the chosen monster is below the current
-                // level, with a cap of 7. At level 20 with temp 15, 1 to 5 monsters come. When
-                // temp equals the level, Range(1, 1) still gives one monster.
-                int stackCount = GetMonsterLevel() - temp;
+                // level, with a cap of 7. At level 20 with monsterIndex 15, 1 to 5 monsters come. When
+                // monsterIndex equals the level, Range(1, 1) still gives one monster.
+                int stackCount = GetMonsterLevel() - monsterIndex;
                 if (stackCount > 7) {
                     stackCount = 7;
                 }
@@ -299,15 +299,15 @@ public partial class GameManager : MonoBehaviour {
                     objTempMonster.transform.localScale = ObjectSize;
                     objTempMonster.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
-                    // Only the last table entry is spawned as the boss. Since temp stays below the
+                    // Only the last table entry is spawned as the boss. Since monsterIndex stays below the
                     // level, this can happen only once the level reaches MonsterMaxLevel.
-                    if (temp == MonsterMaxLevel - 1) {
-                        Debug.Log("BOSS SETTING" + monsterArray[temp].name);
+                    if (monsterIndex == MonsterMaxLevel - 1) {
+                        Debug.Log("BOSS SETTING" + monsterArray[monsterIndex].name);
                         // The boss call is saved per stage, and isBossStage then stops all further
                         // spawning at the top of this method.
                         EncryptedPlayerPrefs.SetInt(saveTempString + posStage.ToString() + "bCallBoss", 1);
                         UpdateProgress(true);
-                        objTempMonster.GetComponent<MonsterManager>().SetData(monsterArray[temp], 2);//Boss Setting
+                        objTempMonster.GetComponent<MonsterManager>().SetData(monsterArray[monsterIndex], 2);//Boss Setting
                         objTempMonster.GetComponent<MonsterManager>().UpdateSpeed();
                         objTempMonster.transform.localScale = DoubleSize;
                         monPos.y = -90;
@@ -317,7 +317,7 @@ public partial class GameManager : MonoBehaviour {
                         objWarning.SetActive(true);
                         SoundManager.Instance.StopBGM();
                         SoundManager.Instance.Play_Effect_Sound("sfx_se_boss_appearance_effect_01", false, 0.65f);
-                        if (monsterArray[temp].name == "Red Dragon") {
+                        if (monsterArray[monsterIndex].name == "Red Dragon") {
                             SoundManager.Instance.PlayBGM("sfx_bgm_finalboss", 0.35f);
                         }
                         else {
@@ -325,7 +325,7 @@ public partial class GameManager : MonoBehaviour {
                         }
                     }
                     else {
-                        objTempMonster.GetComponent<MonsterManager>().SetData(monsterArray[temp]);
+                        objTempMonster.GetComponent<MonsterManager>().SetData(monsterArray[monsterIndex]);
                         objTempMonster.GetComponent<MonsterManager>().UpdateSpeed();
                     }
                     objTempMonster.SetActive(true);
@@ -433,9 +433,9 @@ public partial class GameManager : MonoBehaviour {
     public void PickupHornshot(Vector3 pos) {
         objTempHornshot = hornPool.pop();
         objTempHornshot.transform.position = pos;
-        Vector3 temp = pos;
-        temp.y = pos.y - 0.1f;
-        objTempHornshot.transform.position = temp;
+        Vector3 shotPos = pos;
+        shotPos.y = pos.y - 0.1f;
+        objTempHornshot.transform.position = shotPos;
         objTempHornshot.SetActive(true);
         objTempHornshot.GetComponent<Rigidbody>().velocity = Vector3.zero;
         // The shot is pushed left with a force of -160 to -199 on x.
@@ -444,9 +444,9 @@ public partial class GameManager : MonoBehaviour {
     public void PickupBossFire(Vector3 pos) {
         objTempBossFire = BossfirePool.pop();
         objTempBossFire.transform.position = pos;
-        Vector3 temp = pos;
-        temp.y = pos.y - 0.1f;
-        objTempBossFire.transform.position = temp;
+        Vector3 shotPos = pos;
+        shotPos.y = pos.y - 0.1f;
+        objTempBossFire.transform.position = shotPos;
 
         objTempBossFire.SetActive(true);
         objTempBossFire.GetComponent<Rigidbody>().velocity = Vector3.zero;
@@ -489,7 +489,7 @@ public partial class GameManager : MonoBehaviour {
         // not listed leaves result at 0 and returns -3001.
         return result - 3001; //Array id
     }
-    public void PickupDamage(int dmg, GameObject tempObj, bool bCritical = false, bool bReturn = false) {
+    public void PickupDamage(int dmg, GameObject target, bool bCritical = false, bool bReturn = false) {
         objTempDamage = damagePool.pop();
         // The critical style takes precedence over the return style when both flags are set.
         if (bCritical) {
@@ -497,7 +497,7 @@ public partial class GameManager : MonoBehaviour {
             objTempDamage.GetComponent<UILabel>().color = cirticalColor;
         }
         else if (bReturn) {
-            objTempDamage.GetComponent<UILabel>().text = dmg.ToString(); ;
+            objTempDamage.GetComponent<UILabel>().text = dmg.ToString();
             objTempDamage.GetComponent<UILabel>().color = returnColor;
         }
         else {
@@ -505,7 +505,7 @@ public partial class GameManager : MonoBehaviour {
             objTempDamage.GetComponent<UILabel>().color = Color.white;
         }
 
-        temp = tempObj.transform.localPosition;
+        temp = target.transform.localPosition;
         temp.z = -10;
         objTempDamage.GetComponent<Rigidbody>().velocity = Vector3.zero;
         objTempDamage.transform.localPosition = temp;
@@ -513,7 +513,7 @@ public partial class GameManager : MonoBehaviour {
         objTempDamage.SetActive(true);
         // Numbers over the character drift left, and numbers over anything else drift right. Each
         // number returns to the pool after 0.6 s.
-        if (tempObj.name == "Character") {
+        if (target.name == "Character") {
             objTempDamage.GetComponent<Rigidbody>().AddForce(UnityEngine.Random.Range(-10, -30), UnityEngine.Random.Range(80, 150), 0);
         }
         else {
@@ -614,8 +614,7 @@ public partial class GameManager : MonoBehaviour {
     //Dialogue
     public string PickupDialogue() {
         // Dialogue keys run from Dialogue1 to Dialogue114.
-        int temp = UnityEngine.Random.Range(1, 115);
-        return Localization.Get("Dialogue" + temp);
+        return Localization.Get("Dialogue" + UnityEngine.Random.Range(1, 115));
     }
     private Texture GetMonsterTexture() {
         // Monster level is one-based and the table index is zero-based.
@@ -628,19 +627,19 @@ public partial class GameManager : MonoBehaviour {
         // coin_count needs at least one slot per digit.
         float coinBonus = ((100 + artifactAbility.getGoldRate) * 0.01f);
         int bonusAmount = (int)(amount * coinBonus);
-        string source = bonusAmount.ToString();
-        int j = source.Length;
-        for (int i = 0; i < j; i++) {
+        string digits = bonusAmount.ToString();
+        int digitCount = digits.Length;
+        for (int i = 0; i < digitCount; i++) {
             // A minus sign fails to parse and leaves coin_count[i] at 0, so a negative amount
             // spawns no coin for that character and only logs.
-            bool check = int.TryParse(source.Substring(i, 1),out coin_count[i]);
-            if (!check) {
+            bool isDigit = int.TryParse(digits.Substring(i, 1),out coin_count[i]);
+            if (!isDigit) {
                 Debug.Log(amount);
                 Debug.Log(bonusAmount);
-                Debug.Log(source);
+                Debug.Log(digits);
             }
             for (int k = 0; k < coin_count[i]; k++) {
-                PickupCoin(j - 1 - i, pos);
+                PickupCoin(digitCount - 1 - i, pos);
             }
         }
     }
@@ -654,7 +653,7 @@ public partial class GameManager : MonoBehaviour {
         objTempCoin.GetComponent<Rigidbody>().useGravity = true;
         // The coin's type picks both its sprite and its value. Type 0 is coin_1 worth 1, and type
         // 2 is coin_3 worth 100.
-        objTempCoin.GetComponent<CoinManager>().SetCoinAmount((int)(Mathf.Pow(10, (float)type))); //Amount
+        objTempCoin.GetComponent<CoinManager>().SetCoinAmount((int)(Mathf.Pow(10, type))); //Amount
         objTempCoin.SetActive(true);
         dropForce.x = UnityEngine.Random.Range(-100f, 100f);
         dropForce.y = UnityEngine.Random.Range(100f, 300f);

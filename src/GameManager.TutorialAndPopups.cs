@@ -243,11 +243,11 @@ public partial class GameManager : MonoBehaviour {
 	}
 
 	void LoadMode() {
-		string temp = EncryptedPlayerPrefs.GetString("GameMode");
+		string gameMode = EncryptedPlayerPrefs.GetString("GameMode");
 		
 		// Elite mode is tied to endless mode: both are on only when "GameMode" is exactly
 		// "Endless".
-		if (temp == "Endless") {
+		if (gameMode == "Endless") {
 			isEndlessMode = true;
 			isEliteMode = true;
 		}

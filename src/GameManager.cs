@@ -661,7 +661,7 @@ public partial class GameManager : MonoBehaviour
 			});
 
 		// Files named 1 to 20 fill indices 0 to 19. Resources.Load gives null for a missing file.
-		for (int i = 0; i < 20; i++)
+		for (int i = 0; i < artifactTexture.Length; i++)
 		{
 			artifactTexture[i] = Resources.Load("texture/artifact/" + (i + 1).ToString(), typeof(Texture));
 		}
@@ -867,8 +867,7 @@ public partial class GameManager : MonoBehaviour
 		objBossButton.transform.FindChild("Texture").GetComponent<UITexture>().mainTexture = monsterArray[(posStage + 1) * 10 - 1].texture1;
 
 		// Auto attack is stored once for all slots, without the slot prefix.
-		int bAuto = EncryptedPlayerPrefs.GetInt("AutoAttack", 0);
-		if (bAuto == 1)
+		if (EncryptedPlayerPrefs.GetInt("AutoAttack", 0) == 1)
 		{
 			AutoCheck();
 		}
