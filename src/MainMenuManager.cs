@@ -1182,23 +1182,23 @@ public class MainMenuManager : MonoBehaviour
 
 	void ResetTutorialState( int pos )
 	{
-		string temp = "Slot"+pos.ToString()+"_";
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialStart",0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialCharacter", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialItem", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialTipAbility", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialTipPotion", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialTipAngel", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialTipAir", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialTipChest", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialTipTooltip", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialTipShop", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialTipDeco", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialViral1", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialViral2", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialViral3", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialViral4", 0);
-		EncryptedPlayerPrefs.SetInt(temp+"tutorialViral5", 0);
+		string keyPrefix = "Slot"+pos.ToString()+"_";
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialStart",0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialCharacter", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialItem", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialTipAbility", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialTipPotion", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialTipAngel", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialTipAir", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialTipChest", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialTipTooltip", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialTipShop", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialTipDeco", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialViral1", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialViral2", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialViral3", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialViral4", 0);
+		EncryptedPlayerPrefs.SetInt(keyPrefix+"tutorialViral5", 0);
 	}
 
 	void InitSlotInfo( int pos )
@@ -1207,7 +1207,7 @@ public class MainMenuManager : MonoBehaviour
 		GameObject labelGem = null;
 		GameObject labelKey = null;
 		GameObject labelArtifact = null;
-		GameObject labelndDeath = null;
+		GameObject labelRebirth = null;
 		GameObject labelClass = null;
 		
 		EncryptedPlayerPrefs.SetInt("Slot"+pos.ToString()+"_weapon", 0);
@@ -1232,7 +1232,7 @@ public class MainMenuManager : MonoBehaviour
 			labelGem = objSlot1.transform.FindChild("Info").FindChild("Gem").FindChild("Data").gameObject;
 			labelKey = objSlot1.transform.FindChild("Info").FindChild("Key").FindChild("Data").gameObject;
 			labelArtifact = objSlot1.transform.FindChild("Info").FindChild("Artifact").FindChild("Data").gameObject;
-			labelndDeath = objSlot1.transform.FindChild("Info").FindChild("Rebirth").FindChild("Data").gameObject;
+			labelRebirth = objSlot1.transform.FindChild("Info").FindChild("Rebirth").FindChild("Data").gameObject;
 			
 			labelClass = objSlot1.transform.FindChild("Character").FindChild("ClassLabel").gameObject;
 			break;
@@ -1241,7 +1241,7 @@ public class MainMenuManager : MonoBehaviour
 			labelGem = objSlot2.transform.FindChild("Info").FindChild("Gem").FindChild("Data").gameObject;
 			labelKey = objSlot2.transform.FindChild("Info").FindChild("Key").FindChild("Data").gameObject;
 			labelArtifact = objSlot2.transform.FindChild("Info").FindChild("Artifact").FindChild("Data").gameObject;
-			labelndDeath = objSlot2.transform.FindChild("Info").FindChild("Rebirth").FindChild("Data").gameObject;
+			labelRebirth = objSlot2.transform.FindChild("Info").FindChild("Rebirth").FindChild("Data").gameObject;
 			
 			labelClass = objSlot2.transform.FindChild("Character").FindChild("ClassLabel").gameObject;
 			break;
@@ -1250,7 +1250,7 @@ public class MainMenuManager : MonoBehaviour
 			labelGem = objSlot3.transform.FindChild("Info").FindChild("Gem").FindChild("Data").gameObject;
 			labelKey = objSlot3.transform.FindChild("Info").FindChild("Key").FindChild("Data").gameObject;
 			labelArtifact = objSlot3.transform.FindChild("Info").FindChild("Artifact").FindChild("Data").gameObject;
-			labelndDeath = objSlot3.transform.FindChild("Info").FindChild("Rebirth").FindChild("Data").gameObject;
+			labelRebirth = objSlot3.transform.FindChild("Info").FindChild("Rebirth").FindChild("Data").gameObject;
 			
 			labelClass = objSlot3.transform.FindChild("Character").FindChild("ClassLabel").gameObject;
 			break;
@@ -1260,14 +1260,14 @@ public class MainMenuManager : MonoBehaviour
 		labelGem.GetComponent<UILabel>().text = string.Empty;
 		labelKey.GetComponent<UILabel>().text = string.Empty;
 		labelArtifact.GetComponent<UILabel>().text = string.Empty;
-		labelndDeath.GetComponent<UILabel>().text = string.Empty;
+		labelRebirth.GetComponent<UILabel>().text = string.Empty;
 		
 		labelClass.GetComponent<UILabel>().text = string.Empty;
 	}
 
 	void LoadSlotInfo( int pos )
 	{
-		int weaponType = EncryptedPlayerPrefs.GetInt("Slot"+pos.ToString()+"_SelectCharacter", 1);
+		int selectedChar = EncryptedPlayerPrefs.GetInt("Slot"+pos.ToString()+"_SelectCharacter", 1);
 		
 		GameObject imgCharacter = null;
 		GameObject labelClass = null;
@@ -1330,7 +1330,7 @@ public class MainMenuManager : MonoBehaviour
 		break;
 		}
 		
-		if( weaponType == 1 ){
+		if( selectedChar == 1 ){
 			imgCharacter.GetComponent<UITexture>().mainTexture = Resources.Load( "texture/character/Knight M_1" ) as Texture;
 			labelClass.GetComponent<UILabel>().text = Localization.Get("Knight");
 		}else{
@@ -1344,8 +1344,7 @@ public class MainMenuManager : MonoBehaviour
 		labelGold.GetComponent<UILabel>().text = gold.ToString();
 		labelGem.GetComponent<UILabel>().text = gem.ToString();
 		labelKey.GetComponent<UILabel>().text = key.ToString();
-		int count = GetCountArtifact(artifact);
-		labelArtifact.GetComponent<UILabel>().text = count.ToString() + "/20";
+		labelArtifact.GetComponent<UILabel>().text = GetCountArtifact(artifact).ToString() + "/20";
 		labelRebirth.GetComponent<UILabel>().text = rebirth.ToString();
 	}
 	
@@ -1630,12 +1629,12 @@ public class MainMenuManager : MonoBehaviour
 		}
 	}
 	
-	int GetCountArtifact( string temp )
+	int GetCountArtifact( string artifactFlags )
 	{
 		int count = 0;
-		for( int i = 0; i < temp.Length; i++ )
+		for( int i = 0; i < artifactFlags.Length; i++ )
 		{
-			if( temp.Substring(i,1) == "1")
+			if( artifactFlags.Substring(i,1) == "1")
 			{
 				count++;
 			}
