@@ -21,7 +21,7 @@ public class ArtifactEquipManager : MonoBehaviour {
 
 	public void InitArtifact()
 	{
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < charArtifact.Length; i++)
 		{
 			charArtifact[i] = EncryptedPlayerPrefs.GetInt(GameManager.Instance.saveTempString + "charArtifact" + (i + 1), 0);
 		}
@@ -38,7 +38,7 @@ public class ArtifactEquipManager : MonoBehaviour {
 			entry.GetComponent<UITexture>().mainTexture = gm.GetArtifactState(i) == 1 ? gm.artifactTexture[i - 1] as Texture : null;
 			entry.FindChild("Selected").gameObject.SetActive(i == pos);
 		}
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < charArtifact.Length; i++)
 		{
 			panel.FindChild("Equip" + (i + 1)).GetComponent<UITexture>().mainTexture = charArtifact[i] == 0 ? null : gm.artifactTexture[charArtifact[i] - 1] as Texture;
 		}
@@ -53,7 +53,7 @@ public class ArtifactEquipManager : MonoBehaviour {
 	// GameManager.CloseArtifactInven reads the saved places back and applies them.
 	public void Close()
 	{
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < charArtifact.Length; i++)
 		{
 			EncryptedPlayerPrefs.SetInt(GameManager.Instance.saveTempString + "charArtifact" + (i + 1), charArtifact[i]);
 		}

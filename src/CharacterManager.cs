@@ -23,7 +23,7 @@ public class CharacterManager : MonoBehaviour {
 
 	// enchant levels bought in the shop, one an item kind, kept with the items
 	public static readonly string[] itemKinds = { "weapon", "shield", "armor", "helmet", "pants", "shoes" };
-	public int[] enchant = new int[6];
+	public int[] enchant = new int[itemKinds.Length];
 
 	public int gemCount;
 
@@ -93,51 +93,51 @@ public class CharacterManager : MonoBehaviour {
 
 	#region save and load
 	public void LoadData() {
-		string k = GameManager.Instance.saveTempString;
-		gemCount = EncryptedPlayerPrefs.GetInt(k + "gem", 0);
-		keyCount = EncryptedPlayerPrefs.GetInt(k + "key", 0);
-		hpPotion = EncryptedPlayerPrefs.GetInt(k + "hpPotion", 0);
-		manaPotion = EncryptedPlayerPrefs.GetInt(k + "manaPotion", 0);
-		strLevel = EncryptedPlayerPrefs.GetInt(k + "str", 0);
-		dexLevel = EncryptedPlayerPrefs.GetInt(k + "dex", 0);
-		intLevel = EncryptedPlayerPrefs.GetInt(k + "int", 0);
-		endLevel = EncryptedPlayerPrefs.GetInt(k + "end", 0);
-		weapon = EncryptedPlayerPrefs.GetInt(k + "weapon", 2000);
-		shield = EncryptedPlayerPrefs.GetInt(k + "shield", 2558);
-		armor = EncryptedPlayerPrefs.GetInt(k + "armor", 0);
-		helmet = EncryptedPlayerPrefs.GetInt(k + "helmet", 0);
-		pants = EncryptedPlayerPrefs.GetInt(k + "pants", 0);
-		shoes = EncryptedPlayerPrefs.GetInt(k + "shoes", 0);
+		string prefix = GameManager.Instance.saveTempString;
+		gemCount = EncryptedPlayerPrefs.GetInt(prefix + "gem", 0);
+		keyCount = EncryptedPlayerPrefs.GetInt(prefix + "key", 0);
+		hpPotion = EncryptedPlayerPrefs.GetInt(prefix + "hpPotion", 0);
+		manaPotion = EncryptedPlayerPrefs.GetInt(prefix + "manaPotion", 0);
+		strLevel = EncryptedPlayerPrefs.GetInt(prefix + "str", 0);
+		dexLevel = EncryptedPlayerPrefs.GetInt(prefix + "dex", 0);
+		intLevel = EncryptedPlayerPrefs.GetInt(prefix + "int", 0);
+		endLevel = EncryptedPlayerPrefs.GetInt(prefix + "end", 0);
+		weapon = EncryptedPlayerPrefs.GetInt(prefix + "weapon", 2000);
+		shield = EncryptedPlayerPrefs.GetInt(prefix + "shield", 2558);
+		armor = EncryptedPlayerPrefs.GetInt(prefix + "armor", 0);
+		helmet = EncryptedPlayerPrefs.GetInt(prefix + "helmet", 0);
+		pants = EncryptedPlayerPrefs.GetInt(prefix + "pants", 0);
+		shoes = EncryptedPlayerPrefs.GetInt(prefix + "shoes", 0);
 		for (int i = 0; i < enchant.Length; i++) {
-			enchant[i] = EncryptedPlayerPrefs.GetInt(k + "enchant_" + itemKinds[i], 0);
+			enchant[i] = EncryptedPlayerPrefs.GetInt(prefix + "enchant_" + itemKinds[i], 0);
 		}
 		ApplyData(0);
 	}
 
 	public void SaveCharacterAll() {
-		string k = GameManager.Instance.saveTempString;
-		SaveCharacter(k + "str", strLevel);
-		SaveCharacter(k + "dex", dexLevel);
-		SaveCharacter(k + "int", intLevel);
-		SaveCharacter(k + "end", endLevel);
-		SaveCharacter(k + "gem", gemCount);
-		SaveCharacter(k + "key", keyCount);
-		SaveCharacter(k + "hpPotion", hpPotion);
-		SaveCharacter(k + "manaPotion", manaPotion);
-		SaveCharacter(k + "curHp", hp);
-		EncryptedPlayerPrefs.SetString(k + "GameState", "continue");
+		string prefix = GameManager.Instance.saveTempString;
+		SaveCharacter(prefix + "str", strLevel);
+		SaveCharacter(prefix + "dex", dexLevel);
+		SaveCharacter(prefix + "int", intLevel);
+		SaveCharacter(prefix + "end", endLevel);
+		SaveCharacter(prefix + "gem", gemCount);
+		SaveCharacter(prefix + "key", keyCount);
+		SaveCharacter(prefix + "hpPotion", hpPotion);
+		SaveCharacter(prefix + "manaPotion", manaPotion);
+		SaveCharacter(prefix + "curHp", hp);
+		EncryptedPlayerPrefs.SetString(prefix + "GameState", "continue");
 	}
 
 	public void SaveItemAll() {
-		string k = GameManager.Instance.saveTempString;
-		SaveItem(k + "weapon", weapon);
-		SaveItem(k + "shield", shield);
-		SaveItem(k + "armor", armor);
-		SaveItem(k + "helmet", helmet);
-		SaveItem(k + "pants", pants);
-		SaveItem(k + "shoes", shoes);
+		string prefix = GameManager.Instance.saveTempString;
+		SaveItem(prefix + "weapon", weapon);
+		SaveItem(prefix + "shield", shield);
+		SaveItem(prefix + "armor", armor);
+		SaveItem(prefix + "helmet", helmet);
+		SaveItem(prefix + "pants", pants);
+		SaveItem(prefix + "shoes", shoes);
 		for (int i = 0; i < enchant.Length; i++) {
-			SaveItem(k + "enchant_" + itemKinds[i], enchant[i]);
+			SaveItem(prefix + "enchant_" + itemKinds[i], enchant[i]);
 		}
 	}
 
@@ -156,7 +156,7 @@ public class CharacterManager : MonoBehaviour {
 		helmet = 0;
 		pants = 0;
 		shoes = 0;
-		enchant = new int[6];
+		enchant = new int[itemKinds.Length];
 		strLevel = 0;
 		dexLevel = 0;
 		intLevel = 0;
@@ -175,13 +175,13 @@ public class CharacterManager : MonoBehaviour {
 		GameManager gm = GameManager.Instance;
 		GameManager.ArtifactAbility a = gm.artifactAbility;
 		float rebirth = gm.GetRateRebirthAbility();
-		int[] armour = { armor, helmet, pants, shoes };
+		int[] armourIds = { armor, helmet, pants, shoes };
 		string[] kinds = { "armor", "helmet", "pants", "shoes" };
 		int armourHp = 0;
 		int armourDef = 0;
-		for (int i = 0; i < armour.Length; i++) {
-			armourHp += Enchanted(kinds[i], gm.FindItem(armour[i]).data1);
-			armourDef += Enchanted(kinds[i], gm.FindItem(armour[i]).data2);
+		for (int i = 0; i < armourIds.Length; i++) {
+			armourHp += Enchanted(kinds[i], gm.FindItem(armourIds[i]).data1);
+			armourDef += Enchanted(kinds[i], gm.FindItem(armourIds[i]).data2);
 		}
 
 		atk = (int)((gm.charArray[strLevel].p_atk + Enchanted("weapon", gm.FindItem(weapon).data1)) * (100 + a.meleeAttackRate) / 100f * rebirth);

@@ -73,7 +73,7 @@ public class ShopManager : MonoBehaviour {
 	#region character
 	public void CharacterUpdate()
 	{
-		for (int stat = 0; stat < 4; stat++)
+		for (int stat = 0; stat < statLabels.Length; stat++)
 		{
 			int level = GetStatLevel(stat);
 			Transform row = GameManager.Instance.objCharPanel.transform.FindChild(statLabels[stat]);
@@ -159,7 +159,7 @@ public class ShopManager : MonoBehaviour {
 
 	private bool CanBuyStat()
 	{
-		for (int stat = 0; stat < 4; stat++)
+		for (int stat = 0; stat < statLabels.Length; stat++)
 		{
 			int level = GetStatLevel(stat);
 			if (!IsMaxLevel(level) && GameManager.Instance.CheckMoney(StatPrice(stat, level + 1)))

@@ -134,9 +134,8 @@ public static class Scenes
 		gm.characterDB = Resources.Load<TextAsset>("data/character");
 		Fonts((kr, en, ja, ch, ru, common) => { gm.krFont = kr; gm.enFont = en; gm.jaFont = ja; gm.chFont = ch; gm.ruFont = ru; gm.commonFont = common; });
 
-		GameObject stage = new GameObject("StagePool");
 		Destroy(gm.stagePool);
-		gm.stagePool = stage;
+		gm.stagePool = new GameObject("StagePool");
 		Destroy(gm.objectPool);
 		gm.objectPool = new GameObject("ObjectPool");
 

@@ -64,13 +64,13 @@ namespace UnityEngine {
 		internal static string loadedFrom;
 		static Dictionary<string, string> values = new Dictionary<string, string>();
 
-		static string File_ { get { return Path.Combine(Host.DataPath, "prefs.txt"); } }
+		static string PrefsFile { get { return Path.Combine(Host.DataPath, "prefs.txt"); } }
 
 		static Dictionary<string, string> Values {
 			get {
-				if (loadedFrom == File_) return values;
+				if (loadedFrom == PrefsFile) return values;
 				values = new Dictionary<string, string>();
-				loadedFrom = File_;
+				loadedFrom = PrefsFile;
 				if (File.Exists(loadedFrom))
 					foreach (var line in File.ReadAllLines(loadedFrom)) {
 						var p = line.Split('\t');
@@ -94,7 +94,7 @@ namespace UnityEngine {
 				sb.Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
 			}
 			Directory.CreateDirectory(Host.DataPath);
-			File.WriteAllText(File_, sb.ToString());
+			File.WriteAllText(PrefsFile, sb.ToString());
 		}
 
 		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
